@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-using IxrarixLog;
+using MisayaLog;
 using QuaneTix.Properties;
 
 namespace QuaneTix

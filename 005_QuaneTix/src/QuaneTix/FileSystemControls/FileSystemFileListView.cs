@@ -8,7 +8,7 @@ using System.Drawing.Text;
 using System.Drawing.Imaging;
 
 using LayeredSkin.DirectUI;
-using IxrarixResourses;
+using static QuaneTix.IxrarixResourses;
 
 namespace QuaneTix.FileSystemControls
 {
