@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("BusinessDataWork")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+6ae19cae9feb27a58be91832d2fc5f71bc2689b9")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+1827df8682ccd00a72c822e0415379b2da6be4e7")]
 [assembly: System.Reflection.AssemblyProductAttribute("BusinessDataWork")]
 [assembly: System.Reflection.AssemblyTitleAttribute("BusinessDataWork")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
