@@ -9,15 +9,12 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using CCWin;
-using CCWin.SkinControl;
 using LayeredSkin.Controls;
-using QuaneTix.MisayaResourses;
+using static QuaneTix.IxrarixResourses;
 using LayeredSkin.DirectUI;
 using BusinessEntity;
 
-using BusinessEntity.Json;
-using BusinessEntity.ResponseGenericModule;
-using BusinessEntity.Submit;
+using static BusinessEntity.ResponseGenericModule;
 using MisayaLog;
 
 using System.Text;
@@ -25,10 +22,8 @@ using System.Net.Sockets;
 using System.IO.Pipes;
 using BusinessEntity.Helper;
 using BusinessDataWork.FileSystem;
-using BusinessEntity.Json.JsonModel;
-using BusinessDataWork.FileSystemTransfer;
+using static BusinessDataWork.FileSystemTransfer;
 using BusinessDataWork;
-using BusinessDataWork.IPC;
 
 
 namespace BusinessTask
@@ -87,6 +82,7 @@ namespace BusinessTask
         public TaskForm(string access_token, int workerThreads, int completionPortThreads, TransferCompletedCallBack callbackMethod, TransferReport TransferReport)
         {
             InitializeComponent();
+            CreateHandle();// ReportCount invokes on the tab pages before the window is first shown
             this.access_token = access_token;//口令
             this.workerThreads = workerThreads;
             this.completionPortThreads = completionPortThreads;
@@ -266,8 +262,8 @@ namespace BusinessTask
             CancelTaskButton.Width = 14;
             CancelTaskButton.Top = item.Height / 2 - CancelTaskButton.Height / 2;
             CancelTaskButton.Left = item.Width - 25;
-            CancelTaskButton.NormalImage = QuaneTix.MisayaResourses.ExploerFunctionsIcon.Cancel_off;
-            CancelTaskButton.PressedImage = QuaneTix.MisayaResourses.ExploerFunctionsIcon.Cancel_on;
+            CancelTaskButton.NormalImage = QuaneTix.IxrarixResourses.ExploerFunctionsIcon.Cancel_off;
+            CancelTaskButton.PressedImage = QuaneTix.IxrarixResourses.ExploerFunctionsIcon.Cancel_on;
             CancelTaskButton.Cursor = Cursors.Hand;
             // Removing a message only removes its row. No task or counter is touched.
             CancelTaskButton.MouseClick += new EventHandler<MouseEventArgs>((sender, e) =>  //移除任务列表
@@ -503,8 +499,8 @@ namespace BusinessTask
                     // The button is placed 25 px from the row's right edge. Form_Resize does not
                     // reposition it, because it only moves Controls[1].
                     CancelDownloadButton.Left = item.Width - 25;
-                    CancelDownloadButton.NormalImage = QuaneTix.MisayaResourses.ExploerFunctionsIcon.Cancel_off;
-                    CancelDownloadButton.PressedImage = QuaneTix.MisayaResourses.ExploerFunctionsIcon.Cancel_on;
+                    CancelDownloadButton.NormalImage = QuaneTix.IxrarixResourses.ExploerFunctionsIcon.Cancel_off;
+                    CancelDownloadButton.PressedImage = QuaneTix.IxrarixResourses.ExploerFunctionsIcon.Cancel_on;
                     CancelDownloadButton.Cursor = Cursors.Hand;
                     CancelDownloadButton.MouseClick += new EventHandler<MouseEventArgs>(CancelDownloadButton_MouseClick);
 
@@ -608,8 +604,8 @@ namespace BusinessTask
                     CancelUploadButton.Width = 14;
                     CancelUploadButton.Top = item.Height / 2 - CancelUploadButton.Height / 2;
                     CancelUploadButton.Left = item.Width - 25;
-                    CancelUploadButton.NormalImage = QuaneTix.MisayaResourses.ExploerFunctionsIcon.Cancel_off;
-                    CancelUploadButton.PressedImage = QuaneTix.MisayaResourses.ExploerFunctionsIcon.Cancel_on;
+                    CancelUploadButton.NormalImage = QuaneTix.IxrarixResourses.ExploerFunctionsIcon.Cancel_off;
+                    CancelUploadButton.PressedImage = QuaneTix.IxrarixResourses.ExploerFunctionsIcon.Cancel_on;
                     CancelUploadButton.Cursor = Cursors.Hand;
                     CancelUploadButton.MouseClick += new EventHandler<MouseEventArgs>(CancelUploadButton_MouseClick);
 
