@@ -10,14 +10,12 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using BusinessEntity.Helper;
 using BusinessEntity;
-using DBSystem;
-using IxrarixLog;
-using BusinessEntity.ResponseGenericModule;
+using static BusinessLogic.DBSystem;
+using MisayaLog;
+using static BusinessEntity.ResponseGenericModule;
 using BusinessLogic.Helper;
-using BusinessEntity.ExceptionModule.FileSystem;
 using BusinessDataWork;
 using BusinessDataWork.FileSystem;
-using BusinessEntity.ExceptionModule;
 using BusinessTask;
 using System.Runtime.InteropServices;
 
@@ -1169,7 +1167,7 @@ namespace BusinessLogic
 
             public bool UpLoadFile(FileObject file,bool isLocal)
             {
-                BusinessEntity.Task UploadTask = new BusinessEntity.Task(file, TaskType.UploadType);
+                BusinessEntity.Task UploadTask = new BusinessEntity.Task(file, TaskType.Upload);
                 UploadTask.Path = file.sync_path;
                 UploadTask.isLocalResource = isLocal;
                if (this.taskRunner.AddTask(UploadTask))
@@ -1195,7 +1193,7 @@ namespace BusinessLogic
             /// <returns></returns>
             public bool DownloadFile(FileObject file)
             {
-                BusinessEntity.Task DowmLoadTask = new BusinessEntity.Task(file, TaskType.DownLoadType);
+                BusinessEntity.Task DowmLoadTask = new BusinessEntity.Task(file, TaskType.Download);
                 
                 //如果是文件夹，需要手动的拼接好
                 string file_path = Path.Combine(this.path, file.sync_path.Replace('/', '\\'));
@@ -1539,7 +1537,7 @@ namespace BusinessLogic
 
                 //解压的Root文件夹或者一个新建的文件夹的情况下，不会有
 
-                string fullpath = Path.Combine(Constant.setting.path, info.stpath);
+                string fullpath = Path.GetFullPath(Path.Combine(Constant.setting.path, info.stpath));
 
                 obj.folder_id = info.id;
 

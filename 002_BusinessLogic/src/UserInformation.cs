@@ -3,7 +3,6 @@ using System.IO;
 using BusinessDataWork;
 using BusinessDataWork.Helper;
 using BusinessEntity;
-using MixedFileSystem;
 using System.Drawing;
 using MisayaLog;
 using BusinessEntity.Helper;

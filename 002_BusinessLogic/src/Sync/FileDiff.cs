@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using System.IO;
 using BusinessEntity;
-using MixedFileSystem;
-using DBSystem;
+using static BusinessLogic.MixedFileSystem;
+using static BusinessLogic.DBSystem;
 
 
 namespace BusinessLogic.Sync

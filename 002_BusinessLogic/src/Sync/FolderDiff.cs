@@ -3,8 +3,8 @@ using System.Linq;
 using System.IO;
 using System.Data;
 using BusinessEntity;
-using MixedFileSystem;
-using DBSystem;
+using static BusinessLogic.MixedFileSystem;
+using static BusinessLogic.DBSystem;
 
 namespace BusinessLogic.Sync
 {

@@ -6,9 +6,9 @@ using System.IO;
 using BusinessDataWork;
 using BusinessEntity;
 using BusinessTask;
-using DBSystem;
+using static BusinessLogic.DBSystem;
 
-using MixedFileSystem;
+using static BusinessLogic.MixedFileSystem;
 using System.Threading;
 using System.Windows.Forms;
 using MisayaLog;
