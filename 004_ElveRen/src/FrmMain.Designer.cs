@@ -125,6 +125,7 @@ namespace ElveRen
             this.FileSystemListView_Main.Obj_BtnPath_Click += new QuaneTix.FileSystemControls.FileSystemFileListView.Obj_BtnPathClick_EventHandler(this.FileSystemListView_Main_Buttion_ItemPath_Click);
             this.FileSystemListView_Main.BlankArea_MouseClick += new QuaneTix.FileSystemControls.FileSystemFileListView.BlankArea_MouseClickEventHandler(this.FileSystemListView_Main_BlankArea_MouseClick);
             this.FileSystemListView_Main.DragDrop += new System.Windows.Forms.DragEventHandler(this.FileSystemListView_Main_DragDrop);
+            this.FileSystemListView_Main.DragEnter += new System.Windows.Forms.DragEventHandler(this.FileSystemListView_Main_DragEnter);
             // 
             // FileSystemNavigation_Main
             // 

@@ -11,33 +11,31 @@ using CCWin;
 using LayeredSkin.DirectUI;
 using QuaneTix;
 using System.IO;
-using QuaneTix.MisayaResourses;
+using static QuaneTix.IxrarixResourses;
 using BusinessLogic;
-using BusinessLogic.DBSystem;
+using static BusinessLogic.DBSystem;
 using BusinessEntity.Helper;
 using BusinessEntity;
 using MisayaLog;
-using BusinessLogic.MixedFileSystem;
+using static BusinessLogic.MixedFileSystem;
 using BusinessLogic.Helper;
 using BusinessLogic.Sync;
 using LayeredSkin.Controls;
-using LayeredSkin.Drawing;
-using BusinessDataWork;
 using ElveRen.Properties;
 namespace ElveRen
 {
     public partial class FrmMain : CCSkinMain
     {
-        private Image Delete_Off = MisayaResourses.ToolBar.Delete_Off;
-        private Image Delete_On = MisayaResourses.ToolBar.Delete_On;
-        private Image Sync_On = MisayaResourses.ToolBar.Sync_Btn_On;
-        private Image Sync_Off = MisayaResourses.ToolBar.Sync_Btn_Off;
-        private Image NewFolder_On = MisayaResourses.ToolBar.NewFolder_On;
-        private Image NewFolder_Off = MisayaResourses.ToolBar.NewFolder_Off;
-        private Image NewFile_On = MisayaResourses.ToolBar.NewFile_On;
-        private Image NewFile_Off = MisayaResourses.ToolBar.NewFile_Off;
-        private Image UpLoad_On = MisayaResourses.ToolBar.UpLoad_Btn_On;
-        private Image UpLoad_Off = MisayaResourses.ToolBar.UpLoad_Btn_Off;
+        private Image Delete_Off = IxrarixResourses.ToolBar.Delete_Off;
+        private Image Delete_On = IxrarixResourses.ToolBar.Delete_On;
+        private Image Sync_On = IxrarixResourses.ToolBar.Sync_Btn_On;
+        private Image Sync_Off = IxrarixResourses.ToolBar.Sync_Btn_Off;
+        private Image NewFolder_On = IxrarixResourses.ToolBar.NewFolder_On;
+        private Image NewFolder_Off = IxrarixResourses.ToolBar.NewFolder_Off;
+        private Image NewFile_On = IxrarixResourses.ToolBar.NewFile_On;
+        private Image NewFile_Off = IxrarixResourses.ToolBar.NewFile_Off;
+        private Image UpLoad_On = IxrarixResourses.ToolBar.UpLoad_Btn_On;
+        private Image UpLoad_Off = IxrarixResourses.ToolBar.UpLoad_Btn_Off;
         FileIcons fileImage = new FileIcons();
         Settings appSetting = new Settings();
         SyncController sc;
@@ -98,6 +96,8 @@ namespace ElveRen
             //初始化文件同步控制器
             //设置文件夹浏览导航
             initialiseSettings();
+            // Setup cancelled: the application is exiting, there is no folder to show.
+            if (CurrentSettings.path == null) { return; }
             filter = new FileSystemFilter();
 
             // The worker and callbacks are handed to the controller. Progress and task counts come
@@ -192,7 +192,7 @@ namespace ElveRen
             SyncNotifyIcon.Visible = false;
             
             CurrentUser = null;
-            Btn_AvatarPic.Image = MisayaResourses.UserAvatars.DefaultAvatar;
+            Btn_AvatarPic.Image = IxrarixResourses.UserAvatars.DefaultAvatar;
             this.Hide();
             
             FrmLogin frmLogin = new FrmLogin();
@@ -711,7 +711,7 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = strarry[1];
+                    string nameext = "." + strarry[1];
                     if (!nameext.Equals(ext))
                     {
                         filename = filename + ext;
@@ -763,7 +763,7 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = strarry[1];
+                    string nameext = "." + strarry[1];
                     if (!nameext.Equals(ext))
                     {
                         filename = filename + ext;
@@ -813,7 +813,7 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = strarry[1];
+                    string nameext = "." + strarry[1];
                     if (!nameext.Equals(ext))
                     {
                         filename = filename + ext;
@@ -866,7 +866,7 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = strarry[1];
+                    string nameext = "." + strarry[1];
                     if (!nameext.Equals(ext))
                     {
                         filename = filename + ext;
@@ -1153,14 +1153,12 @@ namespace ElveRen
 
             switch (CurrentSettings.userSync.Method)
             {
-                case SyncMethod.TimeSpan:
+                case SyncMethod.BlockOfTime:
                     //通过最后更新时间加上时间间隔得出下一个同步时间
                     DateTime next = this.lastSyncTime + CurrentSettings.userSync.TimeSpan;
                     DateTime cur = DateTime.Now;
-                    // Only clock hour and minute are compared; the date is not. With lastSyncTime
-                    // 10:50 and a 20-minute span, next is 11:10, and the sync fires once the time
-                    // is 11:10 or later within the same hour value.
-                    if (cur.Hour >= next.Hour && DateTime.Now.Minute >= next.Minute)
+                    // The whole time is compared: hour and minute alone miss a later hour or day.
+                    if (cur >= next)
                     {
                         btn_Sync_Click(sender, e);
                     }
@@ -1170,7 +1168,7 @@ namespace ElveRen
                     }
                     break;
                 //设定在某时开始执行同步
-                case SyncMethod.DateTime:
+                case SyncMethod.PointOfTime:
                     // Daily mode fires during the configured minute only. lastSyncTime is checked
                     // so that the 1 s timer fires just once per minute: if a sync already finished
                     // this same minute, only the status text is updated.
@@ -1570,7 +1568,7 @@ namespace ElveRen
         {
             try
             {
-                System.Diagnostics.Process.Start("explorer.exe ", "\"" + info.FullName + "\"");
+                System.Diagnostics.Process.Start("explorer.exe", "\"" + info.FullName + "\"");
             }
             catch (Exception ex)
             {
@@ -1983,10 +1981,8 @@ namespace ElveRen
             {
                 if (filter.FilterCheck(e.Name))
                 {
-                    // The view refreshes only when the event path equals the folder being shown.
-                    // Because the path names the changed item itself, a change inside the shown
-                    // folder does not match unless that item's own path equals it.
-                    if (e.FullPath.Equals(FileSystemListView_Main.CurrentFolderPath))
+                    // The view refreshes when the changed item is in the folder being shown.
+                    if (Path.GetDirectoryName(e.FullPath).Equals(FileSystemListView_Main.CurrentFolderPath))
                     {
                         FileSystemListView_ShowItems(CurrentDirectoryInfo);
                     }
@@ -2000,7 +1996,7 @@ namespace ElveRen
             {
                 if (filter.FilterCheck(e.Name))
                 {
-                    if (e.FullPath.Equals(FileSystemListView_Main.CurrentFolderPath))
+                    if (Path.GetDirectoryName(e.FullPath).Equals(FileSystemListView_Main.CurrentFolderPath))
                     {
                         FileSystemListView_ShowItems(CurrentDirectoryInfo);
                     }
@@ -2653,6 +2649,23 @@ namespace ElveRen
 
         private void FileSystemListView_Main_DragDrop(object sender, DragEventArgs e)
         {
+            // Dropped files go where btn_Upload's files go, and only where it is enabled.
+            if (!btn_Upload.Enabled) { return; }
+            List<FileInfo> files = new List<FileInfo>();
+            foreach (string path in (string[])e.Data.GetData(DataFormats.FileDrop))
+            {
+                if (File.Exists(path)) { files.Add(new FileInfo(path)); }
+            }
+            UploadfilesHandle uploadFilesHandle = new UploadfilesHandle(Uploadfiles);
+            uploadFilesHandle.BeginInvoke(files, result =>
+            {
+                FileSystemListView_ShowItems(CurrentDirectoryInfo);
+            }, "");
+        }
+
+        private void FileSystemListView_Main_DragEnter(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(DataFormats.FileDrop)) { e.Effect = DragDropEffects.Copy; }
         }
         #endregion
 
@@ -2737,26 +2750,26 @@ namespace ElveRen
             {
                 if (c == 0)
                 {
-                    SyncNotifyIcon.Icon = MisayaResourses.SyncNotifyIcon.SyncIcon1;
-                    this.btn_Syncs.Image = MisayaResourses.ToolBar.Sync_Btn_1;
+                    SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon1;
+                    this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_1;
                     c++;
                 }
                 else if (c == 1)
                 {
-                    SyncNotifyIcon.Icon = MisayaResourses.SyncNotifyIcon.SyncIcon2;
-                    this.btn_Syncs.Image = MisayaResourses.ToolBar.Sync_Btn_2;
+                    SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon2;
+                    this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_2;
                     c++;
                 }
                 else if (c == 2)
                 {
-                    SyncNotifyIcon.Icon = MisayaResourses.SyncNotifyIcon.SyncIcon3;
-                    this.btn_Syncs.Image = MisayaResourses.ToolBar.Sync_Btn_3;
+                    SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon3;
+                    this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_3;
                     c++;
                 }
                 else if (c == 3)
                 {
-                    SyncNotifyIcon.Icon = MisayaResourses.SyncNotifyIcon.SyncIcon4;
-                    this.btn_Syncs.Image = MisayaResourses.ToolBar.Sync_Btn_4;
+                    SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon4;
+                    this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_4;
                     c = 0;
                 }
             }

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BusinessEntity;
 using BusinessLogic;
-using BusinessLogic.DBSystem;
+using static BusinessLogic.DBSystem;
 using CCWin;
 using MisayaLog;
 
@@ -32,15 +32,15 @@ namespace ElveRen
             setting = localsetting;
             switch (localsetting.userSync.Method)
                 {
-                case SyncMethod.Imediately:
+                case SyncMethod.Immediately:
                     Rbtn_Imediately.Checked = true;
                     break;
-                case SyncMethod.TimeSpan:
+                case SyncMethod.BlockOfTime:
                     // Rbtn_TimeSpan is already checked by the designer, so this assignment raises
                     // no CheckedChanged and Rbtn_CheckedChanged does not run for it.
                     Rbtn_TimeSpan.Checked = true;
                     break;
-                case SyncMethod.DateTime:
+                case SyncMethod.PointOfTime:
                     Rbtn_DateTime.Checked = true;
                     break;
                 default:
@@ -193,21 +193,21 @@ namespace ElveRen
             {
             if (Rbtn_Imediately.Checked)
                 {
-                setting.userSync.Method = SyncMethod.Imediately;
+                setting.userSync.Method = SyncMethod.Immediately;
                 txtbx_Time_Hour.Enabled = false;
                 txtbx_Time_Min.Enabled = false;
                 txtbx_timeSpan.Enabled = false;
                 }
             else if (Rbtn_DateTime.Checked)
                 {
-                setting.userSync.Method = SyncMethod.DateTime;
+                setting.userSync.Method = SyncMethod.PointOfTime;
                 txtbx_Time_Hour.Enabled = true;
                 txtbx_Time_Min.Enabled = true;
                 txtbx_timeSpan.Enabled = false;
                 }
             else if (Rbtn_TimeSpan.Checked)
                 {
-                setting.userSync.Method = SyncMethod.TimeSpan;
+                setting.userSync.Method = SyncMethod.BlockOfTime;
                 txtbx_Time_Hour.Enabled = false;
                 txtbx_Time_Min.Enabled = false;
                 txtbx_timeSpan.Enabled = true;
@@ -397,9 +397,9 @@ namespace ElveRen
                 errorMsg = "非法同步路径";
                 return false;
                 }
-            // Only the fields for the selected method are checked. With Imediately, a non-empty
+            // Only the fields for the selected method are checked. With Immediately, a non-empty
             // path is enough.
-            if (setting.userSync.Method.Equals(SyncMethod.TimeSpan))
+            if (setting.userSync.Method.Equals(SyncMethod.BlockOfTime))
                 {
                 string text = txtbx_timeSpan.SkinTxt.Text.Trim();
                 int i;
@@ -423,7 +423,7 @@ namespace ElveRen
                     return false;
                     }
                 }
-            else if (setting.userSync.Method.Equals(SyncMethod.DateTime))
+            else if (setting.userSync.Method.Equals(SyncMethod.PointOfTime))
                 {
                 string text_hour = txtbx_Time_Hour.SkinTxt.Text.Trim();
                 string text_min = txtbx_Time_Min.SkinTxt.Text.Trim();

@@ -263,7 +263,7 @@ namespace ElveRen
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Back = QuaneTix.MisayaResourses.FormBackground.Mian_Top;
+            this.Back = QuaneTix.IxrarixResourses.FormBackground.Mian_Top;
             this.BackColor = System.Drawing.Color.FromArgb(31, 114, 206);
             this.BackRectangle = new System.Drawing.Rectangle(3, 56, 3, 0);
             this.CanResize = false;

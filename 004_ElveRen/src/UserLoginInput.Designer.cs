@@ -41,7 +41,7 @@ partial class UserLoginInput
             "@company.example",
             "@qq.com"});
             this.txtbx_UserName.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.Append;
-            this.txtbx_UserName.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.HistoryList;
+            this.txtbx_UserName.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.CustomSource;
             this.txtbx_UserName.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.txtbx_UserName.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.txtbx_UserName.Location = new System.Drawing.Point(3, 13);

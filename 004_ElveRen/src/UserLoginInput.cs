@@ -65,6 +65,15 @@ namespace ElveRen
             set
             { this.txtbx_Password.PasswordChar = value; }
         }
+
+        /// <summary>
+        /// 用户名框中提示的用户名
+        /// </summary>
+        [Browsable(false)]
+        public AutoCompleteStringCollection UserNames
+        {
+            get { return this.txtbx_UserName.AutoCompleteCustomSource; }
+        }
         #endregion
 
         public UserLoginInput()

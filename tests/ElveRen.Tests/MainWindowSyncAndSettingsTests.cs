@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using BusinessDataWork.FileSystem;
+using BusinessEntity;
+using BusinessLogic;
+using BusinessLogic.Helper;
+using BusinessTask;
+using ElveRen;
+using LayeredSkin.DirectUI;
+using Xunit;
+using static BusinessLogic.DBSystem;
+using Timer = System.Windows.Forms.Timer;
+
+/// <summary>
+/// Sync, transfer window, settings, profile, watchdog and links of the main window (J15-J25):
+/// FrmMain of the signed-in tester on a sync folder, against the replacement service.
+/// </summary>
+public class MainWindowSyncAndSettingsTests
+{
+    static readonly User Tester = SignedIn();
+
+    static User SignedIn()
+    {
+        int status;
+        string token = CloudServerFixture.Token();
+        User user = UserInformation.GetUserInfo(token, out status);
+        user.access_token = token;
+        return user;
+    }
+
+    /// <summary>No saved sign-in; the tester's saved sync folder and schedule.</summary>
+    static string Save(string root, SyncMethod method = SyncMethod.Immediately, int minutes = 5, DateTime at = default(DateTime))
+    {
+        Ui.Fresh(root);
+        DB_Setting.SaveUserSetting(new UserSetting { user_id = Tester.user_id, path = root, userSync = { Method = method, TimeSpan = TimeSpan.FromMinutes(minutes), DateTime = at } });
+        return root;
+    }
+
+    /// <summary>When the main window shows: the 5 s watchdog stops (tests tick it), act runs, then the program ends.</summary>
+    static Ui Main(Action<FrmMain> act, bool exit = true)
+    {
+        return new Ui().On<FrmMain>(m =>
+        {
+            Ui.Field<Timer>(m, "timer_CheckInternet").Stop();
+            act(m);
+            if (exit) Application.Exit();
+        });
+    }
+
+    static void Run(Ui ui, User user = null, Action<FrmMain> before = null)
+    {
+        ui.Run(() =>
+        {
+            // Mono's WindowsFormsSynchronizationContext posts (the sync worker's progress and
+            // completion) through one static control, bound to the process's first UI thread.
+            new WindowsFormsSynchronizationContext();
+            Control poster = new Control();
+            poster.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, poster);
+            FrmMain main = new FrmMain { CurrentUser = user ?? Tester };
+            if (before != null) before(main);
+            Application.Run(main);
+        });
+    }
+
+    static void Set(object o, string field, object value)
+    {
+        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+    }
+
+    /// <summary>Runs start (if any) and waits until the sync it led to has completed.</summary>
+    static void Synced(FrmMain m, Action start = null)
+    {
+        DateTime last = Ui.Field<DateTime>(m, "lastSyncTime");
+        if (start != null) start();
+        Ui.Until(() => Ui.Field<DateTime>(m, "lastSyncTime") != last);
+    }
+
+    static bool Busy(FrmMain m) { return Ui.Field<BackgroundWorker>(m, "backgroundWorker_DoFileSystemSyncJob").IsBusy; }
+    static void Tick(FrmMain m, string timer) { Ui.Call(Ui.Field<Timer>(m, timer), "OnTick", EventArgs.Empty); }
+    static void Item(FrmMain m, string name) { Ui.Field<ToolStripItem>(m, name).PerformClick(); }
+    static string Folders() { return new iFolder(Tester.access_token).GetSyncFolderList(); }
+    static string Named(string name) { return "\"folder_name\":\"" + name + "\""; }
+    static TaskForm Transfers(FrmMain m) { return Ui.Field<TaskForm>(Ui.Field<object>(Ui.Field<object>(m, "sc"), "TaskRunnerBoy"), "taskform"); }
+
+    static IEnumerable<string> Labels(LayeredSkin.Controls.LayeredListBox list)
+    {
+        return list.Items.SelectMany(r => (DuiBaseControl[])r.Controls.GetType().GetMethod("ToArray", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(r.Controls, null)).OfType<DuiLabel>().Select(l => l.Text);
+    }
+
+    static IEnumerable<Control> All(Control c) { return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))); }
+
+    // The UI thread alone leaves the network (a namespace without interfaces) and comes back.
+    static int home;
+    static void Online(bool up)
+    {
+        if (!up) home = open("/proc/thread-self/ns/net", 0);
+        Assert.Equal(0, up ? setns(home, 0x40000000) : unshare(0x40000000));
+        if (up) close(home);
+    }
+    [DllImport("libc")] static extern int open(string path, int flags);
+    [DllImport("libc")] static extern int close(int fd);
+    [DllImport("libc")] static extern int unshare(int flags);
+    [DllImport("libc")] static extern int setns(int fd, int type);
+
+    // J15: the toolbar button and the tray item sync a new local folder to the service.
+    [Fact]
+    public void Sync_TheButtonAndTheTrayItem_TakeNewFoldersToTheService()
+    {
+        string a = "J15a-" + Guid.NewGuid().ToString("N"), b = "J15b-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(a));
+        Run(Main(m =>
+        {
+            Synced(m, () => Item(m, "btn_Syncs"));
+            Assert.Contains(Named(a), Folders());
+            Directory.CreateDirectory(Path.Combine(root, b));
+            Synced(m, () => Ui.Menu(m, "btn_Sync"));
+            Assert.Contains(Named(b), Folders());
+            Assert.Contains("上次同步时间", m.FrmMainNotifyIcon.Text);
+        }));
+    }
+
+    // J15: timer_DoSync starts a sync on the saved interval or daily time, last run yesterday; manual never.
+    [Theory]
+    [InlineData(SyncMethod.BlockOfTime, true)]
+    [InlineData(SyncMethod.PointOfTime, true)]
+    [InlineData(SyncMethod.Immediately, false)]
+    public void Sync_TheSavedSchedule_StartsItByTheTimer(SyncMethod method, bool syncs)
+    {
+        if (DateTime.Now.Second > 55) Thread.Sleep(5000);
+        string name = "J15t-" + Guid.NewGuid().ToString("N");
+        Save(Ui.NewDir(name), method, 1, DateTime.Now);
+        bool started = false;
+        Run(Main(m =>
+        {
+            Func<bool> done = () => Ui.Field<DateTime>(m, "lastSyncTime").Date == DateTime.Today;
+            DateTime end = DateTime.Now.AddSeconds(2);
+            Ui.Until(() => (started = Busy(m) || done()) || DateTime.Now > end);
+            if (started) Ui.Until(done);
+        }), before: m => Set(m, "lastSyncTime", DateTime.Now.AddDays(-1)));
+        Assert.Equal(syncs, started);
+        Assert.Equal(syncs, Folders().Contains(Named(name)));
+    }
+
+    // J15: 取消同步 in the tray cancels the running transfer: the file stays local only.
+    [Fact]
+    public void Sync_CancelFromTheTray_StopsTheRunningUpload()
+    {
+        string name = "J15c-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(name)), big = Path.Combine(root, name, "big.bin");
+        using (FileStream f = File.Create(big)) f.SetLength(200 << 20);
+        Run(Main(m => Synced(m, () =>
+        {
+            Ui.Menu(m, "btn_Sync");
+            Ui.Until(() => Transfers(m).TaskDictionary.Count > 0);
+            Ui.Menu(m, "btn_SyncCancel");
+        })));
+        string id = new HsTagHelper(Path.Combine(root, name, "dir.hstag")).ReadFolderId();
+        Assert.DoesNotContain("big.bin", new iFile(Tester.access_token).GetFilesById(id));
+        Assert.True(File.Exists(big));
+        File.Delete(big);
+    }
+
+    // J16: local new folders whose names the service already has: the sync asks for another name
+    // (FrmNewObjName); declined, the folder takes "(副本)".
+    [Fact]
+    public void Sync_AFolderNameClash_AsksForANewName_OrTakesACopyName()
+    {
+        string asked = "J16a-" + Guid.NewGuid().ToString("N"), declined = "J16b-" + Guid.NewGuid().ToString("N");
+        string root = Save(Ui.NewDir(asked, declined));
+        iFolder cloud = new iFolder(Tester.access_token);
+        cloud.createFolder("0", asked);
+        cloud.createFolder("0", declined);
+        Action<FrmNewObjName> answer = f =>
+        {
+            if (f.Text.Contains(declined)) { Ui.Click(f, "btn_Cancel"); return; }
+            f.txtbx_Name.Text = asked + "x";
+            Ui.Click(f, "btn_OK");
+        };
+        Run(Main(m => Synced(m, () => Ui.Menu(m, "btn_Sync"))).On(answer).On(answer));
+        Assert.Equal(new[] { asked + "x", declined + "(副本)" }, Directory.GetDirectories(root).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Contains(Named(asked + "x"), Folders());
+        Assert.Contains(Named(declined + "(副本)"), Folders());
+    }
+
+    // J18, J19: a sync that uploads a file asks the service to mail about it; the tray opens the
+    // transfer window beside the main window with the file's row; closed, a double-click on the
+    // sync icon shows it again.
+    [Fact]
+    public void SyncWithAnUpload_MailsTheService_AndTheTrayShowsTheTransferWindow()
+    {
+        string name = "J18-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(name));
+        File.WriteAllText(Path.Combine(root, name, name + ".txt"), name);
+        Run(Main(m =>
+        {
+            Synced(m, () => Ui.Menu(m, "btn_Sync"));
+            Ui.Menu(m, "btn_showTranslist");
+            TaskForm form = Application.OpenForms.OfType<TaskForm>().Single(f => f.Visible);
+            Assert.Same(m, form.Owner);
+            Assert.Contains(name + ".txt", Labels(Ui.Field<LayeredSkin.Controls.LayeredListBox>(form, "listbox_finished")));
+            form.Close();
+            Assert.False(form.Visible || form.IsDisposed);
+            Ui.Call(Ui.Field<NotifyIcon>(m, "SyncNotifyIcon"), "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            Assert.True(form.Visible);
+        }));
+        string folder = new HsTagHelper(Path.Combine(root, name, "dir.hstag")).ReadFolderId();
+        string file = System.Text.RegularExpressions.Regex.Match(new iFile(Tester.access_token).GetFilesById(folder), "\"file_id\":\"([^\"]+)\"").Groups[1].Value;
+        Assert.Contains(File.ReadAllLines(Path.Combine(CloudServerFixture.StateDir, "mails.log")),
+            l => l.Contains("\"type\":\"\"") && l.Contains("\"file_id\":\"" + file + "\",\"folder_id\":\"" + folder + "\""));
+    }
+
+    // J20: the schedule chosen in the settings is saved and shown again (a zero interval is
+    // refused); 开机后自动启动 writes the startup shortcut and removes it.
+    [Fact]
+    public void Settings_TheScheduleIsSavedAndReadBack_AndStartWithTheSystemWritesTheShortcut()
+    {
+        Save(Ui.NewDir());
+        string cwd = Environment.CurrentDirectory, lnk = Path.Combine(Ui.NewDir(), "灵利云管家.lnk");
+        bool again = false, linked = false;
+        UserSetting first = null;
+        Func<FrmSetting, string, Control> c = (f, n) => Ui.Find<Control>(f, n);
+        Ui ui = Main(m =>
+        {
+            Ui.Menu(m, "btn_showSettings");
+            first = DB_Setting.GetUserSetting(Tester.user_id);
+            linked = File.Exists(lnk);
+            again = true;
+            Ui.Menu(m, "btn_showSettings");
+        })
+        .On<FrmSetting>(f =>
+        {
+            Assert.True(((RadioButton)c(f, "Rbtn_Imediately")).Checked);
+            ((RadioButton)c(f, "Rbtn_TimeSpan")).Checked = true;
+            Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_timeSpan").SkinTxt.Text = "0";
+            Ui.Click(f, "btn_Submit");
+        })
+        .OnMessage()
+        .On<FrmSetting>(f =>
+        {
+            Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_timeSpan").SkinTxt.Text = "7";
+            ((CheckBox)c(f, "chk_autologin")).Checked = true;
+            Ui.Click(f, "btn_Submit");
+        })
+        .On<FrmSetting>(f =>
+        {
+            Assert.True(((RadioButton)c(f, "Rbtn_TimeSpan")).Checked && ((CheckBox)c(f, "chk_autologin")).Checked);
+            Assert.Equal("7", Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_timeSpan").SkinTxt.Text);
+            ((RadioButton)c(f, "Rbtn_DateTime")).Checked = true;
+            Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_Time_Hour").SkinTxt.Text = "8";
+            Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_Time_Min").SkinTxt.Text = "45";
+            ((CheckBox)c(f, "chk_autologin")).Checked = false;
+            Ui.Click(f, "btn_Submit");
+        }, f => again);
+        Environment.CurrentDirectory = Path.GetDirectoryName(lnk);
+        try { Run(ui); }
+        finally { Environment.CurrentDirectory = cwd; }
+        Assert.Equal(new[] { "需要输入大于0的合法数字" }, ui.Messages);
+        Assert.True(linked);
+        Assert.False(File.Exists(lnk));
+        Assert.Equal(SyncMethod.BlockOfTime, first.userSync.Method);
+        Assert.Equal(TimeSpan.FromMinutes(7), first.userSync.TimeSpan);
+        UserSetting second = DB_Setting.GetUserSetting(Tester.user_id);
+        Assert.Equal(SyncMethod.PointOfTime, second.userSync.Method);
+        Assert.Equal("08:45", second.userSync.DateTime.ToString("HH:mm"));
+    }
+
+    // J20: 迁移 moves the sync folder with its files to an empty folder; one that is not empty is refused.
+    [Fact]
+    public void Settings_MovingTheSyncFolder_TakesItsFilesToAnEmptyFolder()
+    {
+        string root = Save(Ui.NewDir("Sub")), full = Ui.NewDir("x"), target = Ui.NewDir();
+        File.WriteAllText(Path.Combine(root, "Sub", "a.txt"), "a");
+        Func<Form, bool> browser = d => d.GetType().Name == "DialogForm";
+        Ui ui = Main(m =>
+        {
+            Ui.Menu(m, "btn_showSettings");
+            Assert.Equal(target, m.FileSystemListView_Main.CurrentFolderPath);
+        })
+        .On<FrmSetting>(f => Ui.Click(f, "btn_changeDir"))
+        .On<Form>(d => Ui.ChooseFolder(d, full), browser)
+        .OnMessage()
+        .On<FrmSetting>(f => Ui.Click(f, "btn_changeDir"))
+        .On<Form>(d => Ui.ChooseFolder(d, target), browser)
+        .On<FrmSetting>(f => Ui.Click(f, "btn_Submit"), f => Ui.Find<TextBox>(f, "txtbx_SyncPath").Text == target);
+        Run(ui);
+        Assert.Equal(new[] { "请将一个空目录设为同步目录" }, ui.Messages);
+        Assert.Equal("a", File.ReadAllText(Path.Combine(target, "Sub", "a.txt")));
+        Assert.Equal("0", new HsTagHelper(Path.Combine(target, "dir.hstag")).ReadFolderId());
+        Assert.False(Directory.Exists(root));
+        Assert.Equal(target, DB_Setting.GetUserSetting(Tester.user_id).path);
+    }
+}
