@@ -125,6 +125,9 @@ namespace ElveRen
             }
             else
             {
+                // Hidden first: Mono finalizes the tray icons again at exit, when X is gone.
+                FrmMainNotifyIcon.Visible = false;
+                SyncNotifyIcon.Visible = false;
                 this.Dispose();
             }
         }

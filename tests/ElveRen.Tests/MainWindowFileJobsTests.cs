@@ -49,9 +49,10 @@ public class MainWindowFileJobsTests
         });
     }
 
-    /// <summary>The main window of the tester, with root as the saved sync folder, while ui's steps play.</summary>
+    /// <summary>The main window of the tester, with root as the saved sync folder (tagged as the first run tags it), while ui's steps play.</summary>
     static void Run(Ui ui, string root, bool offline = false)
     {
+        new HsTagHelper(Path.Combine(root, "dir.hstag")).SetFolderId("0");
         Ui.Fresh(root);
         ui.Run(() => Application.Run(new FrmMain { CurrentUser = Tester }), offline);
     }

@@ -51,7 +51,7 @@ public class ProgramTests
         Assert.Null(login.CurrentUser);
     }
 
-    // J1: offline, only the password saved by "remember password" signs in.
+    // J1: the remembered user name is offered; offline, only the password saved with it signs in.
     [Fact]
     public void SignIn_Offline_AcceptsOnlyTheSavedPassword()
     {
@@ -62,7 +62,12 @@ public class ProgramTests
         FrmLogin login = null;
         DialogResult result = DialogResult.None;
         bool online = true;
-        Ui ui = new Ui().On<FrmLogin>(f => { online = ComputerManager.InternetConnected; Ui.SignIn(f, Name, "wrong"); }).OnMessage()
+        Ui ui = new Ui().On<FrmLogin>(f =>
+            {
+                online = ComputerManager.InternetConnected;
+                Assert.Contains(Name, Ui.Find<UserLoginInput>(f, "userLoginInput").UserNames.Cast<string>());
+                Ui.SignIn(f, Name, "wrong");
+            }).OnMessage()
             .On<FrmLogin>(f => Ui.SignIn(f, Name, Password));
         ui.Run(() => result = (login = new FrmLogin()).ShowDialog(), offline: true);
         Assert.False(online);

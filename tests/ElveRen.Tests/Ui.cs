@@ -82,13 +82,10 @@ class Ui
                     DateTime end = DateTime.Now.AddSeconds(40);
                     timer.Tick += (s, e) =>
                     {
-                        if (steps.Count > 0 && steps.Peek()()) steps.Dequeue();
-                        else if (DateTime.Now > end)
-                        {
-                            timer.Stop();
-                            error = error ?? new TimeoutException(steps.Count + " steps left");
-                            Application.Exit();
-                        }
+                        // Once failed or late, every tick exits again: nested loops each take one quit.
+                        if (error == null && DateTime.Now > end) error = new TimeoutException(steps.Count + " steps left");
+                        if (error != null) Application.Exit();
+                        else if (steps.Count > 0 && steps.Peek()()) steps.Dequeue();
                     };
                     timer.Start();
                     body();
@@ -180,11 +177,11 @@ class Ui
         }
     }
 
-    /// <summary>Mono's folder browser (a DialogForm): picks path in its tree and presses OK.</summary>
+    /// <summary>Mono's folder browser (a DialogForm): picks path as its tree would, and presses OK.</summary>
     public static void ChooseFolder(Form dialog, string path)
     {
         TreeView tree = All(dialog).OfType<TreeView>().Single();
-        tree.GetType().GetProperty("SelectedPath").SetValue(tree, path, null);
+        Field<FolderBrowserDialog>(tree, "parentDialog").SelectedPath = path;
         All(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
     }
 
