@@ -180,17 +180,7 @@ namespace BusinessLogic
                     FolderObject folder = returnobj as FolderObject;
                     if (CreateFolder(folder))
                     {
-                        DirectoryInfo[] list = new DirectoryInfo(subDirPath).GetDirectories();
-
-                        if (list.Count() > 0)
-                        {
-                            foreach (DirectoryInfo dir in list)
-                            {
-                                FolderObject obj = FolderInfos.ConstructFolderObj(Constant.setting.path + @"\", dir, true, false);
-                                obj.permission = folderObj.permission;
-                                CreateFolder(obj);
-                            }
-                        }
+                        // The retry has created the subfolders under the new name; subDirPath is gone.
                         return true;
                     }
                     else {

@@ -2838,14 +2838,16 @@ namespace ElveRen
         #endregion
 
         #region 帮助菜单
+        // Web pages open through explorer.exe, which hands them to the browser: Mono's
+        // Process.Start(url) does not start the desktop's URL handler.
         private void btn_GoBBS_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(appSetting.BBS);
+            System.Diagnostics.Process.Start("explorer.exe", appSetting.BBS);
         }
 
         private void btn_yijianfankui_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(appSetting.HomePage);
+            System.Diagnostics.Process.Start("explorer.exe", appSetting.HomePage);
         }
 
         private void btn_about_Click(object sender, EventArgs e)
@@ -2856,18 +2858,18 @@ namespace ElveRen
 
         private void btn_yingsizhengce_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(appSetting.YingSiZhenCe);
+            System.Diagnostics.Process.Start("explorer.exe", appSetting.YingSiZhenCe);
         }
 
         private void btn_shiyongtiaokuan_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(appSetting.FuWuTiaoKuan);
+            System.Diagnostics.Process.Start("explorer.exe", appSetting.FuWuTiaoKuan);
         }
         #endregion
 
         private void btn_OpenWebSite_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(appSetting.HomePage);
+            System.Diagnostics.Process.Start("explorer.exe", appSetting.HomePage);
         }
 
     }

@@ -28,8 +28,9 @@ namespace ElveRen
             {
             localsetting = DB_Setting.GetUserSetting(frmMain.CurrentUser.user_id);
             // This must run before the radio buttons are checked below, because
-            // Rbtn_CheckedChanged writes to setting.userSync when they change.
-            setting = localsetting;
+            // Rbtn_CheckedChanged writes to setting.userSync when they change. A copy of its own,
+            // so that a new path in setting differs from localsetting.path and the folder moves.
+            setting = DB_Setting.GetUserSetting(frmMain.CurrentUser.user_id);
             switch (localsetting.userSync.Method)
                 {
                 case SyncMethod.Immediately:

@@ -1,12 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BusinessDataWork.FileSystem;
 using BusinessEntity;
 using BusinessLogic;
 using BusinessLogic.Helper;
+using BusinessTask;
 using ElveRen;
 using ElveRen.FileSystemControls;
 using LayeredSkin.DirectUI;
@@ -30,6 +34,9 @@ public class MainWindowFileJobsTests
         while (!File.Exists(Path.Combine(dir.FullName, "ElveRen.sln"))) dir = dir.Parent;
         Environment.SetEnvironmentVariable("PATH", Path.Combine(dir.FullName, "stubs", "hosts") + ":" + Environment.GetEnvironmentVariable("PATH"));
         Environment.SetEnvironmentVariable("ELVEREN_HOST_LOG", HostLog);
+        // The program's BaseDirectory ends with '/' (FrmMain appends "Office/..."); xunit's domain's does not.
+        AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain, null);
+        setup.ApplicationBase = setup.ApplicationBase.TrimEnd('/') + "/";
         // Signed in as FrmLogin does it.
         int status;
         string token = CloudServerFixture.Token();
@@ -37,24 +44,35 @@ public class MainWindowFileJobsTests
         Tester.access_token = token;
     }
 
-    /// <summary>When the main window shows: its sync timers stop (only the job under test reaches the service), act runs, the program ends.</summary>
+    static Exception failed;
+
+    /// <summary>
+    /// When the main window shows: its connection check (which starts a sync) stops, act runs, the
+    /// program ends. Run throws what act threw (Mono drops exceptions of BeginInvoke).
+    /// </summary>
     static Ui Main(Action<FrmMain> act)
     {
         return new Ui().On<FrmMain>(m =>
         {
             Ui.Field<Timer>(m, "timer_CheckInternet").Stop();
-            Ui.Field<Timer>(m, "timer_DoSync").Stop();
-            act(m);
+            try { act(m); }
+            catch (Exception ex) { failed = ex; }
             Application.Exit();
         });
     }
 
-    /// <summary>The main window of the tester, with root as the saved sync folder (tagged as the first run tags it), while ui's steps play.</summary>
+    /// <summary>
+    /// The main window of the tester while ui's steps play. root is the saved sync folder (tagged as
+    /// the first run tags it), synced "immediately", i.e. by no timer, so only the job under test reaches the service.
+    /// </summary>
     static void Run(Ui ui, string root, bool offline = false)
     {
         new HsTagHelper(Path.Combine(root, "dir.hstag")).SetFolderId("0");
         Ui.Fresh(root);
-        ui.Run(() => Application.Run(new FrmMain { CurrentUser = Tester }), offline);
+        DB_Setting.SaveUserSetting(new UserSetting { user_id = Tester.user_id, path = root, userSync = { Method = SyncMethod.Immediately } });
+        failed = null;
+        try { ui.Run(() => Application.Run(new FrmMain { CurrentUser = Tester }), offline); }
+        finally { if (failed != null) ExceptionDispatchInfo.Capture(failed).Throw(); }
     }
 
     /// <summary>A top-level folder made on the service and locally, with its tag, as the online new folder makes it.</summary>
@@ -276,5 +294,137 @@ public class MainWindowFileJobsTests
         string here = Path.Combine(root, folder.folder_name);
         Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(here, "*.txt").Select(Path.GetFileName).OrderBy(s => s));
         Assert.False(File.Exists(Path.Combine(here, "big.bin")));
+    }
+
+    /// <summary>Files dropped on the list (the J10 way), waited for on the service and in the transfer engine; the list is rebuilt.</summary>
+    static void Uploaded(FrmMain m, FolderObject folder, params string[] files)
+    {
+        Drop(m, files);
+        TaskRunner transfers = Ui.Field<TaskRunner>(Ui.Field<object>(m, "sc"), "TaskRunnerBoy");
+        string[] hashes = files.Select(f => BitConverter.ToString(MD5.Create().ComputeHash(File.ReadAllBytes(f))).Replace("-", "").ToLower()).ToArray();
+        Ui.Until(() => hashes.All(ServerFiles(folder.folder_id).Contains) && transfers.ResidueTaskCount == 0);
+        Item(m, "BlankAreaMenuItem_Flesh");
+    }
+
+    // J11: the toolbar, the menu and the Delete key delete the checked rows here and on the service
+    // after OK; with nothing checked the toolbar warns.
+    [Fact]
+    public void Delete_FromTheToolbarTheMenuAndTheDeleteKey_HereAndOnTheService()
+    {
+        string root = Ui.NewDir(), src = Ui.NewDir();
+        FolderObject folder = Cloud(root, Unique("J11")), sub = Cloud(root, "Sub", folder.folder_id);
+        string[] files = { Path.Combine(src, "a.txt"), Path.Combine(src, "b.txt") };
+        foreach (string f in files) File.WriteAllText(f, f);
+        Ui ui = Main(m =>
+        {
+            Open(m, folder.folder_name);
+            Uploaded(m, folder, files);
+            Item(m, "btn_Delete");
+            Click(Row(m, "a.txt").Controls[5]);
+            Item(m, "btn_Delete");
+            Ui.Until(() => Rows(m).SequenceEqual(new[] { "Sub", "b.txt" }));
+            Click(Row(m, "Sub"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Delete");
+            Ui.Until(() => Rows(m).SequenceEqual(new[] { "b.txt" }));
+            Click(Row(m, "b.txt").Controls[5]);
+            Key(m, Keys.Delete);
+            Ui.Until(() => Rows(m).Length == 0);
+        }).OnMessage().OnMessage().OnMessage().OnMessage();
+        Run(ui, root);
+        Assert.Equal("删除前请选择对应的文件或文件夹！", ui.Messages[0]);
+        Assert.Equal(Enumerable.Repeat("将删除指定的内容，请确认该操作！", 3), ui.Messages.Skip(1));
+        Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(root, folder.folder_name)).Where(p => !p.EndsWith("dir.hstag")));
+        Assert.DoesNotContain("file_name", ServerFiles(folder.folder_id));
+        Assert.DoesNotContain("\"" + sub.folder_id + "\"", ServerFolders());
+    }
+
+    // J12: 重命名 renames a file, keeping its extension, and a folder; a file name that exists is
+    // refused with a warning.
+    [Fact]
+    public void Rename_AFileKeepingItsExtensionAndAFolder_ExistingNameRefused()
+    {
+        string root = Ui.NewDir(Path.Combine("A", "Sub")), a = Path.Combine(root, "A");
+        File.WriteAllText(Path.Combine(a, "a.txt"), "a");
+        File.WriteAllText(Path.Combine(a, "b.txt"), "b");
+        Ui ui = Main(m =>
+        {
+            Open(m, "A");
+            foreach (string row in new[] { "a.txt", "c.txt", "Sub" })
+            {
+                Click(Row(m, row), MouseButtons.Right);
+                Item(m, "FileMenuItem_Rename");
+            }
+        });
+        ui = Name(Name(ui, "c"), "b").OnMessage();
+        Name(ui, "Sub2");
+        Run(ui, root);
+        Assert.Equal(new[] { "已存在同样的文件名，请重新输入！" }, ui.Messages);
+        Assert.Equal(new[] { "Sub2", "b.txt", "c.txt" }, Directory.GetFileSystemEntries(a).Select(Path.GetFileName).Where(n => n != "dir.hstag").OrderBy(n => n, StringComparer.Ordinal));
+        Assert.Equal("a", File.ReadAllText(Path.Combine(a, "c.txt")));
+    }
+
+    // J13: 复制 then 粘贴 on blank space copies into the folder shown, 剪切 then 粘贴 on a folder moves
+    // into it; pasting into the folder it came from is refused.
+    [Fact]
+    public void CopyCutAndPaste_IntoTheFolderShownAndOntoAFolder_SameFolderRefused()
+    {
+        string root = Ui.NewDir(Path.Combine("A", "C"), "D"), a = Path.Combine(root, "A");
+        File.WriteAllText(Path.Combine(a, "a.txt"), "a");
+        File.WriteAllText(Path.Combine(a, "b.txt"), "b");
+        Ui ui = Main(m =>
+        {
+            FileSystemFileNavigation nav = Ui.Find<FileSystemFileNavigation>(m, "FileSystemNavigation_Main");
+            Open(m, "A");
+            Click(Row(m, "a.txt"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Copy");
+            Item(m, "BlankAreaMenuItem_Paste");
+            Ui.Click(nav, "btn_Home");
+            Open(m, "D");
+            Item(m, "BlankAreaMenuItem_Paste");
+            Assert.Equal(new[] { "a.txt" }, Rows(m));
+            Ui.Click(nav, "btn_Home");
+            Open(m, "A");
+            Click(Row(m, "b.txt"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Cut");
+            Click(Row(m, "C"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Paste");
+            Assert.Equal(new[] { "C", "a.txt" }, Rows(m));
+        }).OnMessage();
+        Run(ui, root);
+        Assert.Equal(new[] { "无法在相同文件夹内执行粘帖操作！" }, ui.Messages);
+        Assert.Equal("a", File.ReadAllText(Path.Combine(root, "D", "a.txt")));
+        Assert.True(File.Exists(Path.Combine(a, "a.txt")));
+        Assert.Equal("b", File.ReadAllText(Path.Combine(a, "C", "b.txt")));
+        Assert.False(File.Exists(Path.Combine(a, "b.txt")));
+    }
+
+    // J14: the version button of an uploaded file lists its versions on the service, newest first;
+    // for a file the service does not have it says so.
+    [Fact]
+    public void Versions_OfAnUploadedFileListTheServicesVersions_AFileNotUploadedSaysSo()
+    {
+        string root = Ui.NewDir(), src = Ui.NewDir(), v = Path.Combine(src, "v.txt");
+        FolderObject folder = Cloud(root, Unique("J14"));
+        string[] listed = null, versions = null;
+        Ui ui = Main(m =>
+        {
+            Open(m, folder.folder_name);
+            File.WriteAllText(v, "one");
+            Uploaded(m, folder, v);
+            string id = Regex.Match(ServerFiles(folder.folder_id), "\"file_id\":\"([^\"]+)\"").Groups[1].Value;
+            File.WriteAllText(v, "two!");
+            Uploaded(m, folder, v);
+            versions = Regex.Matches(new iFile(Tester.access_token).GetFileVersions(id), "\"version_id\":\"([^\"]+)\"").Cast<Match>().Select(x => x.Groups[1].Value).ToArray();
+            File.WriteAllText(Path.Combine(root, folder.folder_name, "new.txt"), "new");
+            Item(m, "BlankAreaMenuItem_Flesh");
+            Click(Row(m, "v.txt").Controls[3]);
+            FrmVersions shown = Application.OpenForms.OfType<FrmVersions>().Single();
+            listed = Ui.Field<ListView>(shown, "lv_Versions").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            Click(Row(m, "new.txt").Controls[3]);
+        }).OnMessage();
+        Run(ui, root);
+        Assert.Equal(2, versions.Length);
+        Assert.Equal(versions, listed);
+        Assert.Equal(new[] { "该文件尚未同步到云端\r\n请同步后再尝试显示版本信息..." }, ui.Messages);
     }
 }

@@ -56,7 +56,7 @@ public class MainWindowSyncAndSettingsTests
         });
     }
 
-    static void Run(Ui ui, User user = null, Action<FrmMain> before = null)
+    static void Run(Ui ui, Action<FrmMain> before = null)
     {
         ui.Run(() =>
         {
@@ -66,7 +66,7 @@ public class MainWindowSyncAndSettingsTests
             Control poster = new Control();
             poster.CreateControl();
             typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, poster);
-            FrmMain main = new FrmMain { CurrentUser = user ?? Tester };
+            FrmMain main = new FrmMain { CurrentUser = Tester };
             if (before != null) before(main);
             Application.Run(main);
         });
@@ -170,12 +170,12 @@ public class MainWindowSyncAndSettingsTests
     }
 
     // J16: local new folders whose names the service already has: the sync asks for another name
-    // (FrmNewObjName); declined, the folder takes "(副本)".
+    // (FrmNewObjName) and takes it with its subfolder; declined, the folder takes "(副本)".
     [Fact]
     public void Sync_AFolderNameClash_AsksForANewName_OrTakesACopyName()
     {
         string asked = "J16a-" + Guid.NewGuid().ToString("N"), declined = "J16b-" + Guid.NewGuid().ToString("N");
-        string root = Save(Ui.NewDir(asked, declined));
+        string root = Save(Ui.NewDir(Path.Combine(asked, "Sub"), declined));
         iFolder cloud = new iFolder(Tester.access_token);
         cloud.createFolder("0", asked);
         cloud.createFolder("0", declined);
@@ -187,7 +187,7 @@ public class MainWindowSyncAndSettingsTests
         };
         Run(Main(m => Synced(m, () => Ui.Menu(m, "btn_Sync"))).On(answer).On(answer));
         Assert.Equal(new[] { asked + "x", declined + "(副本)" }, Directory.GetDirectories(root).Select(Path.GetFileName).OrderBy(n => n));
-        Assert.Contains(Named(asked + "x"), Folders());
+        Assert.Contains("\"sync_path\":\"" + asked + "x/Sub\"", Folders());
         Assert.Contains(Named(declined + "(副本)"), Folders());
     }
 
@@ -296,5 +296,157 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal("0", new HsTagHelper(Path.Combine(target, "dir.hstag")).ReadFolderId());
         Assert.False(Directory.Exists(root));
         Assert.Equal(target, DB_Setting.GetUserSetting(Tester.user_id).path);
+    }
+
+    // J21: the profile shows the account and storage used; an empty name is refused; a new
+    // name, phone and avatar are saved on the service and shown in the main window.
+    [Fact]
+    public void Profile_ShowsTheAccount_AndSavesANewNamePhoneAndAvatar()
+    {
+        Save(Ui.NewDir());
+        string pic = Path.Combine(Ui.NewDir(), "me.png");
+        using (Bitmap b = new Bitmap(96, 96))
+        {
+            using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.FromArgb(10, 200, 30));
+            b.Save(pic, ImageFormat.Png);
+        }
+        Func<FrmUserInfo, string, CCWin.SkinControl.SkinTextBox> box = (f, n) => Ui.Find<CCWin.SkinControl.SkinTextBox>(f, n);
+        string[] shown = null;
+        int used = -1;
+        Ui ui = Main(m => m.Btn_AvatarPic.PerformClick(), exit: false)
+            .On<FrmUserInfo>(f =>
+            {
+                shown = new[] { "txtbx_Name", "txtbx_Email", "txtbx_Phone" }.Select(n => box(f, n).SkinTxt.Text).ToArray();
+                used = Ui.Find<ProgressBar>(f, "StorageProgressBar").Value;
+                box(f, "txtbx_Name").SkinTxt.Text = " ";
+                Ui.Click(f, "btn_Submit");
+            })
+            .OnMessage()
+            .On<FrmUserInfo>(f => Ui.Call(Ui.Find<PictureBox>(f, "Picturebx_Avatar"), "OnClick", EventArgs.Empty))
+            .On<Form>(d =>
+            {
+                All(d).OfType<ComboBox>().First(x => x.DropDownStyle == ComboBoxStyle.DropDown).Text = pic;
+                All(d).OfType<Button>().Single(x => x.Text == "Open").PerformClick();
+            }, d => d.Text == "请选择您喜欢的头像")
+            .On<FrmUserInfo>(f =>
+            {
+                box(f, "txtbx_Name").SkinTxt.Text = "New Name";
+                box(f, "txtbx_Phone").SkinTxt.Text = "13900000002";
+                Ui.Click(f, "btn_Submit");
+            }, f => Ui.Field<bool>(f, "avatar_changed"))
+            .On<FrmMain>(m =>
+            {
+                Assert.Equal("New Name", m.Text);
+                Assert.Equal(Color.FromArgb(10, 200, 30).ToArgb(), ((Bitmap)m.Btn_AvatarPic.Image).GetPixel(48, 48).ToArgb());
+                Application.Exit();
+            }, m => !Application.OpenForms.OfType<FrmUserInfo>().Any(f => f.Visible));
+        int status;
+        try
+        {
+            Run(ui);
+            User saved = UserInformation.GetUserInfo(Tester.access_token, out status);
+            Assert.Equal(new[] { "New Name", "13900000002" }, new[] { saved.real_name, saved.phone });
+        }
+        finally { UserInformation.SetUserInfo(Tester.real_name, Tester.phone, Tester.access_token); }
+        Assert.Equal(new[] { Tester.real_name, Tester.email, Tester.phone }, shown);
+        Assert.Equal((int)(double.Parse(UserInformation.GetUserSpaceInfo(Tester.access_token).percentage) * 100), used);
+        Assert.Equal(new[] { "姓名不能为空！" }, ui.Messages);
+    }
+
+    // J22, J15 on reconnect: online the watchdog checks the token and syncs; offline the avatar
+    // greys and sync and profile are refused with a message; back online the check syncs again.
+    [Fact]
+    public void Watchdog_OfflineGreysTheAvatar_AndTheReconnectSyncs()
+    {
+        string first = "J22a-" + Guid.NewGuid().ToString("N"), later = "J22b-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(first));
+        Ui ui = Main(m =>
+        {
+            Synced(m, () => Tick(m, "timer_CheckInternet"));
+            Assert.Equal("online", m.Btn_AvatarPic.Tag);
+            Assert.Contains(Named(first), Folders());
+            Online(false);
+            Tick(m, "timer_CheckInternet");
+            Assert.Equal("offline", m.Btn_AvatarPic.Tag);
+            Color grey = ((Bitmap)m.Btn_AvatarPic.Image).GetPixel(2, 2);
+            Assert.True(grey.R == grey.G && grey.G == grey.B);
+            Item(m, "btn_Syncs");
+        }, exit: false)
+            .OnMessage(DialogResult.Cancel)
+            .On<FrmMain>(m => m.Btn_AvatarPic.PerformClick())
+            .OnMessage(DialogResult.Cancel)
+            .On<FrmMain>(m =>
+            {
+                Directory.CreateDirectory(Path.Combine(root, later));
+                Online(true);
+                Synced(m, () => Tick(m, "timer_CheckInternet"));
+                Assert.Equal("online", m.Btn_AvatarPic.Tag);
+                Assert.Contains(Named(later), Folders());
+                Application.Exit();
+            });
+        Run(ui);
+        Assert.Equal(new[] { "因为网络故障不能进行同步，请稍后再试...", "离线状态下无法获取用户信息，请检查网络状态后重试。" }, ui.Messages);
+    }
+
+    // J22: a token the service no longer knows signs the user out to the sign-in window; signed
+    // in again, the main window carries on with the new token.
+    [Fact]
+    public void Watchdog_ATokenTheServiceNoLongerKnows_LeadsToSignIn()
+    {
+        Save(Ui.NewDir());
+        User stale = new User { user_id = Tester.user_id, user_name = Tester.user_name, real_name = Tester.real_name, access_token = Guid.NewGuid().ToString("N") };
+        FrmMain main = null;
+        bool out_ = false;
+        Run(Main(m =>
+        {
+            (main = m).CurrentUser = stale;
+            Tick(m, "timer_CheckInternet");
+        }, exit: false)
+            .On<FrmLogin>(f =>
+            {
+                out_ = !main.Visible && main.CurrentUser == null;
+                Ui.SignIn(f, Ui.Name, Ui.Password);
+            })
+            .On<FrmMain>(m =>
+            {
+                Assert.True(UserInformation.CheckUserToken(m.CurrentUser.access_token));
+                Application.Exit();
+            }, m => m.CurrentUser != null && m.CurrentUser != stale));
+        Assert.True(out_);
+    }
+
+    // J25: 进入Web版 and the help menu's 隐私政策 and 使用条款 open their pages in the browser
+    // (the host stand-in records them); 关于 shows the About box.
+    [Fact]
+    public void WebAndHelpLinks_OpenTheirPages_AndAboutShowsTheProgram()
+    {
+        Save(Ui.NewDir());
+        DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(typeof(Ui).Assembly.Location));
+        while (!File.Exists(Path.Combine(dir.FullName, "ElveRen.sln"))) dir = dir.Parent;
+        string path = Environment.GetEnvironmentVariable("PATH"), log = Environment.GetEnvironmentVariable("ELVEREN_HOST_LOG");
+        string mine = Path.Combine(Ui.NewDir(), "hosts.log");
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(dir.FullName, "stubs", "hosts") + ":" + path);
+        Environment.SetEnvironmentVariable("ELVEREN_HOST_LOG", mine);
+        string about = null;
+        try
+        {
+            Run(Main(m =>
+            {
+                foreach (string item in new[] { "btn_OpenWebSite", "btn_yingsizhengce", "btn_shiyongtiaokuan", "btn_about" })
+                    Item(m, item);
+            }).On<AboutBox>(a =>
+            {
+                about = a.Text;
+                Ui.Click(a, "btn_OK");
+            }));
+            Ui.Until(() => File.Exists(mine) && File.ReadAllLines(mine).Length == 3);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+            Environment.SetEnvironmentVariable("ELVEREN_HOST_LOG", log);
+        }
+        Assert.Equal(new[] { "http://127.0.0.1:8765/", "http://127.0.0.1:8765/privacy", "http://127.0.0.1:8765/terms" },
+            File.ReadAllLines(mine).Select(l => l.Split(' ').Last()).OrderBy(l => l));
+        Assert.Equal("关于 示例云盘", about);
     }
 }
