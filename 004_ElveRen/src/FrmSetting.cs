@@ -103,7 +103,8 @@ namespace ElveRen
                 MessageBox.Show(message);
                 return;
                 }
-            if (setting.path != localsetting.path && localsetting.path != null)
+            // No saved path (null or empty, as FrmMain reads it) is the first-run setup: nothing to move.
+            if (setting.path != localsetting.path && !string.IsNullOrEmpty(localsetting.path))
                 {
                 //切换目录             
                 this.Text = "正在移动文件...";

@@ -85,6 +85,7 @@ public class MainWindowSyncAndSettingsTests
         Ui.Until(() => Ui.Field<DateTime>(m, "lastSyncTime") != last);
     }
 
+    static string Unique(string job) { return job + "-" + Guid.NewGuid().ToString("N").Substring(0, 8); }
     static bool Busy(FrmMain m) { return Ui.Field<BackgroundWorker>(m, "backgroundWorker_DoFileSystemSyncJob").IsBusy; }
     static void Tick(FrmMain m, string timer) { Ui.Call(Ui.Field<Timer>(m, timer), "OnTick", EventArgs.Empty); }
     static void Item(FrmMain m, string name) { Ui.Field<ToolStripItem>(m, name).PerformClick(); }
@@ -117,7 +118,7 @@ public class MainWindowSyncAndSettingsTests
     [Fact]
     public void Sync_TheButtonAndTheTrayItem_TakeNewFoldersToTheService()
     {
-        string a = "J15a-" + Guid.NewGuid().ToString("N"), b = "J15b-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(a));
+        string a = Unique("J15a"), b = Unique("J15b"), root = Save(Ui.NewDir(a));
         Run(Main(m =>
         {
             Synced(m, () => Item(m, "btn_Syncs"));
@@ -137,7 +138,7 @@ public class MainWindowSyncAndSettingsTests
     public void Sync_TheSavedSchedule_StartsItByTheTimer(SyncMethod method, bool syncs)
     {
         if (DateTime.Now.Second > 55) Thread.Sleep(5000);
-        string name = "J15t-" + Guid.NewGuid().ToString("N");
+        string name = Unique("J15t");
         Save(Ui.NewDir(name), method, 1, DateTime.Now);
         bool started = false;
         Run(Main(m =>
@@ -155,7 +156,7 @@ public class MainWindowSyncAndSettingsTests
     [Fact]
     public void Sync_CancelFromTheTray_StopsTheRunningUpload()
     {
-        string name = "J15c-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(name)), big = Path.Combine(root, name, "big.bin");
+        string name = Unique("J15c"), root = Save(Ui.NewDir(name)), big = Path.Combine(root, name, "big.bin");
         using (FileStream f = File.Create(big)) f.SetLength(200 << 20);
         Run(Main(m => Synced(m, () =>
         {
@@ -166,7 +167,6 @@ public class MainWindowSyncAndSettingsTests
         string id = new HsTagHelper(Path.Combine(root, name, "dir.hstag")).ReadFolderId();
         Assert.DoesNotContain("big.bin", new iFile(Tester.access_token).GetFilesById(id));
         Assert.True(File.Exists(big));
-        File.Delete(big);
     }
 
     // J16: local new folders whose names the service already has: the sync asks for another name
@@ -174,7 +174,7 @@ public class MainWindowSyncAndSettingsTests
     [Fact]
     public void Sync_AFolderNameClash_AsksForANewName_OrTakesACopyName()
     {
-        string asked = "J16a-" + Guid.NewGuid().ToString("N"), declined = "J16b-" + Guid.NewGuid().ToString("N");
+        string asked = Unique("J16a"), declined = Unique("J16b");
         string root = Save(Ui.NewDir(Path.Combine(asked, "Sub"), declined));
         iFolder cloud = new iFolder(Tester.access_token);
         cloud.createFolder("0", asked);
@@ -197,7 +197,7 @@ public class MainWindowSyncAndSettingsTests
     [Fact]
     public void SyncWithAnUpload_MailsTheService_AndTheTrayShowsTheTransferWindow()
     {
-        string name = "J18-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(name));
+        string name = Unique("J18"), root = Save(Ui.NewDir(name));
         File.WriteAllText(Path.Combine(root, name, name + ".txt"), name);
         Run(Main(m =>
         {
@@ -358,7 +358,7 @@ public class MainWindowSyncAndSettingsTests
     [Fact]
     public void Watchdog_OfflineGreysTheAvatar_AndTheReconnectSyncs()
     {
-        string first = "J22a-" + Guid.NewGuid().ToString("N"), later = "J22b-" + Guid.NewGuid().ToString("N"), root = Save(Ui.NewDir(first));
+        string first = Unique("J22a"), later = Unique("J22b"), root = Save(Ui.NewDir(first));
         Ui ui = Main(m =>
         {
             Synced(m, () => Tick(m, "timer_CheckInternet"));
@@ -395,7 +395,7 @@ public class MainWindowSyncAndSettingsTests
         Save(Ui.NewDir());
         User stale = new User { user_id = Tester.user_id, user_name = Tester.user_name, real_name = Tester.real_name, access_token = Guid.NewGuid().ToString("N") };
         FrmMain main = null;
-        bool out_ = false;
+        bool signedOut = false;
         Run(Main(m =>
         {
             (main = m).CurrentUser = stale;
@@ -403,7 +403,7 @@ public class MainWindowSyncAndSettingsTests
         }, exit: false)
             .On<FrmLogin>(f =>
             {
-                out_ = !main.Visible && main.CurrentUser == null;
+                signedOut = !main.Visible && main.CurrentUser == null;
                 Ui.SignIn(f, Ui.Name, Ui.Password);
             })
             .On<FrmMain>(m =>
@@ -411,11 +411,11 @@ public class MainWindowSyncAndSettingsTests
                 Assert.True(UserInformation.CheckUserToken(m.CurrentUser.access_token));
                 Application.Exit();
             }, m => m.CurrentUser != null && m.CurrentUser != stale));
-        Assert.True(out_);
+        Assert.True(signedOut);
     }
 
     // J25: 进入Web版 and the help menu's 隐私政策 and 使用条款 open their pages in the browser
-    // (the host stand-in records them); 关于 shows the About box.
+    // (through explorer.exe, whose stand-in records them); 关于 shows the About box.
     [Fact]
     public void WebAndHelpLinks_OpenTheirPages_AndAboutShowsTheProgram()
     {
@@ -445,8 +445,7 @@ public class MainWindowSyncAndSettingsTests
             Environment.SetEnvironmentVariable("PATH", path);
             Environment.SetEnvironmentVariable("ELVEREN_HOST_LOG", log);
         }
-        Assert.Equal(new[] { "http://127.0.0.1:8765/", "http://127.0.0.1:8765/privacy", "http://127.0.0.1:8765/terms" },
-            File.ReadAllLines(mine).Select(l => l.Split(' ').Last()).OrderBy(l => l));
+        Assert.Equal(new[] { "", "privacy", "terms" }.Select(page => "explorer.exe http://127.0.0.1:8765/" + page), File.ReadAllLines(mine).OrderBy(l => l));
         Assert.Equal("关于 示例云盘", about);
     }
 }
