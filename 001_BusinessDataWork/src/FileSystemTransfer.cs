@@ -645,7 +645,7 @@ namespace BusinessDataWork
                 blockSize = blockSize * 1024;
 
                 /**2. 获取当前临时文件夹，在当前文件夹下创建一个UploadFileTemp临时文件夹作为文件块存储的文件夹*/
-                string TMP = System.Environment.GetEnvironmentVariable("TEMP") ?? Path.GetTempPath();
+                string TMP = System.Environment.GetEnvironmentVariable("TEMP");
 
                 DirectoryInfo tempFolder = new DirectoryInfo(TMP);
 

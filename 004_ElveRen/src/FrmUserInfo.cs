@@ -72,8 +72,8 @@ namespace ElveRen
             double percent = 0;
             if (double.TryParse(spaceInfo.percentage,out percent))
             {
-                // Maximum is 10000 and FormatString is {0:0.00%}, so the value is a fraction
-                // scaled by 100; a percentage of "0.3712" gives 3712, shown as 37.12%.
+                // Maximum is 10000 and FormatString is {0:0.00%}: the service sends the percentage,
+                // so "37.12" gives 3712, shown as 37.12%.
                 StorageProgressBar.Value = (int)(percent * 100);
             }
    
