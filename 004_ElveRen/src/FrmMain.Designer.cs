@@ -126,6 +126,9 @@ namespace ElveRen
             this.FileSystemListView_Main.BlankArea_MouseClick += new QuaneTix.FileSystemControls.FileSystemFileListView.BlankArea_MouseClickEventHandler(this.FileSystemListView_Main_BlankArea_MouseClick);
             this.FileSystemListView_Main.DragDrop += new System.Windows.Forms.DragEventHandler(this.FileSystemListView_Main_DragDrop);
             this.FileSystemListView_Main.DragEnter += new System.Windows.Forms.DragEventHandler(this.FileSystemListView_Main_DragEnter);
+            // The inner list box fills the list view and takes the drops itself.
+            this.FileSystemListView_Main.ListBox.DragDrop += new System.Windows.Forms.DragEventHandler(this.FileSystemListView_Main_DragDrop);
+            this.FileSystemListView_Main.ListBox.DragEnter += new System.Windows.Forms.DragEventHandler(this.FileSystemListView_Main_DragEnter);
             // 
             // FileSystemNavigation_Main
             // 

@@ -105,7 +105,7 @@ public class MainWindowFileJobsTests
     static void Key(FrmMain m, Keys keys) { Ui.Call(m, "OnKeyDown", new KeyEventArgs(keys)); }
     static void Drop(FrmMain m, params string[] files)
     {
-        Ui.Call(m.FileSystemListView_Main, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        Ui.Call(m.FileSystemListView_Main.ListBox, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
     }
 
     /// <summary>The texts of the items a context menu shows, and the menu closed.</summary>
@@ -278,7 +278,7 @@ public class MainWindowFileJobsTests
         {
             Open(m, folder.folder_name);
             Item(m, "btn_Upload");
-            Ui.Call(m.FileSystemListView_Main, "OnDragEnter", enter);
+            Ui.Call(m.FileSystemListView_Main.ListBox, "OnDragEnter", enter);
             Drop(m, b);
             Ui.Until(() => ServerFiles(folder.folder_id).Contains("\"b.txt\"") && ServerFiles(folder.folder_id).Contains("\"a.txt\""));
         });
