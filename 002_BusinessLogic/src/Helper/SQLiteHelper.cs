@@ -58,20 +58,31 @@ namespace BusinessLogic.Helper
             return table.CreateDataReader();
         }
 
+        private static readonly HashSet<string> Created = new HashSet<string>();
+
         private static SQLiteConnection Open(string connStr)
         {
             string file = new SQLiteConnectionStringBuilder(connStr).DataSource;
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            SQLiteConnection conn = new SQLiteConnection(connStr);
-            conn.Open();
-            string create;
-            if (Tables.TryGetValue(Path.GetFileNameWithoutExtension(file), out create))
+            lock (Created)
             {
-                using (SQLiteCommand cmd = new SQLiteCommand(create, conn))
+                // Folder, file and tables once per database file, not on every query.
+                if (Created.Add(file))
                 {
-                    cmd.ExecuteNonQuery();
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    string create;
+                    if (Tables.TryGetValue(Path.GetFileNameWithoutExtension(file), out create))
+                    {
+                        using (SQLiteConnection init = new SQLiteConnection(connStr))
+                        using (SQLiteCommand cmd = new SQLiteCommand(create, init))
+                        {
+                            init.Open();
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
                 }
             }
+            SQLiteConnection conn = new SQLiteConnection(connStr);
+            conn.Open();
             return conn;
         }
     }
