@@ -178,7 +178,8 @@ namespace BusinessLogic
                 {
                     object returnobj = callback.Invoke(folderObj,ex,content);
                     FolderObject folder = returnobj as FolderObject;
-                    if (CreateFolder(folder))
+                    // null: the callback gave up on this folder; the sync goes on with the others.
+                    if (folder != null && CreateFolder(folder))
                     {
                         // The retry has created the subfolders under the new name; subDirPath is gone.
                         return true;
@@ -452,7 +453,8 @@ namespace BusinessLogic
             {
                 string old_path_Relative = FolderInfos.GetFolderPathById(folder.folder_id, this.path, true);
                 string old_path = this.path + old_path_Relative;                
-                string new_path = Path.Combine(this.path, folder.sync_path);
+                // Only the name changes, in the folder's own parent; a move that follows puts it under its new parent.
+                string new_path = Path.Combine(Path.GetDirectoryName(old_path), folder.folder_name);
 
                 //任性的移动到Temp下面,避免不同文件夹的相同名字，移动时出现的异常，不过NTFS模式下，路径过长会产生异常
                 string temp_path = Path.Combine(this.path, Guid.NewGuid().ToString("N"));

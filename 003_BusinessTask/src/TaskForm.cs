@@ -1442,7 +1442,7 @@ namespace BusinessTask
             // 
             // listbox_finished
             // 
-            this.listbox_finished.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.listbox_finished.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listbox_finished.AutoFocus = false;
             this.listbox_finished.BackColor = System.Drawing.Color.Transparent;
             this.listbox_finished.Borders.BottomColor = System.Drawing.Color.Empty;
@@ -1490,7 +1490,7 @@ namespace BusinessTask
             // 
             // listbox_download
             // 
-            this.listbox_download.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.listbox_download.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listbox_download.AutoFocus = false;
             this.listbox_download.BackColor = System.Drawing.Color.Transparent;
             this.listbox_download.Borders.BottomColor = System.Drawing.Color.Empty;
@@ -1539,7 +1539,7 @@ namespace BusinessTask
             // 
             // listbox_upload
             // 
-            this.listbox_upload.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.listbox_upload.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listbox_upload.AutoFocus = false;
             this.listbox_upload.BackColor = System.Drawing.Color.Transparent;
             this.listbox_upload.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;

@@ -276,6 +276,7 @@ namespace ElveRen
             if (DialogResult.OK == frmSetting.ShowDialog(this))
             {
                 // 重新设置监听文件夹
+                fileSystemWatcher.Path = CurrentSettings.path;
                 sc = new SyncController(CurrentUser.user_id, CurrentSettings.path, CurrentUser.access_token, backgroundWorker_DoFileSystemSyncJob, ExceptionCallBackMethods, CaculateTaskCount, MakeNotice);
                 FileSystemListView_Main.RootPath = CurrentSettings.path;
                 FileSystemNavigation_Main_BackRootPath(sender, e);
@@ -714,8 +715,8 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = "." + strarry[1];
-                    if (!nameext.Equals(ext))
+                    string nameext = Path.GetExtension(filename);
+                    if (!nameext.Equals(ext, StringComparison.OrdinalIgnoreCase))
                     {
                         filename = filename + ext;
                     }
@@ -766,8 +767,8 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = "." + strarry[1];
-                    if (!nameext.Equals(ext))
+                    string nameext = Path.GetExtension(filename);
+                    if (!nameext.Equals(ext, StringComparison.OrdinalIgnoreCase))
                     {
                         filename = filename + ext;
                     }
@@ -816,8 +817,8 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = "." + strarry[1];
-                    if (!nameext.Equals(ext))
+                    string nameext = Path.GetExtension(filename);
+                    if (!nameext.Equals(ext, StringComparison.OrdinalIgnoreCase))
                     {
                         filename = filename + ext;
                     }
@@ -869,8 +870,8 @@ namespace ElveRen
                 string[] strarry = filename.Split('.');
                 if (strarry.Length >= 2)
                 {
-                    string nameext = "." + strarry[1];
-                    if (!nameext.Equals(ext))
+                    string nameext = Path.GetExtension(filename);
+                    if (!nameext.Equals(ext, StringComparison.OrdinalIgnoreCase))
                     {
                         filename = filename + ext;
                     }
@@ -1061,6 +1062,12 @@ namespace ElveRen
                     FrmMainNotifyIcon.Visible = true;
                     SyncNotifyIcon.Visible = true;
                     hotKey_ShowMain.Enabled = true;
+                    // FrmSetting has set CurrentSettings: watch and sync it as the other branch does.
+                    fileSystemWatcher.Path = CurrentSettings.path;
+                    timer_DoSync.Enabled = true;
+                    timer_CheckInternet.Enabled = true;
+                    fileSystemWatcher.EnableRaisingEvents = true;
+                    fileSystemWatcher.NotifyFilter = NotifyFilters.FileName;
                 }
             }
             else
@@ -1268,10 +1275,10 @@ namespace ElveRen
             catch (Exception error)
             {
                 Exception ex = new Exception("DoFileSystemSyncJob_DoWork 出现异常:", error);
-                // Errors are logged and swallowed, so RunWorkerCompleted always sees a normal
-                // finish (e.Cancelled is true only if the worker reports it).
+                // Errors are logged and swallowed; a cancel asked for during the sync is reported as one.
                 LogHelper.WriteLog(typeof(SyncController), error);//记录异常信息
             }
+            e.Cancel = backgroundWorker_DoFileSystemSyncJob.CancellationPending;
         }
 
         /// <summary>
@@ -1294,7 +1301,7 @@ namespace ElveRen
         {
             try
             {
-                object outcome = e.Result;
+                // e.Result is not read: it throws for a cancelled run.
                 // lastSyncTime is stamped before isOnSync is cleared, because the setter builds
                 // the idle tooltip from lastSyncTime.
                 this.lastSyncTime = System.DateTime.Now;
@@ -1428,6 +1435,7 @@ namespace ElveRen
                                 formResult = true;
                             }
                         });
+                    formResult = false;
                     this.Invoke(methodReName);
                     if (formResult == true)
                     {
@@ -1445,7 +1453,7 @@ namespace ElveRen
                         if (folder.folder_name.EndsWith(")") && folder.folder_name.Contains('('))
                         {
                             int index = folder.folder_name.IndexOf("(");
-                            string num = folder.folder_name.Substring(index, folder.folder_name.Length - 1 - index);
+                            string num = folder.folder_name.Substring(index + 1, folder.folder_name.Length - 2 - index);
                             int num_res = 0;
                             if (int.TryParse(num, out num_res))
                             {
@@ -1688,6 +1696,8 @@ namespace ElveRen
             {
                 FileSystemListView_Main.tFiles.Clear();
                 FileSystemListView_Main.tFolders.Clear();
+                // The reloaded rows are unchecked, so the next Ctrl+A checks them all.
+                isSelectedAll = false;
                 // The root is compared case-insensitively after trimming. "D:\Sync" and "d:\sync "
                 // count as the same folder.
                 if (directory.FullName.Trim().ToUpper() != CurrentSettings.path.Trim().ToUpper())
@@ -2168,9 +2178,8 @@ namespace ElveRen
                 }
                 else
                 {
-                    // A folder cannot be pasted into itself or any folder below it. This is a
-                    // plain substring test on the full paths.
-                    if (thisfolderpath.Contains(f.FullName))
+                    // A folder cannot be pasted into itself or any folder below it.
+                    if (FrmSetting.isSonFolder(f.FullName, thisfolderpath))
                     {//要粘贴的文件夹在复制的内部中
                         CustomMessageBox cb = new CustomMessageBox();
                         cb.Title = "警告";
@@ -2199,7 +2208,7 @@ namespace ElveRen
                                 }
                                 else
                                 {
-                                    if (!thisfolderpath.Contains(f.FullName))
+                                    if (!FrmSetting.isSonFolder(f.FullName, thisfolderpath))
                                     {
                                         DirectoryHelper.MoveDirectory(f.FullName, destName);
                                     }
@@ -2556,7 +2565,7 @@ namespace ElveRen
                 }
                 else
                 {
-                    if (currentpath.Contains(f.FullName))
+                    if (FrmSetting.isSonFolder(f.FullName, currentpath))
                     {//要粘贴的文件夹在复制的内部中
                         CustomMessageBox cb = new CustomMessageBox();
                         cb.Title = "警告";
@@ -2583,7 +2592,7 @@ namespace ElveRen
                                 }
                                 else
                                 {
-                                    if (!currentpath.Contains(f.FullName))
+                                    if (!FrmSetting.isSonFolder(f.FullName, currentpath))
                                     {
                                         DirectoryHelper.MoveDirectory(f.FullName, destName);
                                     }

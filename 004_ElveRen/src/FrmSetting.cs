@@ -38,7 +38,7 @@ namespace ElveRen
                     break;
                 case SyncMethod.BlockOfTime:
                     // Rbtn_TimeSpan is already checked by the designer, so this assignment raises
-                    // no CheckedChanged and Rbtn_CheckedChanged does not run for it.
+                    // no CheckedChanged: the call below sets the fields for it.
                     Rbtn_TimeSpan.Checked = true;
                     break;
                 case SyncMethod.PointOfTime:
@@ -47,6 +47,7 @@ namespace ElveRen
                 default:
                     break;
                 }
+            Rbtn_CheckedChanged(this, EventArgs.Empty);
             // TotalMinutes is a double. A stored span of 5 minutes shows "5", while 90 seconds
             // shows "1.5", which ValicateValue rejects.
             txtbx_timeSpan.SkinTxt.Text = localsetting.userSync.TimeSpan.TotalMinutes.ToString();
@@ -341,8 +342,8 @@ namespace ElveRen
                             return;
                             }
                         }
-                    // localsetting.path must be non-null here. With current path D:\Sync\A, target
-                    // D:\Sync is rejected, while D:\Other is accepted.
+                    // localsetting.path must be non-null here. With current path D:\Sync, target
+                    // D:\Sync\A is rejected, while D:\Other is accepted.
                     if (isSonFolder(localsetting.path, folderBrowserDialog.SelectedPath))
                         {
                         MessageBox.Show("请迁移到一个非子目录的空目录");
@@ -477,15 +478,13 @@ namespace ElveRen
         /// <param name="path"></param>
         /// <param name="path2"></param>
         /// <returns></returns>
-        private static bool isSonFolder(string path, string path2)
+        internal static bool isSonFolder(string path, string path2)
             {
-            // Contains is an ordinal, case-sensitive substring match. So D:\sync does not match
-            // D:\Sync, and D:\Sync2\A counts as containing D:\Sync.
-            if (path.Contains(path2))
-                {
-                return true;
-                }
-            return false;
+            // path2 is path itself or lies below it, on a separator boundary: D:\Sync2\A does not
+            // lie in D:\Sync. The comparison is ordinal and case-sensitive.
+            string parent = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar);
+            string son = Path.GetFullPath(path2).TrimEnd(Path.DirectorySeparatorChar);
+            return son == parent || son.StartsWith(parent + Path.DirectorySeparatorChar, StringComparison.Ordinal);
             }
         }
     }

@@ -70,7 +70,6 @@ namespace ElveRen
             this.txtbx_Name.MouseBack = null;
             this.txtbx_Name.MouseState = CCWin.SkinClass.ControlState.Normal;
             this.txtbx_Name.Name = "txtbx_Name";
-            this.txtbx_Name.Enabled = false;
             this.txtbx_Name.NormlBack = null;
             this.txtbx_Name.Padding = new System.Windows.Forms.Padding(5);
             this.txtbx_Name.Size = new System.Drawing.Size(185, 28);
@@ -129,7 +128,6 @@ namespace ElveRen
             this.txtbx_Phone.SkinTxt.WaterColor = System.Drawing.Color.FromArgb(127, 127, 127);
             this.txtbx_Phone.SkinTxt.WaterText = "";
             this.txtbx_Phone.TabIndex = 1;
-            this.txtbx_Phone.Enabled = false;
             // 
             // skinLabel3
             // 

@@ -75,6 +75,7 @@ public class SyncTests
         Env.Write(Path.Combine(one, "A", "a.txt"), "aaa");
         Env.Write(Path.Combine(one, "A", "B", "b.txt"), "bbb");
         Env.Write(Path.Combine(one, "D", "d.txt"), "ddd");
+        Env.Write(Path.Combine(one, "D", "S", "Deep", "e.txt"), "eee");
         Directory.CreateDirectory(Path.Combine(one, "C"));
         Both();
 
@@ -82,11 +83,15 @@ public class SyncTests
         File.Move(Path.Combine(one, "A", "a.txt"), Path.Combine(one, "A", "a1.txt"));
         Directory.Move(Path.Combine(one, "C"), Path.Combine(one, "A", "C"));
         File.Move(Path.Combine(one, "D", "d.txt"), Path.Combine(one, "A", "d.txt"));
+        // a folder moved and its child renamed in the same sync
+        Directory.Move(Path.Combine(one, "D", "S"), Path.Combine(one, "A", "S"));
+        Directory.Move(Path.Combine(one, "A", "S", "Deep"), Path.Combine(one, "A", "S", "Deeper"));
         Both();
         Assert.Contains("/A/B2/b.txt=bbb", Tree(two));
         Assert.Contains("/A/C/", Tree(two));
         Assert.Contains("/A/a1.txt=aaa", Tree(two));
         Assert.Contains("/A/d.txt=ddd", Tree(two));
+        Assert.Contains("/A/S/Deeper/e.txt=eee", Tree(two));
     }
 
     [Fact]
@@ -108,19 +113,25 @@ public class SyncTests
 
     /// <summary>
     /// A local folder whose name is taken on the cloud goes to the clash callback (J16); what it
-    /// returns, here FrmMain's "(副本)" rename, is created instead.
+    /// returns, here FrmMain's "(副本)" rename, is created instead. A null answer gives that folder
+    /// up, and the next clash is still asked.
     /// </summary>
     [Fact]
     public void AFolderNameTakenOnTheCloudIsCreatedUnderTheCallbacksName()
     {
         Directory.CreateDirectory(Path.Combine(two, "A"));
+        Directory.CreateDirectory(Path.Combine(two, "B"));
         Sync(two, userTwo);
         Env.Write(Path.Combine(one, "A", "S", "a.txt"), "aaa");
+        Directory.CreateDirectory(Path.Combine(one, "B"));
         string message = null;
+        List<string> asked = new List<string>();
         Sync(one, userOne, (obj, ex, content) =>
         {
             FolderObject folder = (FolderObject)obj;
             message = content;
+            asked.Add(folder.folder_name);
+            if (asked.Count == 1) return null;
             string renamed = Path.Combine(one, folder.folder_name + "(副本)");
             Directory.Move(Path.Combine(one, folder.folder_name), renamed);
             folder.sync_path = renamed;
@@ -128,7 +139,9 @@ public class SyncTests
             return folder;
         });
         Assert.Contains("Folder already exists", message);
+        Assert.Equal(new[] { "A", "B" }, asked.OrderBy(n => n));
         Sync(two, userTwo);
-        Assert.Equal(new[] { "/A(副本)/", "/A(副本)/S/", "/A(副本)/S/a.txt=aaa", "/A/" }, Tree(two));
+        Assert.Equal(new[] { "/A/", "/B/", "/" + asked[1] + "(副本)/" }.OrderBy(p => p, StringComparer.Ordinal), Tree(two).Where(p => !p.StartsWith("/A(副本)/S")));
+        Assert.Equal(asked[1] == "A", Tree(two).Contains("/A(副本)/S/a.txt=aaa"));
     }
 }

@@ -203,10 +203,19 @@ public class TaskRunnerTests : IDisposable
         FileObject a = Upload("a.bin", 16 << 20), b = Upload("b.bin", 1 << 10);
         done.Clear();
         Task ta = DownloadTask(a, "a2.bin"), tb = DownloadTask(b, "b2.bin");
-        Assert.True(runner.AddTask(ta));
-        ClickCancel(List("listbox_download"), List("listbox_download").Items.Single(), 5);
-        Assert.True(runner.AddTask(tb));
-        Settle(4);
+        using (Form owner = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(900, 40), Size = new Size(300, 300) })
+        {
+            // a row added while the window is shown: its button lies on the page
+            owner.Show();
+            runner.ShowDialog(owner);
+            Until(() => form.Visible);
+            Assert.True(runner.AddTask(ta));
+            DuiBaseControl row = List("listbox_download").Items.Single();
+            Assert.InRange(row.Left + row.Controls[5].Left + row.Controls[5].Width, 1, ((TabPage)Get(form, "download_page")).ClientSize.Width);
+            ClickCancel(List("listbox_download"), row, 5);
+            Assert.True(runner.AddTask(tb));
+            Settle(4);
+        }
 
         Assert.False(File.Exists(ta.Path));
         Assert.Equal(new[] { tb.File }, done);

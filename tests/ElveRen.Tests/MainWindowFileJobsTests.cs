@@ -173,6 +173,10 @@ public class MainWindowFileJobsTests
             Assert.Empty(list.SelectedFiles);
             Key(m, Keys.Control | Keys.A);
             Assert.Equal(new[] { "B", "f.txt" }, list.SelectedFolders.Select(d => d.Name).Concat(list.SelectedFiles.Select(f => f.Name)));
+            Ui.Click(Ui.Find<FileSystemFileNavigation>(m, "FileSystemNavigation_Main"), "btn_Home");
+            Open(m, "A");
+            Key(m, Keys.Control | Keys.A);
+            Assert.Equal(2, list.SelectedFolders.Count + list.SelectedFiles.Count);
             Key(m, Keys.Control | Keys.A);
             Assert.Empty(list.SelectedFolders.Concat<FileSystemInfo>(list.SelectedFiles));
 
@@ -251,9 +255,9 @@ public class MainWindowFileJobsTests
             foreach (string item in items) Item(m, item);
             File.WriteAllText(Path.Combine(a, "plan.txt"), "mine");
             Item(m, "btn_New_Office_TXT");
-            Assert.Equal(new[] { "plan.docx", "plan.pptx", "plan.txt", "plan.xlsx" }, Rows(m).OrderBy(s => s));
+            Assert.Equal(new[] { "plan.docx", "plan.pptx", "plan.txt", "plan.v2.XLSX" }, Rows(m).OrderBy(s => s));
         });
-        ui = Name(Name(Name(Name(ui, "plan"), "plan.xlsx"), "plan"), "plan");
+        ui = Name(Name(Name(Name(ui, "plan"), "plan.v2.XLSX"), "plan"), "plan");
         Name(ui, "plan").OnMessage(DialogResult.Cancel);
         Run(ui, root);
         Assert.Equal(new[] { "已经存在该文件，是否覆盖" }, ui.Messages);
@@ -364,11 +368,11 @@ public class MainWindowFileJobsTests
     }
 
     // J13: 复制 then 粘贴 on blank space copies into the folder shown, 剪切 then 粘贴 on a folder moves
-    // into it; pasting into the folder it came from is refused.
+    // into it, a folder onto a sibling whose name starts with its own; pasting into the folder it came from is refused.
     [Fact]
     public void CopyCutAndPaste_IntoTheFolderShownAndOntoAFolder_SameFolderRefused()
     {
-        string root = Ui.NewDir(Path.Combine("A", "C"), "D"), a = Path.Combine(root, "A");
+        string root = Ui.NewDir(Path.Combine("A", "C"), "D", "DB"), a = Path.Combine(root, "A");
         File.WriteAllText(Path.Combine(a, "a.txt"), "a");
         File.WriteAllText(Path.Combine(a, "b.txt"), "b");
         Ui ui = Main(m =>
@@ -389,10 +393,16 @@ public class MainWindowFileJobsTests
             Click(Row(m, "C"), MouseButtons.Right);
             Item(m, "FileMenuItem_Paste");
             Assert.Equal(new[] { "C", "a.txt" }, Rows(m));
+            Ui.Click(nav, "btn_Home");
+            Click(Row(m, "D"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Copy");
+            Click(Row(m, "DB"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Paste");
         }).OnMessage();
         Run(ui, root);
         Assert.Equal(new[] { "无法在相同文件夹内执行粘帖操作！" }, ui.Messages);
         Assert.Equal("a", File.ReadAllText(Path.Combine(root, "D", "a.txt")));
+        Assert.Equal("a", File.ReadAllText(Path.Combine(root, "DB", "D", "a.txt")));
         Assert.True(File.Exists(Path.Combine(a, "a.txt")));
         Assert.Equal("b", File.ReadAllText(Path.Combine(a, "C", "b.txt")));
         Assert.False(File.Exists(Path.Combine(a, "b.txt")));

@@ -152,41 +152,53 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal(syncs, Folders().Contains(Named(name)));
     }
 
-    // J15: 取消同步 in the tray cancels the running transfer: the file stays local only.
+    // J15: 取消同步 in the tray cancels the running transfer: the file stays local only, and the tray says so.
     [Fact]
     public void Sync_CancelFromTheTray_StopsTheRunningUpload()
     {
         string name = Unique("J15c"), root = Save(Ui.NewDir(name)), big = Path.Combine(root, name, "big.bin");
         using (FileStream f = File.Create(big)) f.SetLength(200 << 20);
-        Run(Main(m => Synced(m, () =>
+        Run(Main(m =>
         {
-            Ui.Menu(m, "btn_Sync");
-            Ui.Until(() => Transfers(m).TaskDictionary.Count > 0);
-            Ui.Menu(m, "btn_SyncCancel");
-        })));
+            Synced(m, () =>
+            {
+                Ui.Menu(m, "btn_Sync");
+                Ui.Until(() => Transfers(m).TaskDictionary.Count > 0);
+                Ui.Menu(m, "btn_SyncCancel");
+            });
+            Assert.Contains("同步失败,已取消", Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "BalloonWindow").Select(f => Ui.Field<string>(f, "text")));
+        }));
         string id = new HsTagHelper(Path.Combine(root, name, "dir.hstag")).ReadFolderId();
         Assert.DoesNotContain("big.bin", new iFile(Tester.access_token).GetFilesById(id));
         Assert.True(File.Exists(big));
     }
 
     // J16: local new folders whose names the service already has: the sync asks for another name
-    // (FrmNewObjName) and takes it with its subfolder; declined, the folder takes "(副本)".
+    // (FrmNewObjName) and takes it with its subfolder; declined, the folder takes "(副本)", or
+    // "(n-1)" for a name ending in "(n)"; a name taken here gives the folder up for that sync.
     [Fact]
     public void Sync_AFolderNameClash_AsksForANewName_OrTakesACopyName()
     {
-        string asked = Unique("J16a"), declined = Unique("J16b");
+        string asked = Unique("J16a"), declined = Unique("J16b"), taken = Unique("J16t"), numbered = Unique("J16n");
         string root = Save(Ui.NewDir(Path.Combine(asked, "Sub"), declined));
         iFolder cloud = new iFolder(Tester.access_token);
-        cloud.createFolder("0", asked);
-        cloud.createFolder("0", declined);
+        foreach (string name in new[] { asked, declined, taken, numbered + "(4)" }) cloud.createFolder("0", name);
         Action<FrmNewObjName> answer = f =>
         {
-            if (f.Text.Contains(declined)) { Ui.Click(f, "btn_Cancel"); return; }
+            if (f.Text.Contains(declined) || f.Text.Contains(numbered)) { Ui.Click(f, "btn_Cancel"); return; }
             f.txtbx_Name.Text = asked + "x";
             Ui.Click(f, "btn_OK");
         };
-        Run(Main(m => Synced(m, () => Ui.Menu(m, "btn_Sync"))).On(answer).On(answer));
-        Assert.Equal(new[] { asked + "x", declined + "(副本)" }, Directory.GetDirectories(root).Select(Path.GetFileName).OrderBy(n => n));
+        Run(Main(m =>
+        {
+            Synced(m, () => Ui.Menu(m, "btn_Sync"));
+            Directory.CreateDirectory(Path.Combine(root, taken));
+            Synced(m, () => Ui.Menu(m, "btn_Sync"));
+            Directory.CreateDirectory(Path.Combine(root, numbered + "(4)"));   // taken is asked again
+            Synced(m, () => Ui.Menu(m, "btn_Sync"));
+        }).On(answer).On(answer).On(answer).On(answer).On(answer));
+        Assert.Equal(new[] { asked + "x", declined + "(副本)", numbered + "(3)", taken }, Directory.GetDirectories(root).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+        Assert.Contains(Named(numbered + "(3)"), Folders());
         Assert.Contains("\"sync_path\":\"" + asked + "x/Sub\"", Folders());
         Assert.Contains(Named(declined + "(副本)"), Folders());
     }
@@ -252,6 +264,7 @@ public class MainWindowSyncAndSettingsTests
         .On<FrmSetting>(f =>
         {
             Assert.True(((RadioButton)c(f, "Rbtn_TimeSpan")).Checked && ((CheckBox)c(f, "chk_autologin")).Checked);
+            Assert.False(c(f, "txtbx_Time_Hour").Enabled);
             Assert.Equal("7", Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_timeSpan").SkinTxt.Text);
             ((RadioButton)c(f, "Rbtn_DateTime")).Checked = true;
             Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_Time_Hour").SkinTxt.Text = "8";
@@ -272,26 +285,31 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal("08:45", second.userSync.DateTime.ToString("HH:mm"));
     }
 
-    // J20: 迁移 moves the sync folder with its files to an empty folder; one that is not empty is refused.
+    // J20: 迁移 moves the sync folder with its files to an empty folder, and the watcher follows it;
+    // one that is not empty, or lies inside the sync folder, is refused.
     [Fact]
     public void Settings_MovingTheSyncFolder_TakesItsFilesToAnEmptyFolder()
     {
-        string root = Save(Ui.NewDir("Sub")), full = Ui.NewDir("x"), target = Ui.NewDir();
+        string root = Save(Ui.NewDir("Sub", "Empty")), full = Ui.NewDir("x"), target = Ui.NewDir();
         File.WriteAllText(Path.Combine(root, "Sub", "a.txt"), "a");
         Func<Form, bool> browser = d => d.GetType().Name == "DialogForm";
         Ui ui = Main(m =>
         {
             Ui.Menu(m, "btn_showSettings");
             Assert.Equal(target, m.FileSystemListView_Main.CurrentFolderPath);
+            Assert.Equal(target, Ui.Field<FileSystemWatcher>(m, "fileSystemWatcher").Path);
         })
         .On<FrmSetting>(f => Ui.Click(f, "btn_changeDir"))
         .On<Form>(d => Ui.ChooseFolder(d, full), browser)
         .OnMessage()
         .On<FrmSetting>(f => Ui.Click(f, "btn_changeDir"))
+        .On<Form>(d => Ui.ChooseFolder(d, Path.Combine(root, "Empty")), browser)
+        .OnMessage()
+        .On<FrmSetting>(f => Ui.Click(f, "btn_changeDir"))
         .On<Form>(d => Ui.ChooseFolder(d, target), browser)
         .On<FrmSetting>(f => Ui.Click(f, "btn_Submit"), f => Ui.Find<TextBox>(f, "txtbx_SyncPath").Text == target);
         Run(ui);
-        Assert.Equal(new[] { "请将一个空目录设为同步目录" }, ui.Messages);
+        Assert.Equal(new[] { "请将一个空目录设为同步目录", "请迁移到一个非子目录的空目录" }, ui.Messages);
         Assert.Equal("a", File.ReadAllText(Path.Combine(target, "Sub", "a.txt")));
         Assert.Equal("0", new HsTagHelper(Path.Combine(target, "dir.hstag")).ReadFolderId());
         Assert.False(Directory.Exists(root));
@@ -317,6 +335,7 @@ public class MainWindowSyncAndSettingsTests
             .On<FrmUserInfo>(f =>
             {
                 shown = new[] { "txtbx_Name", "txtbx_Email", "txtbx_Phone" }.Select(n => box(f, n).SkinTxt.Text).ToArray();
+                Assert.True(box(f, "txtbx_Name").Enabled && box(f, "txtbx_Phone").Enabled);
                 used = Ui.Find<ProgressBar>(f, "StorageProgressBar").Value;
                 box(f, "txtbx_Name").SkinTxt.Text = " ";
                 Ui.Click(f, "btn_Submit");

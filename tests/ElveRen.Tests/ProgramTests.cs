@@ -109,6 +109,8 @@ public class ProgramTests
             {
                 Assert.Equal(root, m.FileSystemListView_Main.CurrentFolderPath);
                 Assert.Equal("所有同步文件", Ui.Find<FileSystemFileNavigation>(m, "FileSystemNavigation_Main").InnerText);
+                Assert.Equal(root, Ui.Field<FileSystemWatcher>(m, "fileSystemWatcher").Path);
+                Assert.True(Ui.Field<System.Windows.Forms.Timer>(m, "timer_CheckInternet").Enabled);
                 Application.Exit();
             })
             .Run(Ui.Program);

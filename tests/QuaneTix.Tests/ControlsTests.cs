@@ -213,6 +213,15 @@ namespace QuaneTix.Tests
             Assert.NotNull(picture.Image);
             controlBox.ControlBoxImage_Click(picture, EventArgs.Empty);
             Assert.True(boxClicked);
+
+            // a message box's 60×23 button shows its text
+            button.Size = new Size(60, 23);
+            Application.DoEvents();
+            using (Bitmap face = new Bitmap(60, 23))
+            {
+                inner.DrawToBitmap(face, new Rectangle(0, 0, 60, 23));
+                Assert.Contains(Enumerable.Range(0, 40 * 11).Select(i => face.GetPixel(10 + i % 40, 6 + i / 40)), c => c.R + c.G + c.B < 200);
+            }
         }
 
         [Fact]

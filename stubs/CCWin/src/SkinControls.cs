@@ -48,6 +48,26 @@ namespace CCWin.SkinControl
         public Image NormlBack { get; set; }
         public bool Palace { get; set; }
         public RoundStyle RoundStyle { get; set; }
+
+        // The skin button draws its own text: Button paints the face with no text (Mono's drops a
+        // line that does not fit), then Text is drawn whole, centred (or as TextAlign puts it).
+        bool painting;
+        public override string Text { get { return painting ? "" : base.Text; } set { base.Text = value; } }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            painting = true;
+            try { base.OnPaint(e); }
+            finally { painting = false; }
+            int align = (int)TextAlign;
+            using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+            using (Brush brush = new SolidBrush(ForeColor))
+            {
+                format.Alignment = (align & 0x111) != 0 ? StringAlignment.Near : (align & 0x444) != 0 ? StringAlignment.Far : StringAlignment.Center;
+                format.LineAlignment = StringAlignment.Center;
+                e.Graphics.DrawString(Text, Font, brush, ClientRectangle, format);
+            }
+        }
     }
 
     public class SkinLabel : Label
