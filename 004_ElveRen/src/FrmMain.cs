@@ -1036,6 +1036,20 @@ namespace ElveRen
         #region 初始化设置 检查同步方式 设置同步相关内容
 
         /// <summary>
+        /// Watches the sync folder of CurrentSettings and starts the sync and connection timers.
+        /// </summary>
+        private void watchAndSyncCurrentFolder()
+        {
+            fileSystemWatcher.Path = CurrentSettings.path;
+            timer_DoSync.Enabled = true;
+            timer_CheckInternet.Enabled = true;
+            fileSystemWatcher.EnableRaisingEvents = true;
+            // Only file name changes raise watcher events. Content writes and folder-only
+            // changes do not.
+            fileSystemWatcher.NotifyFilter = NotifyFilters.FileName;
+        }
+
+        /// <summary>
         /// 初始化同步设置
         /// </summary>
         private void initialiseSettings()
@@ -1062,12 +1076,8 @@ namespace ElveRen
                     FrmMainNotifyIcon.Visible = true;
                     SyncNotifyIcon.Visible = true;
                     hotKey_ShowMain.Enabled = true;
-                    // FrmSetting has set CurrentSettings: watch and sync it as the other branch does.
-                    fileSystemWatcher.Path = CurrentSettings.path;
-                    timer_DoSync.Enabled = true;
-                    timer_CheckInternet.Enabled = true;
-                    fileSystemWatcher.EnableRaisingEvents = true;
-                    fileSystemWatcher.NotifyFilter = NotifyFilters.FileName;
+                    // FrmSetting has set CurrentSettings.
+                    watchAndSyncCurrentFolder();
                 }
             }
             else
@@ -1075,13 +1085,7 @@ namespace ElveRen
                 if (Directory.Exists(userSetting.path))
                 {
                     CurrentSettings = userSetting;
-                    fileSystemWatcher.Path = userSetting.path;
-                    timer_DoSync.Enabled = true;
-                    timer_CheckInternet.Enabled = true;
-                    fileSystemWatcher.EnableRaisingEvents = true;
-                    // Only file name changes raise watcher events. Content writes and folder-only
-                    // changes do not.
-                    fileSystemWatcher.NotifyFilter = NotifyFilters.FileName;
+                    watchAndSyncCurrentFolder();
                 }
                 else
                 {
@@ -1095,11 +1099,7 @@ namespace ElveRen
                     hsTagHelper.SetFolderPathInfo("");
                     File.SetAttributes(folderTagFile, FileAttributes.Hidden);
                     CurrentSettings = userSetting;
-                    fileSystemWatcher.Path = userSetting.path;
-                    timer_DoSync.Enabled = true;
-                    timer_CheckInternet.Enabled = true;
-                    fileSystemWatcher.EnableRaisingEvents = true;
-                    fileSystemWatcher.NotifyFilter = NotifyFilters.FileName;
+                    watchAndSyncCurrentFolder();
                 }
             }
 
@@ -1435,6 +1435,7 @@ namespace ElveRen
                                 formResult = true;
                             }
                         });
+                    // Each conflict starts unanswered, so it does not reuse an earlier answer.
                     formResult = false;
                     this.Invoke(methodReName);
                     if (formResult == true)
@@ -1442,8 +1443,6 @@ namespace ElveRen
                         info.MoveTo(newpath);
                         folder.sync_path = newpath;
                         folder.folder_name = tmpname;
-                        // formResult is reset so a later conflict does not reuse this answer.
-                        formResult = false;
                         return folder;
                     }
                     else

@@ -59,11 +59,12 @@ namespace CCWin.SkinControl
             painting = true;
             try { base.OnPaint(e); }
             finally { painting = false; }
-            int align = (int)TextAlign;
+            const ContentAlignment left = ContentAlignment.TopLeft | ContentAlignment.MiddleLeft | ContentAlignment.BottomLeft;
+            const ContentAlignment right = ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight;
             using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
             using (Brush brush = new SolidBrush(ForeColor))
             {
-                format.Alignment = (align & 0x111) != 0 ? StringAlignment.Near : (align & 0x444) != 0 ? StringAlignment.Far : StringAlignment.Center;
+                format.Alignment = (TextAlign & left) != 0 ? StringAlignment.Near : (TextAlign & right) != 0 ? StringAlignment.Far : StringAlignment.Center;
                 format.LineAlignment = StringAlignment.Center;
                 e.Graphics.DrawString(Text, Font, brush, ClientRectangle, format);
             }
