@@ -10,18 +10,20 @@ namespace ElveRen
     public static class DirectoryHelper
     {
         /// <summary>
-        /// Copies a folder with all its files and subfolders; dest may already exist.
+        /// Copies a folder with all its files and subfolders; dest may already exist. Without
+        /// tags the copy leaves out the folders' dir.hstag files, so the sync takes it as new.
         /// </summary>
-        public static void CopyDirectory(string sourceDir, string destDir)
+        public static void CopyDirectory(string sourceDir, string destDir, bool tags = true)
         {
             Directory.CreateDirectory(destDir);
             foreach (string file in Directory.GetFiles(sourceDir))
             {
-                File.Copy(file, Path.Combine(destDir, Path.GetFileName(file)), true);
+                if (tags || Path.GetFileName(file) != "dir.hstag")
+                    File.Copy(file, Path.Combine(destDir, Path.GetFileName(file)), true);
             }
             foreach (string dir in Directory.GetDirectories(sourceDir))
             {
-                CopyDirectory(dir, Path.Combine(destDir, Path.GetFileName(dir)));
+                CopyDirectory(dir, Path.Combine(destDir, Path.GetFileName(dir)), tags);
             }
         }
 

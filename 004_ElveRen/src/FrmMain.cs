@@ -2203,7 +2203,7 @@ namespace ElveRen
                             {
                                 if (isCopy == true)
                                 {
-                                    DirectoryHelper.CopyDirectory(f.FullName, destName);
+                                    DirectoryHelper.CopyDirectory(f.FullName, destName, false);
                                 }
                                 else
                                 {
@@ -2587,7 +2587,7 @@ namespace ElveRen
                             {
                                 if (isCopy == true)
                                 {
-                                    DirectoryHelper.CopyDirectory(f.FullName, destName);
+                                    DirectoryHelper.CopyDirectory(f.FullName, destName, false);
                                 }
                                 else
                                 {

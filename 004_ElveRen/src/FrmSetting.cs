@@ -60,9 +60,11 @@ namespace ElveRen
             if (this.Tag.ToString() == "Initialize")
                 {
                 // In setup mode, Tag "A" makes btn_changeDir pick an empty sync folder, and the
-                // time fields get defaults of 5 minutes and 17:30.
+                // time fields and the setting get defaults of 5 minutes and 17:30.
                 btn_changeDir.ButtonText = "打开";
                 btn_changeDir.Tag = "A";
+                setting.userSync.TimeSpan = new TimeSpan(0, 5, 0);
+                setting.userSync.DateTime = new DateTime(1, 1, 1, 17, 30, 0);
                 txtbx_timeSpan.SkinTxt.Text = "5";
                 txtbx_Time_Hour.SkinTxt.Text = "17";
                 txtbx_Time_Min.SkinTxt.Text = "30";
@@ -130,14 +132,7 @@ namespace ElveRen
                     // Hidden only. It throws if the file does not exist.
                     File.SetAttributes(folder, FileAttributes.Hidden);
                     setting.user_id = frmMain.CurrentUser.user_id;
-                    // Both time fields are parsed whatever the method, but ValicateValue checks
-                    // only the fields of the selected method. Non-numeric text throws
-                    // FormatException, and an hour outside 0-23 or a minute outside 0-59 makes the
-                    // DateTime constructor throw.
-                    setting.userSync.TimeSpan = new TimeSpan(0, int.Parse(txtbx_timeSpan.SkinTxt.Text.Trim()), 0);
-                    // Only the time of day matters. "17" and "30" give 0001-01-01 17:30:00, and
-                    // the load reads back just Hour and Minute.
-                    setting.userSync.DateTime = new DateTime(1, 1, 1, int.Parse(txtbx_Time_Hour.SkinTxt.Text.Trim()), int.Parse(txtbx_Time_Min.SkinTxt.Text.Trim()), 0);
+                    SetSelectedTime();
                     //持久化
                     if (DB_Setting.SaveUserSetting(setting))
                         {
@@ -175,14 +170,31 @@ namespace ElveRen
                     throw new Exception("创建保存全携通标识文件错误", ex);
                     }
                 setting.user_id = frmMain.CurrentUser.user_id;
-                setting.userSync.TimeSpan = new TimeSpan(0, int.Parse(txtbx_timeSpan.SkinTxt.Text.Trim()), 0);
-                setting.userSync.DateTime = new DateTime(1, 1, 1, int.Parse(txtbx_Time_Hour.SkinTxt.Text.Trim()), int.Parse(txtbx_Time_Min.SkinTxt.Text.Trim()), 0);
+                SetSelectedTime();
                 //持久化
                 if (DB_Setting.SaveUserSetting(setting))
                     {
                     frmMain.CurrentSettings = setting;
                     this.DialogResult = DialogResult.OK;
                     }
+                }
+            }
+
+        /// <summary>
+        /// Takes the time from the fields of the selected method only, the ones ValicateValue has
+        /// checked; the other method keeps its stored value.
+        /// </summary>
+        private void SetSelectedTime()
+            {
+            if (setting.userSync.Method.Equals(SyncMethod.BlockOfTime))
+                {
+                setting.userSync.TimeSpan = new TimeSpan(0, int.Parse(txtbx_timeSpan.SkinTxt.Text.Trim()), 0);
+                }
+            else if (setting.userSync.Method.Equals(SyncMethod.PointOfTime))
+                {
+                // Only the time of day matters. "17" and "30" give 0001-01-01 17:30:00, and
+                // the load reads back just Hour and Minute.
+                setting.userSync.DateTime = new DateTime(1, 1, 1, int.Parse(txtbx_Time_Hour.SkinTxt.Text.Trim()), int.Parse(txtbx_Time_Min.SkinTxt.Text.Trim()), 0);
                 }
             }
 

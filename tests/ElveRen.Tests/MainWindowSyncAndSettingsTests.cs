@@ -114,20 +114,34 @@ public class MainWindowSyncAndSettingsTests
     [DllImport("libc")] static extern int unshare(int flags);
     [DllImport("libc")] static extern int setns(int fd, int type);
 
-    // J15: the toolbar button and the tray item sync a new local folder to the service.
+    // J15: the toolbar button and the tray item sync a new local folder to the service; a pasted
+    // copy of a synced folder is a new folder there, shown or not, the original stays.
     [Fact]
     public void Sync_TheButtonAndTheTrayItem_TakeNewFoldersToTheService()
     {
-        string a = Unique("J15a"), b = Unique("J15b"), root = Save(Ui.NewDir(a));
+        string a = Unique("J15a"), b = Unique("J15b"), root = Save(Ui.NewDir(Path.Combine(a, "Sub"), Path.Combine(a, b)));
+        File.WriteAllText(Path.Combine(root, a, "Sub", "x.txt"), "x");
         Run(Main(m =>
         {
+            Action<string, string, int> row = (name, item, clicks) =>
+            {
+                Ui.Call(m.FileSystemListView_Main.ListBox.Items.Single(r => Path.GetFileName(r.Name) == name), clicks == 2 ? "OnDoubleClick" : "OnClick", new MouseEventArgs(MouseButtons.Right, clicks, 5, 5, 0));
+                if (item != null) Item(m, item);
+            };
             Synced(m, () => Item(m, "btn_Syncs"));
             Assert.Contains(Named(a), Folders());
-            Directory.CreateDirectory(Path.Combine(root, b));
+            row(a, null, 2);
+            row("Sub", "FileMenuItem_Copy", 1);
+            row(b, "FileMenuItem_Paste", 1);
+            row(b, null, 2);
             Synced(m, () => Ui.Menu(m, "btn_Sync"));
-            Assert.Contains(Named(b), Folders());
             Assert.Contains("上次同步时间", m.FrmMainNotifyIcon.Text);
         }));
+        Assert.Contains("\"sync_path\":\"" + a + "/Sub\"", Folders());
+        Assert.Contains("\"sync_path\":\"" + a + "/" + b + "/Sub\"", Folders());
+        string copy = new HsTagHelper(Path.Combine(root, a, b, "Sub", "dir.hstag")).ReadFolderId();
+        Assert.NotEqual(new HsTagHelper(Path.Combine(root, a, "Sub", "dir.hstag")).ReadFolderId(), copy);
+        Assert.Contains("x.txt", new iFile(Tester.access_token).GetFilesById(copy));
     }
 
     // J15: timer_DoSync starts a sync on the saved interval or daily time, last run yesterday; manual never.
@@ -230,7 +244,7 @@ public class MainWindowSyncAndSettingsTests
     }
 
     // J20: the schedule chosen in the settings is saved and shown again (a zero interval is
-    // refused); 开机后自动启动 writes the startup shortcut and removes it.
+    // refused, the fields of another method are not read); 开机后自动启动 writes the startup shortcut and removes it.
     [Fact]
     public void Settings_TheScheduleIsSavedAndReadBack_AndStartWithTheSystemWritesTheShortcut()
     {
@@ -269,6 +283,7 @@ public class MainWindowSyncAndSettingsTests
             ((RadioButton)c(f, "Rbtn_DateTime")).Checked = true;
             Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_Time_Hour").SkinTxt.Text = "8";
             Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_Time_Min").SkinTxt.Text = "45";
+            Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_timeSpan").SkinTxt.Text = "";
             ((CheckBox)c(f, "chk_autologin")).Checked = false;
             Ui.Click(f, "btn_Submit");
         }, f => again);
@@ -283,10 +298,12 @@ public class MainWindowSyncAndSettingsTests
         UserSetting second = DB_Setting.GetUserSetting(Tester.user_id);
         Assert.Equal(SyncMethod.PointOfTime, second.userSync.Method);
         Assert.Equal("08:45", second.userSync.DateTime.ToString("HH:mm"));
+        Assert.Equal(TimeSpan.FromMinutes(7), second.userSync.TimeSpan);
     }
 
     // J20: 迁移 moves the sync folder with its files to an empty folder, and the watcher follows it;
-    // one that is not empty, or lies inside the sync folder, is refused.
+    // one that is not empty, or lies inside the sync folder, is refused; the fields of another
+    // method are not read.
     [Fact]
     public void Settings_MovingTheSyncFolder_TakesItsFilesToAnEmptyFolder()
     {
@@ -307,7 +324,11 @@ public class MainWindowSyncAndSettingsTests
         .OnMessage()
         .On<FrmSetting>(f => Ui.Click(f, "btn_changeDir"))
         .On<Form>(d => Ui.ChooseFolder(d, target), browser)
-        .On<FrmSetting>(f => Ui.Click(f, "btn_Submit"), f => Ui.Find<TextBox>(f, "txtbx_SyncPath").Text == target);
+        .On<FrmSetting>(f =>
+        {
+            Ui.Find<CCWin.SkinControl.SkinTextBox>(f, "txtbx_Time_Hour").SkinTxt.Text = "25";
+            Ui.Click(f, "btn_Submit");
+        }, f => Ui.Find<TextBox>(f, "txtbx_SyncPath").Text == target);
         Run(ui);
         Assert.Equal(new[] { "请将一个空目录设为同步目录", "请迁移到一个非子目录的空目录" }, ui.Messages);
         Assert.Equal("a", File.ReadAllText(Path.Combine(target, "Sub", "a.txt")));
