@@ -126,6 +126,16 @@ namespace BusinessTask
                 x = this.Owner.DesktopLocation.X + this.Owner.Width + 10;
             }
             this.SetDesktopLocation(x, y);
+            // Rows added before the window was first shown took the width of a list that was not
+            // laid out yet.
+            foreach (LayeredListBox list in new[] { listbox_upload, listbox_download, listbox_finished })
+            {
+                foreach (DuiBaseControl item in list.Items)
+                {
+                    item.Width = list.Width;
+                    item.Controls[5].Left = item.Width - 25;
+                }
+            }
 
             ThreadPool.SetMaxThreads(workerThreads, completionPortThreads);//设定线程池中最大工作线程数
 

@@ -200,20 +200,28 @@ public class TaskRunnerTests : IDisposable
     public void CancelFromRowStopsOnlyThatTask()
     {
         // Big enough that the download is still running when its row is clicked.
-        FileObject a = Upload("a.bin", 16 << 20), b = Upload("b.bin", 1 << 10);
+        FileObject a = Upload("a.bin", 64 << 20), b = Upload("b.bin", 1 << 10);
         done.Clear();
         Task ta = DownloadTask(a, "a2.bin"), tb = DownloadTask(b, "b2.bin");
         using (Form owner = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(900, 40), Size = new Size(300, 300) })
         {
-            // a row added while the window is shown: its button lies on the page
+            // rows added before (the uploads) and while the window is shown span their list, which
+            // lies in the window, their buttons on the page
             owner.Show();
             runner.ShowDialog(owner);
             Until(() => form.Visible);
             Assert.True(runner.AddTask(ta));
-            DuiBaseControl row = List("listbox_download").Items.Single();
-            Assert.InRange(row.Left + row.Controls[5].Left + row.Controls[5].Width, 1, ((TabPage)Get(form, "download_page")).ClientSize.Width);
-            ClickCancel(List("listbox_download"), row, 5);
+            LayeredListBox list = List("listbox_download");
+            ClickCancel(list, list.Items.Single(), 5);
             Assert.True(runner.AddTask(tb));
+            int bottom = list.Height;
+            for (Control c = list; c != form; c = c.Parent) bottom += c.Top;
+            Assert.InRange(bottom, 1, form.ClientSize.Height);
+            Assert.All(list.Items.Concat(List("listbox_finished").Items), row =>
+            {
+                Assert.InRange(row.Width, list.Width, list.Width + 6);
+                Assert.InRange(row.Left + row.Controls[5].Left + row.Controls[5].Width, list.Width - 25, ((TabPage)Get(form, "download_page")).ClientSize.Width);
+            });
             Settle(4);
         }
 

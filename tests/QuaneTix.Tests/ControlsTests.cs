@@ -214,14 +214,20 @@ namespace QuaneTix.Tests
             controlBox.ControlBoxImage_Click(picture, EventArgs.Empty);
             Assert.True(boxClicked);
 
-            // a message box's 60×23 button shows its text
+            // a message box's 60×23 button shows its text, a mnemonic's "&" not
             button.Size = new Size(60, 23);
             Application.DoEvents();
-            using (Bitmap face = new Bitmap(60, 23))
+            Func<string, int> inkColumns = text =>
             {
-                inner.DrawToBitmap(face, new Rectangle(0, 0, 60, 23));
-                Assert.Contains(Enumerable.Range(0, 40 * 11).Select(i => face.GetPixel(10 + i % 40, 6 + i / 40)), c => c.R + c.G + c.B < 200);
-            }
+                button.ButtonText = text;
+                using (Bitmap face = new Bitmap(60, 23))
+                {
+                    inner.DrawToBitmap(face, new Rectangle(0, 0, 60, 23));
+                    return Enumerable.Range(10, 40).Count(x => Enumerable.Range(6, 11).Select(y => face.GetPixel(x, y)).Any(c => c.R + c.G + c.B < 200));
+                }
+            };
+            Assert.NotEqual(0, inkColumns("上传"));
+            Assert.InRange(inkColumns("(&O)"), 1, inkColumns("(O)") + 2);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for CCWin's CCSkinMain (the skinned form base of the CCWin UI library).
 // A plain Form: the skin members are stored only. A borderless window (FormBorderStyle None)
-// gets drawn close/maximize/minimize boxes and can be dragged by its own surface.
+// gets drawn close/maximize/minimize boxes and can be dragged by its own surface. A framed one
+// gets the designed size as its client area, which the skin's own caption shares with the layout.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -71,6 +72,12 @@ namespace CCWin
         private Rectangle Box(int i) { return new Rectangle(ClientSize.Width - 30 * (i + 1) - 2, 2, 28, 22); }
         private bool HasBox(int i) { return i == 0 || (i == 1 ? MaximizeBox : MinimizeBox); }
         private bool Borderless { get { return FormBorderStyle == FormBorderStyle.None; } }
+
+        protected override void OnLoad(System.EventArgs e)
+        {
+            if (!Borderless) ClientSize = Size;
+            base.OnLoad(e);
+        }
 
         protected override void OnPaint(PaintEventArgs e)
         {

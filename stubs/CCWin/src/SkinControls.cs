@@ -50,7 +50,8 @@ namespace CCWin.SkinControl
         public RoundStyle RoundStyle { get; set; }
 
         // The skin button draws its own text: Button paints the face with no text (Mono's drops a
-        // line that does not fit), then Text is drawn whole, centred (or as TextAlign puts it).
+        // line that does not fit), then Text is drawn whole, centred (or as TextAlign puts it), "&O"
+        // as an underlined O.
         bool painting;
         public override string Text { get { return painting ? "" : base.Text; } set { base.Text = value; } }
 
@@ -66,6 +67,7 @@ namespace CCWin.SkinControl
             {
                 format.Alignment = (TextAlign & left) != 0 ? StringAlignment.Near : (TextAlign & right) != 0 ? StringAlignment.Far : StringAlignment.Center;
                 format.LineAlignment = StringAlignment.Center;
+                format.HotkeyPrefix = UseMnemonic ? System.Drawing.Text.HotkeyPrefix.Show : System.Drawing.Text.HotkeyPrefix.None;
                 e.Graphics.DrawString(Text, Font, brush, ClientRectangle, format);
             }
         }
