@@ -17,6 +17,7 @@ using LayeredSkin.DirectUI;
 using Xunit;
 using static BusinessLogic.DBSystem;
 using static BusinessLogic.MixedFileSystem;
+using static Ui;
 
 /// <summary>
 /// The file jobs of the main window (J5-J14): FrmMain of the signed-in tester on a sync folder,
@@ -92,15 +93,6 @@ public class MainWindowFileJobsTests
     static string[] Logged() { return File.Exists(HostLog) ? File.ReadAllLines(HostLog) : new string[0]; }
 
     static string[] Rows(FrmMain m) { return m.FileSystemListView_Main.ListBox.Items.Select(r => Path.GetFileName(r.Name)).ToArray(); }
-    static DuiBaseControl Row(FrmMain m, string name) { return m.FileSystemListView_Main.ListBox.Items.Single(r => Path.GetFileName(r.Name) == name); }
-
-    /// <summary>A click on a row or one of its parts, as the list hands it on.</summary>
-    static void Click(DuiBaseControl el, MouseButtons button = MouseButtons.Left, int clicks = 1)
-    {
-        Ui.Call(el, clicks == 2 ? "OnDoubleClick" : "OnClick", new MouseEventArgs(button, clicks, 5, 5, 0));
-    }
-
-    static void Open(FrmMain m, string folder) { Click(Row(m, folder), clicks: 2); }
     static void Item(FrmMain m, string name) { Ui.Field<ToolStripItem>(m, name).PerformClick(); }
     static void Key(FrmMain m, Keys keys) { Ui.Call(m, "OnKeyDown", new KeyEventArgs(keys)); }
     static void Drop(FrmMain m, params string[] files)

@@ -123,17 +123,14 @@ public class MainWindowSyncAndSettingsTests
         File.WriteAllText(Path.Combine(root, a, "Sub", "x.txt"), "x");
         Run(Main(m =>
         {
-            Action<string, string, int> row = (name, item, clicks) =>
-            {
-                Ui.Call(m.FileSystemListView_Main.ListBox.Items.Single(r => Path.GetFileName(r.Name) == name), clicks == 2 ? "OnDoubleClick" : "OnClick", new MouseEventArgs(MouseButtons.Right, clicks, 5, 5, 0));
-                if (item != null) Item(m, item);
-            };
             Synced(m, () => Item(m, "btn_Syncs"));
             Assert.Contains(Named(a), Folders());
-            row(a, null, 2);
-            row("Sub", "FileMenuItem_Copy", 1);
-            row(b, "FileMenuItem_Paste", 1);
-            row(b, null, 2);
+            Ui.Open(m, a);
+            Ui.Click(Ui.Row(m, "Sub"), MouseButtons.Right);
+            Item(m, "FileMenuItem_Copy");
+            Ui.Click(Ui.Row(m, b), MouseButtons.Right);
+            Item(m, "FileMenuItem_Paste");
+            Ui.Open(m, b);
             Synced(m, () => Ui.Menu(m, "btn_Sync"));
             Assert.Contains("上次同步时间", m.FrmMainNotifyIcon.Text);
         }));

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BusinessEntity;
 using ElveRen;
+using LayeredSkin.DirectUI;
 using QuaneTix;
 using QuaneTix.Custom;
 using Xunit;
@@ -138,6 +139,17 @@ class Ui
         Control c = Find<Control>(parent, name);
         ((Button)(c is CustomButton ? c.Controls[0] : c)).PerformClick();
     }
+
+    /// <summary>The main window's list row of the file or folder name.</summary>
+    public static DuiBaseControl Row(FrmMain m, string name) { return m.FileSystemListView_Main.ListBox.Items.Single(r => Path.GetFileName(r.Name) == name); }
+
+    /// <summary>A click on a row or one of its parts, as the list hands it on.</summary>
+    public static void Click(DuiBaseControl el, MouseButtons button = MouseButtons.Left, int clicks = 1)
+    {
+        Call(el, clicks == 2 ? "OnDoubleClick" : "OnClick", new MouseEventArgs(button, clicks, 5, 5, 0));
+    }
+
+    public static void Open(FrmMain m, string folder) { Click(Row(m, folder), clicks: 2); }
 
     /// <summary>An item of the main window's tray menu.</summary>
     public static void Menu(FrmMain main, string name)
