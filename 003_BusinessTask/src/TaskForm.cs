@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -48,7 +49,7 @@ namespace BusinessTask
 
         #endregion
         #region 公共变量
-        public Dictionary<string, Task> TaskDictionary = new Dictionary<string, Task>();
+        public ConcurrentDictionary<string, Task> TaskDictionary = new ConcurrentDictionary<string, Task>();
         #endregion
         #region 常量
         private string access_token = String.Empty;
@@ -56,8 +57,8 @@ namespace BusinessTask
 
         FileIcons icon = new FileIcons();
         //用户的上传下载项字典，为了快速找到文件
-        private Dictionary<string, DuiBaseControl> UploadItemsDictionary = new Dictionary<string, DuiBaseControl>();
-        private Dictionary<string, DuiBaseControl> DownloadItemsDictionary = new Dictionary<string, DuiBaseControl>();
+        private ConcurrentDictionary<string, DuiBaseControl> UploadItemsDictionary = new ConcurrentDictionary<string, DuiBaseControl>();
+        private ConcurrentDictionary<string, DuiBaseControl> DownloadItemsDictionary = new ConcurrentDictionary<string, DuiBaseControl>();
 
 
         public string tempFileExtension = BusinessDataWork.Transfer.TempExtension;//临时文件下载扩展名
@@ -128,12 +129,14 @@ namespace BusinessTask
             this.SetDesktopLocation(x, y);
             // Rows added before the window was first shown took the width of a list that was not
             // laid out yet.
-            foreach (LayeredListBox list in new[] { listbox_upload, listbox_download, listbox_finished })
+            foreach (LayeredListBox list in new[] { listbox_upload, listbox_download, listbox_finished, listbox_task })
             {
                 foreach (DuiBaseControl item in list.Items)
                 {
                     item.Width = list.Width;
-                    item.Controls[5].Left = item.Width - 25;
+                    // A message row holds its label and its ✕ button, a transfer row its button at 5.
+                    item.Controls[list == listbox_task ? 1 : 5].Left = item.Width - 25;
+                    if (list == listbox_task) item.Controls[0].Width = item.Width - 50;
                 }
             }
 
@@ -409,14 +412,13 @@ namespace BusinessTask
         /// <param name="task"></param>
         private void RecordTask(Task task)
         {
-            TaskIndex++;
-            String task_id = TaskIndex.ToString();
+            String task_id = Interlocked.Increment(ref TaskIndex).ToString();
             task.Task_Id = task_id;
             task.isCancel = false;
             task.start_time = DateTime.Now;
             // The same id is the key in TaskDictionary and in the item dictionaries, and it is the
             // row's Name. The cancel buttons use the row's Name to find the task again.
-            TaskDictionary.Add(task_id, task);
+            TaskDictionary.TryAdd(task_id, task);
             task_count++;
 
         }
@@ -525,9 +527,7 @@ namespace BusinessTask
                     item.Controls.Add(CancelDownloadButton);
 
                     listbox_download.Items.Add(item);
-                    // Dictionary.Add throws if the id is already present. The catch then logs the
-                    // error, and the task runs without a row.
-                    DownloadItemsDictionary.Add(task_id, item);
+                    DownloadItemsDictionary.TryAdd(task_id, item);
 
                     download_task_count++;
 
@@ -627,7 +627,7 @@ namespace BusinessTask
                     item.Controls.Add(CancelUploadButton);
 
                     listbox_upload.Items.Add(item);
-                    UploadItemsDictionary.Add(task_id, item);
+                    UploadItemsDictionary.TryAdd(task_id, item);
                     upload_task_count++;
 
                     if (listbox_upload.BackColor == Color.Transparent)
@@ -837,7 +837,7 @@ namespace BusinessTask
         /// <param name="task_type"></param>
         private void FinishedItem(DuiBaseControl item, String task_id, TaskType task_type)
         {
-            TaskDictionary.Remove(task_id);
+            TaskDictionary.TryRemove(task_id, out _);
             currentThreads--;
 
             DuiButton deleteAction = (item.Controls[5]) as DuiButton;
@@ -1346,7 +1346,7 @@ namespace BusinessTask
                 ReportUI(task_id, status);
             }
 
-            TaskDictionary.Remove(task_id);
+            TaskDictionary.TryRemove(task_id, out _);
             currentThreads--;
 
         }
@@ -1608,6 +1608,7 @@ namespace BusinessTask
             this.listbox_task.Borders.TopWidth = 1;
             this.listbox_task.Canvas = ((System.Drawing.Bitmap)(resources.GetObject("listbox_task.Canvas")));
             this.listbox_task.CausesValidation = false;
+            this.listbox_task.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listbox_task.EnabledMouseWheel = true;
             this.listbox_task.ItemSize = new System.Drawing.Size(100, 100);
             this.listbox_task.ListTop = 0;

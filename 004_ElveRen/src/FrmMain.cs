@@ -465,7 +465,7 @@ namespace ElveRen
                 }
                 UploadfilesHandle uploadFilesHandle = new UploadfilesHandle(Uploadfiles);
                 // Upload runs on a thread-pool thread through BeginInvoke so the dialog returns at
-                // once. The completion callback refreshes the list from that thread.
+                // once. The completion callback refreshes the list on the window's thread.
                 uploadFilesHandle.BeginInvoke(files, result =>//方法执行完成后会自动刷新列表
                 {
                     FileSystemListView_ShowItems(CurrentDirectoryInfo);
@@ -513,7 +513,7 @@ namespace ElveRen
             {
                 DelObjsHandle del = new DelObjsHandle(this.DelObjs);
                 // The delete runs on a thread-pool thread. Both DelObjs and this callback refresh
-                // the list.
+                // the list on the window's thread.
                 del.BeginInvoke(Files, Folders, result =>//方法执行完成后会自动刷新列表
                 {
                     FileSystemListView_ShowItems(CurrentDirectoryInfo);
@@ -696,7 +696,7 @@ namespace ElveRen
                     LogHelper.WriteLog(this.GetType(), dex);
                 }
             }
-            FileSystemListView_Main.ReFleshUI();
+            this.Invoke(new MethodInvoker(FileSystemListView_Main.ReFleshUI));
         }
         #endregion
 
@@ -1299,6 +1299,8 @@ namespace ElveRen
         /// <param name="e"></param>
         private void backgroundWorker_DoFileSystemSyncJob_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A sync started by a timer completes on a worker thread; its balloon and list belong to the window.
+            if (InvokeRequired && IsHandleCreated) { Invoke(new RunWorkerCompletedEventHandler(backgroundWorker_DoFileSystemSyncJob_RunWorkerCompleted), sender, e); return; }
             try
             {
                 // e.Result is not read: it throws for a cancelled run.
@@ -1510,6 +1512,7 @@ namespace ElveRen
 
         private void MakeNotice(string message)
         {
+            if (InvokeRequired && IsHandleCreated) { Invoke(new Action<string>(MakeNotice), message); return; }
             SyncNotifyIcon.ShowBalloonTip(3000, lastSyncTime.ToShortTimeString(), message, ToolTipIcon.None);
         }
         /// <summary>
@@ -1686,6 +1689,8 @@ namespace ElveRen
         /// <param name="directory"></param>
         private void FileSystemListView_ShowItems(DirectoryInfo directory)
         {
+            // Worker threads hand the rebuild to the window, which the folder watcher also uses.
+            if (InvokeRequired && IsHandleCreated) { Invoke(new Action<DirectoryInfo>(FileSystemListView_ShowItems), directory); return; }
             QuaneTix.FileSystemControls.FileSystemFileListView.FileSystemListViewItem<FileInfo> listViewItem;
             QuaneTix.FileSystemControls.FileSystemFileListView.FileSystemListViewItem<DirectoryInfo> listFolderViewItem;
             FolderInfos info = new FolderInfos(directory);

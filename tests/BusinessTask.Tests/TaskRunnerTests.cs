@@ -206,7 +206,8 @@ public class TaskRunnerTests : IDisposable
         using (Form owner = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(900, 40), Size = new Size(300, 300) })
         {
             // rows added before (the uploads) and while the window is shown span their list, which
-            // lies in the window, their buttons on the page
+            // lies in the window, their buttons on the page; so do the messages, their list fills its page
+            runner.AddMessage("early");
             owner.Show();
             runner.ShowDialog(owner);
             Until(() => form.Visible);
@@ -222,6 +223,9 @@ public class TaskRunnerTests : IDisposable
                 Assert.InRange(row.Width, list.Width, list.Width + 6);
                 Assert.InRange(row.Left + row.Controls[5].Left + row.Controls[5].Width, list.Width - 25, ((TabPage)Get(form, "download_page")).ClientSize.Width);
             });
+            LayeredListBox log = List("listbox_task");
+            Assert.Equal(((TabPage)Get(form, "task_page")).ClientSize, log.Size);
+            Assert.All(log.Items, row => Assert.Equal((log.Width, log.Width - 25), (row.Width, row.Controls[1].Left)));
             Settle(4);
         }
 
