@@ -177,14 +177,17 @@ class Ui
         o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
     }
 
-    /// <summary>Waits, pumping the UI thread's messages when on it.</summary>
+    /// <summary>
+    /// Waits, pumping the UI thread's messages when on it. A test's own thread is a pool thread and
+    /// pumps none: it would run the messages of a window the program made on that thread before.
+    /// </summary>
     public static void Until(Func<bool> done)
     {
         DateTime end = DateTime.Now.AddSeconds(30);
         while (!done())
         {
             Assert.True(DateTime.Now < end, "timed out");
-            Application.DoEvents();
+            if (!Thread.CurrentThread.IsThreadPoolThread) Application.DoEvents();
             Thread.Sleep(20);
         }
     }
