@@ -19,18 +19,21 @@ namespace BusinessDataWork
             {
                 statusCode = 0;
 
-                StringBuilder sbUrl = new StringBuilder();
-                sbUrl.AppendFormat(@"/api/oauth2/token?client_id={0}&client_secret={1}&response_type=token&grant_type=password&username={2}&password={3}&device_type={4}&device_name={5}&device_info={6}",
+                // The password and the client secret go in the POST body, not in the URL, which
+                // servers, proxies and histories record.
+                StringBuilder sbBody = new StringBuilder();
+                sbBody.AppendFormat(@"client_id={0}&client_secret={1}&response_type=token&grant_type=password&username={2}&password={3}&device_type={4}&device_name={5}&device_info={6}",
                    Client.client_id, Client.client_secret, System.Web.HttpUtility.UrlEncode(username), System.Web.HttpUtility.UrlEncode(password),Client.device_type,Client.device_name,Client.device_info);
-                string url = Server.Domain + sbUrl.ToString();
+                string url = Server.Domain + "/api/oauth2/token";
                 //实例化HttpWebRequest对象  
                 HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(url);
 
                 httpRequest.AllowAutoRedirect = true;
                 httpRequest.Timeout = 120000;
-                httpRequest.Method = "GET";
+                httpRequest.Method = "POST";
                 try
                 {
+                    WriteForm(httpRequest, sbBody.ToString());
                     //获取返回结果
                     using (HttpWebResponse _rsp = httpRequest.GetResponse() as HttpWebResponse)
                     {
@@ -56,17 +59,18 @@ namespace BusinessDataWork
             /// <returns>token信息</returns>
             public static string GetUserTokenByRefreshToken(string refresh_token)
             {
-                StringBuilder sbUrl = new StringBuilder();
-                sbUrl.AppendFormat(@"/api/oauth2/token?grant_type=refresh_token&refresh_token={0}&client_id={1}&client_secret={2}", refresh_token,Client.client_id, Client.client_secret);
-                string url = Server.Domain + sbUrl.ToString();
+                StringBuilder sbBody = new StringBuilder();
+                sbBody.AppendFormat(@"grant_type=refresh_token&refresh_token={0}&client_id={1}&client_secret={2}", refresh_token,Client.client_id, Client.client_secret);
+                string url = Server.Domain + "/api/oauth2/token";
                 //实例化HttpWebRequest对象  
                 HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(url);
 
                 httpRequest.AllowAutoRedirect = true;
                 httpRequest.Timeout = 120000;
-                httpRequest.Method = "GET";
+                httpRequest.Method = "POST";
                 try
                 {
+                    WriteForm(httpRequest, sbBody.ToString());
                     //获取返回结果
                     using (WebResponse _rsp = httpRequest.GetResponse())
                     {
@@ -78,9 +82,9 @@ namespace BusinessDataWork
                         }
                     }
                 }
-                catch (System.Exception ex)
+                catch
                 {
-                    return ex.Message;
+                    return "";
                 }
             }
 
@@ -113,9 +117,23 @@ namespace BusinessDataWork
                         }
                     }
                 }
-                catch (System.Exception ex)
+                catch
                 {
-                    return ex.Message;
+                    return "";
+                }
+            }
+
+            /// <summary>
+            /// Sends the form fields as the request's body (application/x-www-form-urlencoded).
+            /// </summary>
+            private static void WriteForm(HttpWebRequest httpRequest, string form)
+            {
+                byte[] body = Encoding.UTF8.GetBytes(form);
+                httpRequest.ContentType = "application/x-www-form-urlencoded";
+                httpRequest.ContentLength = body.Length;
+                using (Stream stream = httpRequest.GetRequestStream())
+                {
+                    stream.Write(body, 0, body.Length);
                 }
             }
         }

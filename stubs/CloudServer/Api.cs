@@ -31,7 +31,8 @@ namespace CloudServer
             object result;
             switch (method + " " + c.Route)
             {
-                case "GET oauth2/token": result = Token(c); break;
+                case "GET oauth2/token":
+                case "POST oauth2/token": result = Token(c); break;
                 case "GET oauth2/check": UserOf(c); return "Not expired";
                 case "GET user/info": return UserJson(UserOf(c));
                 case "PUT user/info": result = SetUserInfo(c); break;

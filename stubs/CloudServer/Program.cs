@@ -88,9 +88,11 @@ namespace CloudServer
             Id = seg.Length > 3 ? Uri.UnescapeDataString(seg[3]) : null;
         }
 
+        /// <summary>A field of the query string, or of a form body (application/x-www-form-urlencoded).</summary>
         public string Query(string name)
         {
-            return Request.QueryString[name];
+            bool form = (Request.ContentType ?? "").StartsWith("application/x-www-form-urlencoded");
+            return Request.QueryString[name] ?? (form ? System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(Body))[name] : null);
         }
 
         public string Token

@@ -26,6 +26,15 @@ namespace BusinessDataWork.Tests
             string token2 = (string)refreshed["result"]["access_token"];
             Assert.NotEqual(token, token2);
             Assert.Equal("1", (string)Cloud.Json(User.GetUserInfo(token2))["result"]["user_id"]);
+
+            // The password, the refresh token and the client secret go in the body, not in the URL.
+            var signInRequest = Cloud.Capture(() => User.UserToken.GetUserToken(CloudServerFixture.UserName, CloudServerFixture.Password, out code));
+            Assert.Empty(signInRequest.Item1);
+            Assert.Contains("&password=" + CloudServerFixture.Password + "&", signInRequest.Item2);
+            var refreshRequest = Cloud.Capture(() => User.UserToken.GetUserTokenByRefreshToken("r1"));
+            Assert.Empty(refreshRequest.Item1);
+            Assert.Contains("refresh_token=r1&", refreshRequest.Item2);
+            Assert.Contains("&client_secret=", refreshRequest.Item2);
         }
 
         [Fact]

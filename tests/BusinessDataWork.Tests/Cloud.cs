@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using BusinessDataWork.FileSystem;
@@ -68,8 +71,8 @@ namespace BusinessDataWork.Tests
             return (string)Json(body)["result"]["folder_id"];
         }
 
-        /// <summary>AsyncUploadClient.UploadFileAsync (new file, or a new version with file_id); the result FileObject.</summary>
-        public static JObject Upload(string token, string folder_id, string path, string file_id = null)
+        /// <summary>AsyncUploadClient.UploadFileAsync (new file, or a new version with file_id); its completion.</summary>
+        public static UploadDataCompletedEventArgs UploadEvent(string token, string folder_id, string path, string file_id = null)
         {
             AsyncUploadClient client = new AsyncUploadClient(token);
             TaskCompletionSource<UploadDataCompletedEventArgs> done = new TaskCompletionSource<UploadDataCompletedEventArgs>();
@@ -83,10 +86,55 @@ namespace BusinessDataWork.Tests
                     client.UploadFileAsync(folder_id, file_id, path, "task");
             }).Wait();
             Assert.True(done.Task.Wait(60000), "upload did not complete");
-            Assert.Null(done.Task.Result.Error);
-            JObject json = Json(Encoding.UTF8.GetString(done.Task.Result.Result));
+            return done.Task.Result;
+        }
+
+        /// <summary>UploadEvent that succeeded; the result FileObject.</summary>
+        public static JObject Upload(string token, string folder_id, string path, string file_id = null)
+        {
+            UploadDataCompletedEventArgs done = UploadEvent(token, folder_id, path, file_id);
+            Assert.Null(done.Error);
+            JObject json = Json(Encoding.UTF8.GetString(done.Result));
             Assert.Equal("200", (string)json["statusCode"]);
             return (JObject)json["result"];
+        }
+
+        /// <summary>
+        /// Runs call with the client pointed at a listener in place of the service: the query and
+        /// the body of the first request, which is answered with an empty success.
+        /// </summary>
+        public static Tuple<NameValueCollection, string> Capture(Action call)
+        {
+            FieldInfo domain = typeof(Server).GetField("domain", BindingFlags.NonPublic | BindingFlags.Static);
+            object service = domain.GetValue(null);
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(url + "/");
+            listener.Start();
+            Task<Tuple<NameValueCollection, string>> request = Task.Run(() =>
+            {
+                HttpListenerContext c = listener.GetContext();
+                string body = new StreamReader(c.Request.InputStream).ReadToEnd();
+                byte[] ok = Encoding.UTF8.GetBytes("{\"statusCode\":\"200\",\"result\":{}}");
+                c.Response.OutputStream.Write(ok, 0, ok.Length);
+                c.Response.Close();
+                return Tuple.Create(c.Request.QueryString, body);
+            });
+            domain.SetValue(null, url);
+            try
+            {
+                call();
+                Assert.True(request.Wait(30000), "no request");
+                return request.Result;
+            }
+            finally
+            {
+                domain.SetValue(null, service);
+                listener.Close();
+            }
         }
 
         public static string Md5(byte[] data)
