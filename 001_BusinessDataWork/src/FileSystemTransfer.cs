@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -27,9 +28,10 @@ namespace BusinessDataWork
             /// <summary>
             /// Cancellation flags keyed by task id. True means keep going, and
             /// CancelDownloadLargeFile sets false. The worker checks the flag before each block, so
-            /// a cancel takes effect only between blocks.
+            /// a cancel takes effect only between blocks. Concurrent: the workers read it on pool
+            /// threads while new downloads are added.
             /// </summary>
-            private Dictionary<string, bool> LargeFileDownloadTasks = new Dictionary<string, bool>();
+            private IDictionary<string, bool> LargeFileDownloadTasks = new ConcurrentDictionary<string, bool>();
 
             private string access_token;
 
@@ -138,11 +140,11 @@ namespace BusinessDataWork
                     string fileFolderPath = file.Directory.FullName;
                     //2. 检查本地文件夹下有没有文件块
                     FileInfo[] filesInLocalFolder = file.Directory.GetFiles();
-                    // Candidate temp files are any whose name contains the target name and ends
-                    // with tempExt, so temp files of other downloads whose names contain this name
-                    // also match.
+                    // Candidate temp files are this download's own, "<name>.<version>.<index>" plus
+                    // tempExt: cut tempExt and the last two dot segments, the target name is left.
+                    // Temp files of other downloads in the folder are not touched.
                     var ret = from obj in filesInLocalFolder
-                              where obj.Name.Contains(file.Name) && obj.Name.EndsWith(tempExt)
+                              where obj.Name.EndsWith(tempExt) && Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(obj.Name.Substring(0, obj.Name.Length - tempExt.Length))) == file.Name
                               select obj;
                     // ret is a LINQ query and never null. Count() and the foreach below each
                     // enumerate the same array.
@@ -368,8 +370,9 @@ namespace BusinessDataWork
                     // list is empty, this is still the empty "-1" file.
                     string tempFileName = Path.Combine(fileFolderPath, file.Name + "." + version_id + "." + indexTemp + tempExt);
 
-                    // No delete happens here, unlike the resume path, so an existing target file
-                    // makes Move throw and the download is reported as failed.
+                    // As on the resume path, an earlier copy of the target is removed first,
+                    // because File.Move throws if the destination exists.
+                    File.Delete(file.FullName);
                     File.Move(tempFileName, file.FullName);
 
                     //发送下载成功消息
@@ -429,9 +432,10 @@ namespace BusinessDataWork
             {
                 try
                 {
-                    FileStream fileStream = new FileStream(fileName, FileMode.Append, FileAccess.Write);
-                    fileStream.Write(fileBytes, 0, fileBytes.Length);
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(fileName, FileMode.Append, FileAccess.Write))
+                    {
+                        fileStream.Write(fileBytes, 0, fileBytes.Length);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -474,8 +478,8 @@ namespace BusinessDataWork
             private string access_token;
             private readonly string UPLOAD_TEMP_FOLDER_NAME = Properties.Settings.Default.TEMP_Folder_Name;
 
-            //上传任务集合
-            private Dictionary<string, bool> LargeFileUploadTasks = new Dictionary<string, bool>();
+            //上传任务集合 (concurrent: each upload runs on its own pool thread)
+            private IDictionary<string, bool> LargeFileUploadTasks = new ConcurrentDictionary<string, bool>();
 
             public AsyncUploadClient(string access_token)
             {
@@ -520,7 +524,7 @@ namespace BusinessDataWork
                 webClient.UploadDataCompleted += Client_UploadFileCompleted;
 
                 /**3. 指定上传接口和无二错误处理**/
-                Uri upload_url = new Uri(Server.Domain + "/api/file/create?folder_id=" + folder_id + "&file_name=" + file.Name + "&token=" + access_token);
+                Uri upload_url = new Uri(Server.Domain + "/api/file/create?folder_id=" + folder_id + "&file_name=" + Uri.EscapeDataString(file.Name) + "&token=" + access_token);
 
                 try
                 {
@@ -558,10 +562,10 @@ namespace BusinessDataWork
                     webClient.UploadDataAsync(upload_url, "POST", requestStreamApend, UserState);
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     LogHelper.WriteLog(typeof(AsyncUploadClient), "上传文件" + file.FullName + "的文件块出错");
-
+                    UploadFileFailed(webClient, ex, UserState);
                 }
             }
             /// <summary>
@@ -582,7 +586,7 @@ namespace BusinessDataWork
                 webClient.UploadDataCompleted += Client_UploadFileCompleted;
 
                 /**3. 指定上传接口和无二错误处理**/
-                Uri upload_url = new Uri(Server.Domain + "/api/file/create?folder_id=" + folder_id + "&file_id=" + file_id + "&file_name=" + file.Name + "&token=" + access_token);
+                Uri upload_url = new Uri(Server.Domain + "/api/file/create?folder_id=" + folder_id + "&file_id=" + file_id + "&file_name=" + Uri.EscapeDataString(file.Name) + "&token=" + access_token);
                 try
                 {
                     /***4. 拼接0X00请求头，请求体**/
@@ -615,10 +619,23 @@ namespace BusinessDataWork
                     webClient.UploadDataAsync(upload_url, "POST", requestStreamApend, UserState);
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     LogHelper.WriteLog(typeof(AsyncUploadClient), "上传文件" + file.FullName + "的文件块出错");
+                    UploadFileFailed(webClient, ex, UserState);
                 }
+            }
+
+            /// <summary>
+            /// Raises Client_UploadFileCompleted with the error of an upload that failed before
+            /// WebClient took it (the file could not be read). The event args have no public
+            /// constructor, so WebClient's own one is called.
+            /// </summary>
+            private void UploadFileFailed(WebClient webClient, Exception error, object UserState)
+            {
+                if (Client_UploadFileCompleted != null)
+                    Client_UploadFileCompleted(webClient, (UploadDataCompletedEventArgs)Activator.CreateInstance(typeof(UploadDataCompletedEventArgs),
+                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { null, error, false, UserState }, null));
             }
             //大文件上传
             public void UploadLargeFileAsync(string task_id, string folder_id, string file_path, object UserState)
@@ -702,15 +719,15 @@ namespace BusinessDataWork
                                 try
                                 {
                                     /**4.1.1 写入1.part~N.part**/
-                                    FileStream tmp = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                                    BinaryWriter w = new BinaryWriter(tmp);
-                                    // Reads at most blockSize bytes from the shared reader, so the
-                                    // parts follow each other in file order and the last one may
-                                    // be shorter.
-                                    everyBlock = r.ReadBytes(blockSize);
-                                    w.Write(everyBlock);
-                                    w.Close();
-                                    tmp.Close();
+                                    using (FileStream tmp = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                                    using (BinaryWriter w = new BinaryWriter(tmp))
+                                    {
+                                        // Reads at most blockSize bytes from the shared reader, so the
+                                        // parts follow each other in file order and the last one may
+                                        // be shorter.
+                                        everyBlock = r.ReadBytes(blockSize);
+                                        w.Write(everyBlock);
+                                    }
 
                                 }
                                 catch (Exception ex)
@@ -894,7 +911,9 @@ namespace BusinessDataWork
                             eventArg.UserState = UserState;
                             Client_UploadLargeFileCompleted(this, eventArg);
                         }
-                        throw new Exception("大文件切割上传异常", ex);
+                        // Reported through the completion only: thrown on, it would end the
+                        // caller's pool thread and with it the program.
+                        LogHelper.WriteLog(typeof(AsyncUploadClient), "大文件切割上传异常：" + ex);
                     }
                 }
                 finally
@@ -915,7 +934,7 @@ namespace BusinessDataWork
             {
                 try
                 {
-                    string upload_uri = Server.Domain + string.Format("/api/fileblock/upload?block_name={0}&hash={1}&token={2}", block_name, hash, access_token);
+                    string upload_uri = Server.Domain + string.Format("/api/fileblock/upload?block_name={0}&hash={1}&token={2}", Uri.EscapeDataString(block_name), hash, access_token);
 
                     FileInfo fileInfo = new FileInfo(Path);
                     string block_content = "";
@@ -997,7 +1016,7 @@ namespace BusinessDataWork
                 catch (Exception e)
                 {
                     LogHelper.WriteLog(typeof(AsyncUploadClient), "上传文件块出错。 Path=" + Path + " block_name=" + block_name + " Error:" + e.Message);
-                    return null;
+                    throw new Exception("上传文件块出错", e);
                 }
             }
             //异步上传文件块结束.************

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -61,10 +62,13 @@ namespace BusinessDataWork.Tests
             long received = 0;
             client.Client_DownloadLargeFileProgressChanged = (s, e) => received = e.BytesReceived;
 
-            string dir = Cloud.Dir(), target = Path.Combine(dir, "big.bin");
+            // An earlier copy of the file is replaced; another download's temp file beside it stays.
+            string dir = Cloud.Dir(), target = Cloud.Write(dir, "big.bin", new byte[10]);
+            string other = Cloud.Write(dir, "xbig.bin.v9.0" + Transfer.TempExtension, new byte[10]);
             Assert.Equal("下载完成!", DownloadLarge(client, file_id, target, data.Length, "fresh"));
             Assert.Equal(data.Length, received);
             Assert.Equal(data, File.ReadAllBytes(target));
+            Assert.True(File.Exists(other));
 
             // An earlier run left the first block in "<name>.<version>.0<ext>": only the rest is fetched.
             string version = ResponseJsonSerializerHelper.FromResponseJson<BlocksInfo>(client.GetFileBlockInfos(file_id)).version_id;
@@ -101,6 +105,23 @@ namespace BusinessDataWork.Tests
             Assert.Equal((string)first["file_id"], (string)second["file_id"]);
             Assert.Equal(Cloud.Md5(v2), (string)second["hash"]);
             Assert.Equal(2, ((JArray)Cloud.Json(new iFile(token).GetFileVersions((string)first["file_id"]))["result"]).Count);
+
+            // A file that can't be read is reported through the completion, with its error.
+            using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Assert.IsType<IOException>(Cloud.UploadEvent(token, folder_id, path).Error);
+                Assert.IsType<IOException>(Cloud.UploadEvent(token, folder_id, path, (string)first["file_id"]).Error);
+            }
+
+            // A name with &, # and + reaches the service whole, and the token after it too.
+            string odd = Cloud.Write(Cloud.Dir(), "a&b#c+d.txt", Cloud.Bytes(10, 10));
+            AsyncUploadClient client = new AsyncUploadClient(token);
+            foreach (Action upload in new Action[] { () => client.UploadFileAsync(folder_id, odd, "task"), () => client.UploadFileAsync(folder_id, "f1", odd, "task") })
+            {
+                NameValueCollection query = Cloud.Capture(upload).Item1;
+                Assert.Equal("a&b#c+d.txt", query["file_name"]);
+                Assert.Equal(token, query["token"]);
+            }
         }
 
         [Fact]
@@ -123,6 +144,15 @@ namespace BusinessDataWork.Tests
             e = UploadLarge(client, "t2", folder_id, Cloud.Write(Cloud.Dir(), "copy.bin", data));
             Assert.Equal("上传成功!", e.Message);
             Assert.Equal(Cloud.Md5(data), (string)Cloud.Json(e.Response)["result"]["hash"]);
+
+            // A block of a name with &, # and + is sent with its name whole, and the hash after it.
+            string part = Cloud.Write(Cloud.Dir(), "a&b#c+d.bin.1.part", Cloud.Bytes(10, 11));
+            NameValueCollection query = Cloud.Capture(() => client.UpLoadFileBlock("a&b#c+d.bin.1.part", "h1", part)).Item1;
+            Assert.Equal("a&b#c+d.bin.1.part", query["block_name"]);
+            Assert.Equal("h1", query["hash"]);
+
+            // A token the service no longer knows: the upload ends in a failure completion, not in an exception.
+            Assert.Equal("异常!", UploadLarge(new AsyncUploadClient("expired"), "t3", folder_id, Cloud.Write(Cloud.Dir(), "late.bin", data)).Message);
         }
 
         [Fact]
