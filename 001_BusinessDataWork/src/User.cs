@@ -151,6 +151,8 @@ namespace BusinessDataWork
             }
             catch
             {
+                // Releases the connection that a failed write leaves open.
+                webrequest2.Abort();
                 throw;
             }
             //最后做个关闭
@@ -221,7 +223,7 @@ namespace BusinessDataWork
             }
             try
             {
-                string jsonData = "{\"real_name\":\"" + user_name + "\",\"phone\":\"" + phone + "\"}";
+                string jsonData = "{\"real_name\":\"" + HttpUtility.JavaScriptStringEncode(user_name) + "\",\"phone\":\"" + HttpUtility.JavaScriptStringEncode(phone) + "\"}";
 
                 string result = HttpWebRequestHelper.GetResultRequest(url, jsonData, "PUT", access_token);
 
