@@ -553,7 +553,11 @@ namespace BusinessLogic
             public bool MoveFolder(FolderObject folder)
             {
                 //设置svrpath,设置db_folder,继承hstag
-                string old_path = FolderInfos.GetFolderPathById(folder.folder_id, this.path, true).Substring(1);
+                string old_path = FolderInfos.GetFolderPathById(folder.folder_id, this.path, true);
+                // Not in the local tree: nothing to move.
+                if (old_path == String.Empty)
+                    return false;
+                old_path = old_path.Substring(1);
 
                 string new_path = String.Empty;
 
@@ -563,6 +567,10 @@ namespace BusinessLogic
                     new_path = FolderInfos.GetFolderPathById(folder.parent_id, this.path, true).Substring(1) + @"\" + folder.folder_name;
                 DirectoryInfo olddir = new DirectoryInfo(this.path + @"\" + old_path);
                 string newfolderpath = this.path + @"\" + new_path;
+                if (!IsInsideFolder(this.path, newfolderpath))
+                {
+                    return false;
+                }
                 //试图进行移动
                 olddir.MoveTo(newfolderpath);
 
@@ -579,7 +587,7 @@ namespace BusinessLogic
                         //更改子文件夹路径和瘦目录的子目录们
                         HsTagHelper helper = new HsTagHelper(Path.Combine(newfolderpath, "dir.hstag"));
 
-                        string new_stpath = Regex.Replace(SvrPath, "^" + old_path.Replace("\\", @"\\"), new_path);
+                        string new_stpath = Regex.Replace(SvrPath, "^" + Regex.Escape(old_path), new_path.Replace("$", "$$"));
 
                         helper.SetFolderPathInfo(new_stpath);
 

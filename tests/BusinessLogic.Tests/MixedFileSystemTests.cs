@@ -70,6 +70,21 @@ public class MixedFileSystemTests : IDisposable
         Assert.Null(DB_Folder.Select(user, top.folder_id));
     }
 
+    /// <summary>The sync's local move of a folder moved on the cloud: its tag path follows; a name that leaves the root is refused.</summary>
+    [Fact]
+    public void FolderOperations_MoveFolder()
+    {
+        FolderObject b = NewFolder("0", "B"), a = NewFolder("0", "A(1)");
+        FolderObject moved = new FolderObject { folder_id = a.folder_id, parent_id = b.folder_id, folder_name = "A(1)", isshared = "0", sync_path = "B\\A(1)", path = "B\\A(1)" };
+        Assert.True(sc.localfolderOp.MoveFolder(moved));
+        Assert.Equal("B\\A(1)", new FolderInfos(Path.Combine(root, "B", "A(1)")).stpath);
+
+        moved.parent_id = "0";
+        moved.folder_name = "..\\Out";
+        Assert.False(sc.localfolderOp.MoveFolder(moved));
+        Assert.True(Directory.Exists(Path.Combine(root, "B", "A(1)")));
+    }
+
     [Fact]
     public void FileOperations_UploadVersionsMailMoveAndDelete()
     {
