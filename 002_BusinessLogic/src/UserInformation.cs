@@ -179,7 +179,7 @@ namespace BusinessLogic
                 return true;
             }
             //修改失败
-            return true;
+            return false;
         }
 
         /// <summary>
