@@ -129,8 +129,8 @@ namespace BusinessLogic.Sync
                             else
                             {
                                 // A child inherits its parent's permission from the local DB. If
-                                // the lookup finds no row, Rows[0] throws and ends this list's
-                                // loop.
+                                // the lookup finds no row, GetFolderById gives no table and the
+                                // permission stays as it is.
                                 DataSet parFirdsObj=DB_Folder.GetFolderById(Constant.setting.user_id, "folder_id", folderobj.parent_id);
                                 if (parFirdsObj!=null&&parFirdsObj.Tables.Count > 0)
                                     folderobj.permission = parFirdsObj.Tables[0].Rows[0]["permission"].ToString();
