@@ -113,7 +113,7 @@ namespace BusinessLogic
                 if (folderObj.parent_id.Equals(""))
                 {
                     FolderInfos info1 = new FolderInfos(folderObj.sync_path);
-                    folderObj.parent_id = new FolderInfos(new DirectoryInfo(folderObj.sync_path)).id;
+                    folderObj.parent_id = new FolderInfos(Path.Combine(Constant.setting.path, folderObj.sync_path)).parent_id;
                 }
                 if (folderObj.parent_id.Equals(""))
                 {
@@ -534,7 +534,7 @@ namespace BusinessLogic
                     else
                     {
                         LogHelper.WriteLog(typeof(LocalFolderOperations), "删除本地文件夹失败。 Folder_id=" + folder.folder_id + " Folder_name=" + folder.folder_name);
-                    
+                        return false;
                     }
                     return true;
                 }
@@ -805,7 +805,7 @@ namespace BusinessLogic
                     {
                         FileInfo temp_info = new FileInfo(file_path);
                         string old_file_path = temp_info.FullName;
-                        string new_file_path = temp_info.FullName.Replace(temp_info.Name, file.file_name);
+                        string new_file_path = Path.Combine(temp_info.DirectoryName, file.file_name);
 
                         File.Move(file_path, new_file_path);
 
@@ -1592,7 +1592,7 @@ namespace BusinessLogic
                         && (dir.Parent.FullName.Replace(Constant.setting.path + @"\", "") == parent.stpath
                         || Constant.setting.path == dir.Parent.FullName))
                     {
-                        if (target.stpath.IndexOf(@"\") == -1 && dir.FullName.Replace(Constant.setting.path + @"\", "").IndexOf(@"\") == -1) return;
+                        if (target.stpath.IndexOf(@"\") == -1 && dir.FullName.Replace(Constant.setting.path + @"\", "").IndexOf(@"\") == -1) continue;
 
                         recursiveChange(dir, "isshared", parent.isShared);
                     }
@@ -2172,7 +2172,7 @@ namespace BusinessLogic
                         {
                             foreach (FileObject obj in files)
                             {
-                                FileInfo info = new FileInfo(this.path.Replace(this.file_name, obj.file_name));
+                                FileInfo info = new FileInfo(Path.Combine(this.info.DirectoryName, obj.file_name));
                                 if (!info.Exists)
                                 {
                                     file_id = obj.file_id;
