@@ -77,13 +77,13 @@ namespace BusinessLogic
         public static void SaveUserInfoAsync(User user, bool saveToken, bool autoLogin, string password = "")
         {
             // The database write runs on a thread-pool thread through the delegate's BeginInvoke.
-            // The empty callback never calls EndInvoke, so failures in SaveUserInfo are not
-            // observed here.
+            // The callback's EndInvoke observes a failure in SaveUserInfo and logs it.
             SaveInfoToLocalHandler handler = DBSystem.DB_User.SaveUserInfo;
             IAsyncResult asyncResult = handler.BeginInvoke(user, saveToken, autoLogin, password,
                 result2 =>
                 {
-
+                    try { handler.EndInvoke(result2); }
+                    catch (Exception ex) { LogHelper.WriteLog(typeof(UserInformation), ex); }
                 }, "");
     
         }
@@ -193,8 +193,7 @@ namespace BusinessLogic
             avatarFolder = Path.Combine(avatarFolder, Properties.Resources.CompanyName, "avatars");
             string localPath = Path.Combine(avatarFolder, user_id + ".jpg");
 
-            // The stream is fetched before the try, so a null stream makes the finally's Close
-            // throw NullReferenceException.
+            // The stream is fetched before the try; a null stream fails in the try and is wrapped.
             Stream stream = global::BusinessDataWork.User.GetUserAvatar(user_id, access_token);
             if (!Directory.Exists(avatarFolder))
             {
@@ -204,18 +203,17 @@ namespace BusinessLogic
             try
             {
                 //写文件
-                Stream fs = new FileStream(localPath, FileMode.Create, FileAccess.Write);
-                // Copies in 1 KB chunks until Read returns 0 (end of stream).
-                byte[] bArr = new byte[1024];
-                int size = stream.Read(bArr, 0, bArr.Length);
-                while (size > 0)
+                using (Stream fs = new FileStream(localPath, FileMode.Create, FileAccess.Write))
                 {
-                    fs.Write(bArr, 0, size);
-                    size = stream.Read(bArr, 0, bArr.Length);
+                    // Copies in 1 KB chunks until Read returns 0 (end of stream).
+                    byte[] bArr = new byte[1024];
+                    int size = stream.Read(bArr, 0, bArr.Length);
+                    while (size > 0)
+                    {
+                        fs.Write(bArr, 0, size);
+                        size = stream.Read(bArr, 0, bArr.Length);
+                    }
                 }
-                // fs is closed only on success. If a write throws, the file handle stays open
-                // until finalization.
-                fs.Close();
             }
             catch (Exception ex)
             {
@@ -224,7 +222,8 @@ namespace BusinessLogic
             }
             finally
             {
-                stream.Close();
+                if (stream != null)
+                    stream.Close();
             }
         }
 
