@@ -44,6 +44,7 @@ namespace BusinessLogic
             ok = WinApiHelper.AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
             // flg is passed straight through as the ExitWindowsEx flags.
             ok = WinApiHelper.ExitWindowsEx(flg, 0);
+            WinApiHelper.CloseHandle(htok);
         }
 
         /// <summary>
@@ -68,9 +69,7 @@ namespace BusinessLogic
                 WshShell shell = new WshShell();
                 IWshShortcut shortcut = (IWshShortcut)shell.CreateShortcut(startuplnk);
                 shortcut.TargetPath = Path.Combine(startupPath, ProgramName);
-                // This uses the current process directory, not startupPath, so it depends on where
-                // the app was launched from.
-                shortcut.WorkingDirectory = Environment.CurrentDirectory;
+                shortcut.WorkingDirectory = startupPath;
                 shortcut.WindowStyle = 1;
                 shortcut.Description = "灵利云管家桌面客户端";
                 shortcut.IconLocation = Path.Combine(startupPath, ProgramName);

@@ -19,6 +19,9 @@ namespace BusinessLogic.Helper
         [DllImport("kernel32.dll", ExactSpelling = true)]
         public static extern IntPtr GetCurrentProcess();
 
+        [DllImport("kernel32.dll", ExactSpelling = true, SetLastError = true)]
+        public static extern bool CloseHandle(IntPtr handle);
+
         [DllImport("advapi32.dll", ExactSpelling = true, SetLastError = true)]
         public static extern bool OpenProcessToken(IntPtr h, int acc, ref IntPtr phtok);
 
