@@ -89,7 +89,7 @@ namespace ElveRen
             if (this.txtbx_Password.Text.Trim().Length != 0 &&
                 this.txtbx_UserName.Text.Trim().Length != 0)
             {
-                this.LeaveEvent(sender, e);
+                this.LeaveEvent?.Invoke(sender, e);
             }
         }
 
@@ -124,7 +124,7 @@ namespace ElveRen
         {
             if (e.KeyData == Keys.Enter)
             {
-                this.PressEnterKeyEvent(sender, e);
+                this.PressEnterKeyEvent?.Invoke(sender, e);
             }
         }
         #endregion

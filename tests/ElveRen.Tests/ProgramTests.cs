@@ -36,6 +36,7 @@ public class ProgramTests
     }
 
     // J1: a wrong password and an empty field are refused with a message; the window stays open.
+    // The input box on a form that takes none of its events lets the password box be left and take Enter.
     [Fact]
     public void SignIn_WrongPasswordAndEmptyField_AreRefusedWithAMessage()
     {
@@ -49,6 +50,13 @@ public class ProgramTests
         Assert.Equal(new[] { "用户名或密码错误，请重新输入！", "请输入用户名和密码！" }, ui.Messages);
         Assert.NotEqual(DialogResult.OK, result);
         Assert.Null(login.CurrentUser);
+
+        using (UserLoginInput input = new UserLoginInput { UserName = Name, Password = Password })
+        {
+            Control box = Ui.Find<Control>(input, "txtbx_Password");
+            Ui.Call(box, "OnLeave", System.EventArgs.Empty);
+            Ui.Call(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+        }
     }
 
     // J1: the remembered user name is offered; offline, only the password saved with it signs in.
