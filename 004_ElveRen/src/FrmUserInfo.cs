@@ -72,9 +72,9 @@ namespace ElveRen
             double percent = 0;
             if (double.TryParse(spaceInfo.percentage,out percent))
             {
-                // Maximum is 10000 and FormatString is {0:0.00%}: the service sends the percentage,
-                // so "37.12" gives 3712, shown as 37.12%.
-                StorageProgressBar.Value = (int)(percent * 100);
+                // Maximum is 10000 and FormatString is {0:0.00%}: the service sends a fraction,
+                // so "0.3712" gives 3712, shown as 37.12%.
+                StorageProgressBar.Value = (int)(percent * 10000);
             }
    
         }
@@ -94,7 +94,10 @@ namespace ElveRen
                 // show the save button.
                 if (!file_path.Equals(avatar_path))
                 {
+                    // The image shown before is released, so its file is no longer held.
+                    System.Drawing.Image old = Picturebx_Avatar.Image;
                     Picturebx_Avatar.Image = System.Drawing.Image.FromFile(file_path);
+                    if (old != null) old.Dispose();
                     this.btn_Submit.Visible = true;
                     this.skinLabel4.Visible = false;
                     this.StorageProgressBar.Visible = false;
@@ -120,13 +123,14 @@ namespace ElveRen
             }
             else
             {
-                this.btn_Submit.Visible = false;
+                // A picked avatar still waits to be saved.
+                this.btn_Submit.Visible = this.avatar_changed;
                 this.info_changed = false;
 
                 // The submit button and the storage row share the same spot, so only one of them
                 // is shown at a time.
-                this.skinLabel4.Visible = true;
-                this.StorageProgressBar.Visible = true;
+                this.skinLabel4.Visible = !this.avatar_changed;
+                this.StorageProgressBar.Visible = !this.avatar_changed;
             }
         }
 
@@ -171,6 +175,7 @@ namespace ElveRen
                         catch (Exception ex)
                         {
                             LogHelper.WriteLog(typeof(FrmUserInfo), ex);
+                            this.Text = "个人资料 头像更新失败";
                         }
                     }
 
@@ -194,6 +199,7 @@ namespace ElveRen
                         catch (Exception ex)
                         {
                             LogHelper.WriteLog(typeof(FrmUserInfo), ex);
+                            this.Text = "个人资料 资料保存失败";
                         }
                     }
                 }

@@ -149,7 +149,7 @@ namespace CloudServer
             string user_id = (string)user["user_id"];
             long used = state.files.Where(f => f.owner == user_id).Sum(f => f.Current.file_size);
             long total = (long)user["quota"];
-            return new { percentage = (100.0 * used / total).ToString("0.####", CultureInfo.InvariantCulture), used, total };
+            return new { percentage = ((double)used / total).ToString("0.######", CultureInfo.InvariantCulture), used, total };
         }
 
         string AvatarFile(string user_id)

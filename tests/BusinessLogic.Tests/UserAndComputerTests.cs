@@ -27,7 +27,7 @@ public class UserInformationTests
         Assert.True(UserInformation.SetUserInfo("Renamed", "13900000000", token));
         Assert.Equal(new[] { "Renamed", "13900000000" }, new[] { UserInformation.GetUserInfo(token, out code).real_name, UserInformation.GetUserInfo(token, out code).phone });
         UserInformation.SetUserInfo(user.real_name, user.phone, token);
-        Assert.InRange(double.Parse(UserInformation.GetUserSpaceInfo(token).percentage), 0, 100);
+        Assert.InRange(double.Parse(UserInformation.GetUserSpaceInfo(token).percentage), 0, 1);
         Assert.ThrowsAny<Exception>(() => UserInformation.GetUserInfo("not-a-token", out code));
     }
 

@@ -334,12 +334,14 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal(target, DB_Setting.GetUserSetting(Tester.user_id).path);
     }
 
-    // J21: the profile shows the account and storage used; an empty name is refused; a new
-    // name, phone and avatar are saved on the service and shown in the main window.
+    // J21: the profile shows the account and storage used; an empty name is refused; a picked
+    // avatar stays to be saved when an edit is taken back; a new name, phone and avatar are saved
+    // on the service and shown in the main window.
     [Fact]
     public void Profile_ShowsTheAccount_AndSavesANewNamePhoneAndAvatar()
     {
-        Save(Ui.NewDir());
+        string name = Unique("J21"), root = Save(Ui.NewDir(name));
+        using (FileStream f = File.Create(Path.Combine(root, name, "used.bin"))) f.SetLength(5 << 20);
         string pic = Path.Combine(Ui.NewDir(), "me.png");
         using (Bitmap b = new Bitmap(96, 96))
         {
@@ -349,7 +351,8 @@ public class MainWindowSyncAndSettingsTests
         Func<FrmUserInfo, string, CCWin.SkinControl.SkinTextBox> box = (f, n) => Ui.Find<CCWin.SkinControl.SkinTextBox>(f, n);
         string[] shown = null;
         int used = -1;
-        Ui ui = Main(m => m.Btn_AvatarPic.PerformClick(), exit: false)
+        bool kept = false;
+        Ui ui = Main(m => { Synced(m, () => Ui.Menu(m, "btn_Sync")); m.Btn_AvatarPic.PerformClick(); }, exit: false)
             .On<FrmUserInfo>(f =>
             {
                 shown = new[] { "txtbx_Name", "txtbx_Email", "txtbx_Phone" }.Select(n => box(f, n).SkinTxt.Text).ToArray();
@@ -367,6 +370,8 @@ public class MainWindowSyncAndSettingsTests
             }, d => d.Text == "请选择您喜欢的头像")
             .On<FrmUserInfo>(f =>
             {
+                box(f, "txtbx_Name").SkinTxt.Text = Tester.real_name;
+                kept = Ui.Find<Control>(f, "btn_Submit").Visible;
                 box(f, "txtbx_Name").SkinTxt.Text = "New Name";
                 box(f, "txtbx_Phone").SkinTxt.Text = "13900000002";
                 Ui.Click(f, "btn_Submit");
@@ -386,8 +391,9 @@ public class MainWindowSyncAndSettingsTests
         }
         finally { UserInformation.SetUserInfo(Tester.real_name, Tester.phone, Tester.access_token); }
         Assert.Equal(new[] { Tester.real_name, Tester.email, Tester.phone }, shown);
-        Assert.Equal((int)(double.Parse(UserInformation.GetUserSpaceInfo(Tester.access_token).percentage) * 100), used);
+        Assert.Equal((int)(double.Parse(UserInformation.GetUserSpaceInfo(Tester.access_token).percentage) * 10000), used);
         Assert.Equal(new[] { "姓名不能为空！" }, ui.Messages);
+        Assert.True(kept);
     }
 
     // J22, J15 on reconnect: online the watchdog checks the token and syncs; offline the avatar
