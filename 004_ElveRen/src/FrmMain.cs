@@ -573,7 +573,7 @@ namespace ElveRen
             if (ComputerManager.InternetConnected)
             {
                 // One try covers the whole loop. An exception on one item skips every item after
-                // it.
+                // it, and the user is told so.
                 try
                 {
                     foreach (FileInfo fileInfo in files)
@@ -640,6 +640,7 @@ namespace ElveRen
                 {
                     LogHelper.WriteLog(this.GetType(), "在线状态下删除对象错误:btn_Delete_Click(sender,e);");
                     LogHelper.WriteLog(this.GetType(), dex);
+                    this.Invoke(new MethodInvoker(() => new CustomMessageBox { Title = "警告", Message = "删除未全部完成，请检查！" }.ShowDialog()));
                     
                 }
                
