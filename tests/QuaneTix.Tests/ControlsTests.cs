@@ -211,7 +211,7 @@ namespace QuaneTix.Tests
             Assert.Equal("V 2.1", label.Controls[0].Controls[0].Text);
             var picture = (PictureBox)controlBox.Controls.Find("ControlBoxImage", true).Single();
             Assert.NotNull(picture.Image);
-            controlBox.ControlBoxImage_Click(picture, EventArgs.Empty);
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picture, new object[] { EventArgs.Empty });  // the image is clicked
             Assert.True(boxClicked);
 
             // a message box's 60×23 button shows its text, a mnemonic's "&" not

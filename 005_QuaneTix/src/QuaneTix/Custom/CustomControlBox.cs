@@ -123,6 +123,7 @@ namespace QuaneTix.Custom
             this.ControlBoxImage.Size = new Size(13, 12);
             this.ControlBoxImage.TabIndex = 1;
             this.ControlBoxImage.TabStop = false;
+            this.ControlBoxImage.Click += new EventHandler(this.ControlBoxImage_Click);
             // 
             // CustomControlBox
             // 
