@@ -21,11 +21,10 @@ namespace QuaneTix
         public class FileIcons
         {
             /// <summary>
-            /// Maps a lowercase extension without its dot (such as "pdf") to an image. The
-            /// dictionary uses the default case-sensitive comparer, so "JPG" and "Pdf" miss and get
-            /// the "unknow" image.
+            /// Maps an extension without its dot (such as "pdf") to an image. The dictionary
+            /// ignores case, so "JPG" and "Pdf" find the images of "jpg" and "pdf".
             /// </summary>
-            Dictionary<string, Image> images = new Dictionary<string, Image>();
+            Dictionary<string, Image> images = new Dictionary<string, Image>(StringComparer.OrdinalIgnoreCase);
 
             public FileIcons()
             {
@@ -154,8 +153,7 @@ namespace QuaneTix
                     // 获取扩展名
                     var format = formats.Last();
                     Image image;
-                    // The lookup is exact and case-sensitive, so "PHOTO.JPG" yields "JPG" and
-                    // falls back to the unknown image.
+                    // The lookup ignores case, so "PHOTO.JPG" yields "JPG" and the jpg image.
                     if (images.TryGetValue(format, out image))
                     {
                         return image;
@@ -182,7 +180,7 @@ namespace QuaneTix
             {
                 // FileInfo.Extension keeps the leading dot, so "Report.docx" gives ".docx" and
                 // then "docx". A file with no extension gives "", which misses and returns the
-                // unknown image. Case is kept as on disk, so "A.PDF" also misses.
+                // unknown image. Case is ignored, so "A.PDF" gets the pdf image.
                 var format = file.Extension.TrimStart('.'); // 拿到扩展名
 
                 Image image;
@@ -820,6 +818,9 @@ namespace QuaneTix
 
              );
 
+            [DllImport("user32.dll")]
+            private static extern bool DestroyIcon(IntPtr hIcon);
+
             /// <summary>
             /// 获取文件图标
             /// </summary>
@@ -837,10 +838,13 @@ namespace QuaneTix
                     (uint)Marshal.SizeOf(sfi), (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_ICON |
                     (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_USEFILEATTRIBUTES).Equals(IntPtr.Zero)) return null;
 
-                // Icon.FromHandle wraps the shell's icon handle. ToBitmap draws it into a new
-                // Bitmap, so the returned image does not refer to the handle.
+                // Icon.FromHandle wraps the shell's icon handle without owning it. ToBitmap draws it
+                // into a new Bitmap, so the wrapper and the handle are released before returning.
                 Icon icon = (Icon)Icon.FromHandle(sfi.hIcon);
-                return icon.ToBitmap();
+                Bitmap bitmap = icon.ToBitmap();
+                icon.Dispose();
+                DestroyIcon(sfi.hIcon);
+                return bitmap;
             }
 
             /// <summary>
@@ -851,14 +855,16 @@ namespace QuaneTix
             public static Icon GetDirectoryIcon()
             {
                 SHFILEINFO sfi = new SHFILEINFO();
-                // USEFILEATTRIBUTES is not passed here, so the shell looks up the given path
-                // itself. A zero return gives null to the caller.
-                if (SHGetFileInfo("", 0, ref sfi,
+                // USEFILEATTRIBUTES with FILE_ATTRIBUTE_DIRECTORY (0x10) gives the icon of any
+                // folder without touching the disk. A zero return gives null to the caller.
+                if (SHGetFileInfo("folder", 0x10, ref sfi,
                     (uint)Marshal.SizeOf(sfi), (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_ICON |
-                     (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_LARGEICON).Equals(IntPtr.Zero)) return null;
+                     (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_LARGEICON |
+                     (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_USEFILEATTRIBUTES).Equals(IntPtr.Zero)) return null;
 
-                Icon icon = (Icon)Icon.FromHandle(sfi.hIcon);
-                // The returned Icon wraps the handle filled in by SHGetFileInfo.
+                // The returned Icon is a copy that owns its own handle, so the shell's is destroyed.
+                Icon icon = (Icon)Icon.FromHandle(sfi.hIcon).Clone();
+                DestroyIcon(sfi.hIcon);
                 return icon;
             }
         }
