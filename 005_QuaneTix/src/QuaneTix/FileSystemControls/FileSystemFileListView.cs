@@ -36,6 +36,10 @@ namespace QuaneTix.FileSystemControls
         public List<FileSystemListViewItem<DirectoryInfo>> tFolders = new List<FileSystemListViewItem<DirectoryInfo>>();
         private Image icon_Version = Properties.Resources.ver;
         private Image icon_open = Properties.Resources.pc_open_file;
+        /// <summary>
+        /// The font of every row's two labels, released with the control.
+        /// </summary>
+        private Font itemFont = new Font("微软雅黑", 9);
         [Browsable(false)]
         public DuiBaseControl CurrentItem = new DuiBaseControl();
         /// <summary>
@@ -312,7 +316,7 @@ namespace QuaneTix.FileSystemControls
                 objTitle.Size = new Size(item.Width - 110, 17);
                 objTitle.Location = new Point(70, 8);
                 objTitle.Text = objName;
-                objTitle.Font = new Font("微软雅黑", 9);
+                objTitle.Font = this.itemFont;
                 objTitle.TextRenderMode = TextRenderingHint.AntiAliasGridFit; //字体光滑
                 objTitle.StringFormat.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 
@@ -321,7 +325,7 @@ namespace QuaneTix.FileSystemControls
                 objCustomString.Text = customString;
                 objCustomString.Location = new Point(70, 32);
                 objCustomString.ForeColor = Color.FromArgb(60, 60, 60);
-                objCustomString.Font = new Font("微软雅黑", 9);
+                objCustomString.Font = this.itemFont;
                 objCustomString.ForeColor = Color.FromArgb(116, 116, 116);
                 objCustomString.TextRenderMode = TextRenderingHint.AntiAliasGridFit; //字体光滑
                 objCustomString.StringFormat.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -627,6 +631,10 @@ namespace QuaneTix.FileSystemControls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                itemFont.Dispose();
             }
             base.Dispose(disposing);
         }
