@@ -146,6 +146,12 @@ namespace ElveRen.FileSystemControls
             {
                 components.Dispose();
             }
+            // The menu is in neither components nor Controls, so it and its font go here.
+            if (disposing)
+            {
+                FileSystemNavigationListStrip.Dispose();
+                FileSystemNavigationListStrip.Font.Dispose();
+            }
             // The base call still has to run when components is null.
             base.Dispose(disposing);
         }
