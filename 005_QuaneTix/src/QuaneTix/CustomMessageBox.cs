@@ -47,6 +47,10 @@ namespace QuaneTix
         /// 设置或获取 MessageBox 的按钮类型
         /// </summary>
         public MessageBoxButtons Buttons = MessageBoxButtons.OK;
+        /// <summary>
+        /// Set when the countdown closed the box; a modal form closed with None reports Cancel.
+        /// </summary>
+        private bool timedOut;
 
         #region Contols
 
@@ -81,6 +85,7 @@ namespace QuaneTix
             // ShowDialog blocks until the dialog closes.
             this.Update();
             base.ShowDialog();
+            if (timedOut) this.DialogResult = DialogResult.None;
         }
         /// <summary>
         /// 显示 MessageBox
@@ -90,6 +95,7 @@ namespace QuaneTix
             this.Reflesh();
             this.Update();
             base.ShowDialog(owner);
+            if (timedOut) this.DialogResult = DialogResult.None;
         }
         /// <summary>
         /// 自动关闭 MessageBox 时显示超时的标题
@@ -105,8 +111,9 @@ namespace QuaneTix
             if (AutoCloseTimeout <= 0)
             {
                 timer_CloseMessageBox.Enabled = false;
-                // An expired countdown reports None, so callers can tell a timeout apart from any
-                // button press.
+                // An expired countdown reports None once ShowDialog returns, so callers can tell a
+                // timeout apart from any button press.
+                timedOut = true;
                 this.DialogResult = DialogResult.None;
                 this.Close();
             }
