@@ -996,10 +996,10 @@ namespace BusinessTask
         }
 
         /// <summary>
-        /// Finishes an ordinary download. The temp file is renamed over any existing file at Path.
-        /// Only when Path then exists is the file reported through TransferCompleted and added to
-        /// the downloaded collection. Every path ends in ReportUI, so the row always moves to the
-        /// finished tab.
+        /// Finishes an ordinary download. A temp file of the expected size is renamed over any
+        /// existing file at Path; one of another size fails the task. Only when Path then exists
+        /// is the file reported through TransferCompleted and added to the downloaded collection.
+        /// Every path ends in ReportUI, so the row always moves to the finished tab.
         /// </summary>
         private void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
@@ -1024,26 +1024,28 @@ namespace BusinessTask
                             status.progress_percent = -1;
                             status.Message = "下载失败,下载文件后文件大小不一致";
                         }
-
-                        File.SetAttributes(t.Path + tempFileExtension, FileAttributes.Normal);
-                        // Any file already at Path is deleted so File.Move can succeed, because
-                        // Move does not overwrite.
-                        File.Delete(t.Path);//删除掉重名文件
-
-                        File.Move(t.Path + tempFileExtension, t.Path);//移动文件
-
-                        if (File.Exists(t.Path))
-                        {
-                            TransferCompleted(t.File);
-
-                            status.progress_percent = 100;
-                            Constant.fileobjDownCollection.Add(t.File);
-                            status.Message = "下载成功!";
-                        }
                         else
                         {
-                            status.progress_percent = -1;
-                            status.Message = "下载失败!";
+                            File.SetAttributes(t.Path + tempFileExtension, FileAttributes.Normal);
+                            // Any file already at Path is deleted so File.Move can succeed, because
+                            // Move does not overwrite.
+                            File.Delete(t.Path);//删除掉重名文件
+
+                            File.Move(t.Path + tempFileExtension, t.Path);//移动文件
+
+                            if (File.Exists(t.Path))
+                            {
+                                TransferCompleted(t.File);
+
+                                status.progress_percent = 100;
+                                Constant.fileobjDownCollection.Add(t.File);
+                                status.Message = "下载成功!";
+                            }
+                            else
+                            {
+                                status.progress_percent = -1;
+                                status.Message = "下载失败!";
+                            }
                         }
                     }
                     else

@@ -166,6 +166,16 @@ public class TaskRunnerTests : IDisposable
         Assert.Equal(File.ReadAllBytes(Path.Combine(root, "src.bin")), File.ReadAllBytes(task.Path));
         Assert.False(File.Exists(task.Path + BusinessDataWork.Transfer.TempExtension));
         Assert.Equal("下载成功!", Label(List("listbox_finished").Items.Last(), 4));
+
+        // Bytes that are not the listed size fail the download and leave the file at its path as it was.
+        File.WriteAllText(task.Path, "local");
+        Task stale = DownloadTask(cloud, "copy.bin");
+        stale.File.file_size++;
+        Assert.True(runner.AddTask(stale));
+        Settle(3);
+        Assert.Equal(2, done.Count);
+        Assert.Equal("local", File.ReadAllText(task.Path));
+        Assert.Equal("下载失败,下载文件后文件大小不一致", Label(List("listbox_finished").Items.Last(), 4));
     }
 
     [Fact]
