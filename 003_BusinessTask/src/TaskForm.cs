@@ -192,7 +192,8 @@ namespace BusinessTask
         /// </summary>
         public bool AddTask(Task task)//添加新任务
         {
-           
+            bool added = false;
+            if (OnWindowThread(() => added = AddTask(task))) return added;
             if (isConnected())
             {
                 if (CheckTaskIsLegal(task))
@@ -200,8 +201,8 @@ namespace BusinessTask
                     RecordTask(task);
                     DrawItem(task);
                     // The transfer runs on a thread-pool thread. Its progress and completion
-                    // callbacks therefore reach ReportUI and FinishedItem from outside the UI
-                    // thread.
+                    // callbacks therefore reach ReportUI from outside the UI thread, which hands
+                    // them to the window's thread.
                     ThreadPool.QueueUserWorkItem(StartTask, (object)task);//开始上/下传文件任务
 
                     // ReportCount marshals each tab caption update through Invoke, so it can be
@@ -249,6 +250,7 @@ namespace BusinessTask
         /// </summary>
         public void AddMessage(string message)
         {
+            if (OnWindowThread(() => AddMessage(message))) return;
             MessageIndex++;
             DuiBaseControl item = new DuiBaseControl();
             item.Height = 25;
@@ -300,7 +302,7 @@ namespace BusinessTask
         /// </summary>
         public void RefreshList()//刷新上传下载列表
         {
-
+            if (OnWindowThread(RefreshList)) return;
 
 
             listbox_upload.Items.Clear();
@@ -313,6 +315,18 @@ namespace BusinessTask
 
 
             ReportCount();
+        }
+
+        /// <summary>
+        /// Off the window's thread (the sync's worker, a transfer's callback) runs the action on
+        /// it and returns true, so the lists change on one thread only; a closed window drops it.
+        /// </summary>
+        private bool OnWindowThread(Action action)
+        {
+            if (!InvokeRequired) return false;
+            try { Invoke(action); }
+            catch (InvalidOperationException) { }
+            return true;
         }
         #endregion
 
@@ -707,6 +721,7 @@ namespace BusinessTask
             {
                 return;
             }
+            if (OnWindowThread(() => ReportUI(task_id, status))) return;
 
 
             Task t = null;
@@ -838,7 +853,7 @@ namespace BusinessTask
         private void FinishedItem(DuiBaseControl item, String task_id, TaskType task_type)
         {
             TaskDictionary.TryRemove(task_id, out _);
-            currentThreads--;
+            Interlocked.Decrement(ref currentThreads);
 
             DuiButton deleteAction = (item.Controls[5]) as DuiButton;
             deleteAction.MouseClick += new EventHandler<MouseEventArgs>(new EventHandler<MouseEventArgs>((sender, e) =>  //移除已传输列表

@@ -293,6 +293,10 @@ public class TaskRunnerTests : IDisposable
             runner.ShowDialog(owner);
             Until(() => form.Visible);
             Assert.Equal(new Point(1500 - form.Width - 5, 40), form.DesktopLocation);
+            // A transfer's thread moves the first row to the shown finished list through the window's thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try { Upload("shown.bin", 1000); }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
             form.Close();   // the user's close only hides it
             Assert.False(form.Visible || form.IsDisposed);
             runner.CloseDialog();
