@@ -1287,6 +1287,8 @@ namespace BusinessTask
             }
             catch (Exception ex)
             {
+                  status.progress_percent = -1;
+                  status.Message = "上传失败!" + ex.Message;
                   // Logged with the fields of fileObject, which are still empty if the parse never
                   // completed.
                   MisayaLog.LogHelper.WriteLog(typeof(TaskForm), "获取文件的相关信息异常: " + ex.Message+" File_id=" + fileObject.file_id + " File_name=" + fileObject.file_name);

@@ -154,6 +154,15 @@ public class TaskRunnerTests : IDisposable
         FileVersionObject[] versions = JsonSerializeHelper.DeserializeFromJson<Responese<FileVersionObject[]>>(new iFile(Token).GetFileVersions(cloud.file_id)).result;
         Assert.Equal(2, versions.Length);
         Assert.Contains(versions, v => v.hash == Md5(path));
+
+        // A large upload whose answer reads as neither a file nor a message fails its row
+        // (the task and its row made as AddTask makes them, without a transfer).
+        Task large = UploadTask(path);
+        foreach (string step in new[] { "RecordTask", "DrawItem" })
+            typeof(TaskForm).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { large });
+        ((TaskForm)form).largeFileclient_UploadCompleted(null, new BusinessDataWork.UploadLargeFileCompletedEventArgs { Response = "<html>502 Bad Gateway</html>", TaskId = large.Task_Id, UserState = large });
+        Settle(3);
+        Assert.StartsWith("上传失败!", Label(List("listbox_finished").Items.Last(), 4));
     }
 
     [Fact]
