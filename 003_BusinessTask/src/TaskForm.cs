@@ -982,11 +982,8 @@ namespace BusinessTask
                     String path = t.Path + tempFileExtension;
                     if (File.Exists(path))
                     {
-                        // Each SetAttributes call replaces the previous attributes, so only the
-                        // last value set is left on the file.
-                        File.SetAttributes(path, FileAttributes.Hidden);
-                        File.SetAttributes(path, FileAttributes.SparseFile);
-                        File.SetAttributes(path, FileAttributes.Temporary);
+                        // SetAttributes replaces the previous attributes, so all three go in one call.
+                        File.SetAttributes(path, FileAttributes.Hidden | FileAttributes.SparseFile | FileAttributes.Temporary);
                     }
                 }
                 catch (FileNotFoundException) { }
@@ -1365,8 +1362,9 @@ namespace BusinessTask
                 ReportUI(task_id, status);
             }
 
-            TaskDictionary.TryRemove(task_id, out _);
-            currentThreads--;
+            // Only a task that ReportUI's FinishedItem has not removed (and counted) already.
+            if (TaskDictionary.TryRemove(task_id, out _))
+                Interlocked.Decrement(ref currentThreads);
 
         }
 
