@@ -1345,7 +1345,9 @@ namespace BusinessTask
         {
             String task_id = e.TaskId as String;
             Task t = TaskDictionary[task_id];
-            if (File.Exists(t.Path))
+            // A file at Path may be the earlier copy: only the client's success message means the
+            // download replaced it.
+            if (e.Message == "下载完成!" && File.Exists(t.Path))
             {
                 TransferCompleted(t.File);
                 TransferStatus status = new TransferStatus();

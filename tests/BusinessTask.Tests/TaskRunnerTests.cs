@@ -185,6 +185,12 @@ public class TaskRunnerTests : IDisposable
         Assert.Equal(2, done.Count);
         Assert.Equal("local", File.ReadAllText(task.Path));
         Assert.Equal("下载失败,下载文件后文件大小不一致", Label(List("listbox_finished").Items.Last(), 4));
+        // So does a large download of a file the service no longer has.
+        Assert.True(runner.AddTask(DownloadTask(new FileObject { file_id = "gone", folder_id = FolderId, file_size = 101 << 20 }, "copy.bin")));
+        Settle(4);
+        Assert.Equal(2, done.Count);
+        Assert.Equal("local", File.ReadAllText(task.Path));
+        Assert.StartsWith("下载失败", Label(List("listbox_finished").Items.Last(), 4));
     }
 
     [Fact]
