@@ -192,7 +192,8 @@ namespace BusinessTask
         /// </summary>
         public bool AddTask(Task task)//添加新任务
         {
-           
+            bool added = false;
+            if (OnWindowThread(() => added = AddTask(task))) return added;
             if (isConnected())
             {
                 if (CheckTaskIsLegal(task))
@@ -200,8 +201,8 @@ namespace BusinessTask
                     RecordTask(task);
                     DrawItem(task);
                     // The transfer runs on a thread-pool thread. Its progress and completion
-                    // callbacks therefore reach ReportUI and FinishedItem from outside the UI
-                    // thread.
+                    // callbacks therefore reach ReportUI from outside the UI thread, which hands
+                    // them to the window's thread.
                     ThreadPool.QueueUserWorkItem(StartTask, (object)task);//开始上/下传文件任务
 
                     // ReportCount marshals each tab caption update through Invoke, so it can be
@@ -249,6 +250,7 @@ namespace BusinessTask
         /// </summary>
         public void AddMessage(string message)
         {
+            if (OnWindowThread(() => AddMessage(message))) return;
             MessageIndex++;
             DuiBaseControl item = new DuiBaseControl();
             item.Height = 25;
@@ -300,7 +302,7 @@ namespace BusinessTask
         /// </summary>
         public void RefreshList()//刷新上传下载列表
         {
-
+            if (OnWindowThread(RefreshList)) return;
 
 
             listbox_upload.Items.Clear();
@@ -313,6 +315,18 @@ namespace BusinessTask
 
 
             ReportCount();
+        }
+
+        /// <summary>
+        /// Off the window's thread (the sync's worker, a transfer's callback) runs the action on
+        /// it and returns true, so the lists change on one thread only; a closed window drops it.
+        /// </summary>
+        private bool OnWindowThread(Action action)
+        {
+            if (!InvokeRequired) return false;
+            try { Invoke(action); }
+            catch (InvalidOperationException) { }
+            return true;
         }
         #endregion
 
@@ -707,6 +721,7 @@ namespace BusinessTask
             {
                 return;
             }
+            if (OnWindowThread(() => ReportUI(task_id, status))) return;
 
 
             Task t = null;
@@ -838,7 +853,7 @@ namespace BusinessTask
         private void FinishedItem(DuiBaseControl item, String task_id, TaskType task_type)
         {
             TaskDictionary.TryRemove(task_id, out _);
-            currentThreads--;
+            Interlocked.Decrement(ref currentThreads);
 
             DuiButton deleteAction = (item.Controls[5]) as DuiButton;
             deleteAction.MouseClick += new EventHandler<MouseEventArgs>(new EventHandler<MouseEventArgs>((sender, e) =>  //移除已传输列表
@@ -967,11 +982,8 @@ namespace BusinessTask
                     String path = t.Path + tempFileExtension;
                     if (File.Exists(path))
                     {
-                        // Each SetAttributes call replaces the previous attributes, so only the
-                        // last value set is left on the file.
-                        File.SetAttributes(path, FileAttributes.Hidden);
-                        File.SetAttributes(path, FileAttributes.SparseFile);
-                        File.SetAttributes(path, FileAttributes.Temporary);
+                        // SetAttributes replaces the previous attributes, so all three go in one call.
+                        File.SetAttributes(path, FileAttributes.Hidden | FileAttributes.SparseFile | FileAttributes.Temporary);
                     }
                 }
                 catch (FileNotFoundException) { }
@@ -996,10 +1008,10 @@ namespace BusinessTask
         }
 
         /// <summary>
-        /// Finishes an ordinary download. The temp file is renamed over any existing file at Path.
-        /// Only when Path then exists is the file reported through TransferCompleted and added to
-        /// the downloaded collection. Every path ends in ReportUI, so the row always moves to the
-        /// finished tab.
+        /// Finishes an ordinary download. A temp file of the expected size is renamed over any
+        /// existing file at Path; one of another size fails the task. Only when Path then exists
+        /// is the file reported through TransferCompleted and added to the downloaded collection.
+        /// Every path ends in ReportUI, so the row always moves to the finished tab.
         /// </summary>
         private void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
@@ -1024,26 +1036,28 @@ namespace BusinessTask
                             status.progress_percent = -1;
                             status.Message = "下载失败,下载文件后文件大小不一致";
                         }
-
-                        File.SetAttributes(t.Path + tempFileExtension, FileAttributes.Normal);
-                        // Any file already at Path is deleted so File.Move can succeed, because
-                        // Move does not overwrite.
-                        File.Delete(t.Path);//删除掉重名文件
-
-                        File.Move(t.Path + tempFileExtension, t.Path);//移动文件
-
-                        if (File.Exists(t.Path))
-                        {
-                            TransferCompleted(t.File);
-
-                            status.progress_percent = 100;
-                            Constant.fileobjDownCollection.Add(t.File);
-                            status.Message = "下载成功!";
-                        }
                         else
                         {
-                            status.progress_percent = -1;
-                            status.Message = "下载失败!";
+                            File.SetAttributes(t.Path + tempFileExtension, FileAttributes.Normal);
+                            // Any file already at Path is deleted so File.Move can succeed, because
+                            // Move does not overwrite.
+                            File.Delete(t.Path);//删除掉重名文件
+
+                            File.Move(t.Path + tempFileExtension, t.Path);//移动文件
+
+                            if (File.Exists(t.Path))
+                            {
+                                TransferCompleted(t.File);
+
+                                status.progress_percent = 100;
+                                Constant.fileobjDownCollection.Add(t.File);
+                                status.Message = "下载成功!";
+                            }
+                            else
+                            {
+                                status.progress_percent = -1;
+                                status.Message = "下载失败!";
+                            }
                         }
                     }
                     else
@@ -1270,6 +1284,8 @@ namespace BusinessTask
             }
             catch (Exception ex)
             {
+                  status.progress_percent = -1;
+                  status.Message = "上传失败!" + ex.Message;
                   // Logged with the fields of fileObject, which are still empty if the parse never
                   // completed.
                   MisayaLog.LogHelper.WriteLog(typeof(TaskForm), "获取文件的相关信息异常: " + ex.Message+" File_id=" + fileObject.file_id + " File_name=" + fileObject.file_name);
@@ -1329,7 +1345,9 @@ namespace BusinessTask
         {
             String task_id = e.TaskId as String;
             Task t = TaskDictionary[task_id];
-            if (File.Exists(t.Path))
+            // A file at Path may be the earlier copy: only the client's success message means the
+            // download replaced it.
+            if (e.Message == "下载完成!" && File.Exists(t.Path))
             {
                 TransferCompleted(t.File);
                 TransferStatus status = new TransferStatus();
@@ -1346,8 +1364,9 @@ namespace BusinessTask
                 ReportUI(task_id, status);
             }
 
-            TaskDictionary.TryRemove(task_id, out _);
-            currentThreads--;
+            // Only a task that ReportUI's FinishedItem has not removed (and counted) already.
+            if (TaskDictionary.TryRemove(task_id, out _))
+                Interlocked.Decrement(ref currentThreads);
 
         }
 

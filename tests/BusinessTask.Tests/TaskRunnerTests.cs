@@ -154,6 +154,15 @@ public class TaskRunnerTests : IDisposable
         FileVersionObject[] versions = JsonSerializeHelper.DeserializeFromJson<Responese<FileVersionObject[]>>(new iFile(Token).GetFileVersions(cloud.file_id)).result;
         Assert.Equal(2, versions.Length);
         Assert.Contains(versions, v => v.hash == Md5(path));
+
+        // A large upload whose answer reads as neither a file nor a message fails its row
+        // (the task and its row made as AddTask makes them, without a transfer).
+        Task large = UploadTask(path);
+        foreach (string step in new[] { "RecordTask", "DrawItem" })
+            typeof(TaskForm).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { large });
+        ((TaskForm)form).largeFileclient_UploadCompleted(null, new BusinessDataWork.UploadLargeFileCompletedEventArgs { Response = "<html>502 Bad Gateway</html>", TaskId = large.Task_Id, UserState = large });
+        Settle(3);
+        Assert.StartsWith("上传失败!", Label(List("listbox_finished").Items.Last(), 4));
     }
 
     [Fact]
@@ -166,6 +175,22 @@ public class TaskRunnerTests : IDisposable
         Assert.Equal(File.ReadAllBytes(Path.Combine(root, "src.bin")), File.ReadAllBytes(task.Path));
         Assert.False(File.Exists(task.Path + BusinessDataWork.Transfer.TempExtension));
         Assert.Equal("下载成功!", Label(List("listbox_finished").Items.Last(), 4));
+
+        // Bytes that are not the listed size fail the download and leave the file at its path as it was.
+        File.WriteAllText(task.Path, "local");
+        Task stale = DownloadTask(cloud, "copy.bin");
+        stale.File.file_size++;
+        Assert.True(runner.AddTask(stale));
+        Settle(3);
+        Assert.Equal(2, done.Count);
+        Assert.Equal("local", File.ReadAllText(task.Path));
+        Assert.Equal("下载失败,下载文件后文件大小不一致", Label(List("listbox_finished").Items.Last(), 4));
+        // So does a large download of a file the service no longer has.
+        Assert.True(runner.AddTask(DownloadTask(new FileObject { file_id = "gone", folder_id = FolderId, file_size = 101 << 20 }, "copy.bin")));
+        Settle(4);
+        Assert.Equal(2, done.Count);
+        Assert.Equal("local", File.ReadAllText(task.Path));
+        Assert.StartsWith("下载失败", Label(List("listbox_finished").Items.Last(), 4));
     }
 
     [Fact]
@@ -283,6 +308,10 @@ public class TaskRunnerTests : IDisposable
             runner.ShowDialog(owner);
             Until(() => form.Visible);
             Assert.Equal(new Point(1500 - form.Width - 5, 40), form.DesktopLocation);
+            // A transfer's thread moves the first row to the shown finished list through the window's thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try { Upload("shown.bin", 1000); }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
             form.Close();   // the user's close only hides it
             Assert.False(form.Visible || form.IsDisposed);
             runner.CloseDialog();
