@@ -171,6 +171,8 @@ namespace ElveRen
                                     frm.Btn_AvatarPic.Image = avatar;
                                 }
                             }
+                            else
+                                this.Text = "个人资料 头像更新失败";
                         }
                         catch (Exception ex)
                         {
