@@ -33,7 +33,7 @@ namespace BusinessDataWork
                 httpRequest.Method = "POST";
                 try
                 {
-                    WriteForm(httpRequest, sbBody.ToString());
+                    Helper.HttpWebRequestHelper.WriteBody(httpRequest, sbBody.ToString(), "application/x-www-form-urlencoded");
                     //获取返回结果
                     using (HttpWebResponse _rsp = httpRequest.GetResponse() as HttpWebResponse)
                     {
@@ -70,7 +70,7 @@ namespace BusinessDataWork
                 httpRequest.Method = "POST";
                 try
                 {
-                    WriteForm(httpRequest, sbBody.ToString());
+                    Helper.HttpWebRequestHelper.WriteBody(httpRequest, sbBody.ToString(), "application/x-www-form-urlencoded");
                     //获取返回结果
                     using (WebResponse _rsp = httpRequest.GetResponse())
                     {
@@ -120,20 +120,6 @@ namespace BusinessDataWork
                 catch
                 {
                     return "";
-                }
-            }
-
-            /// <summary>
-            /// Sends the form fields as the request's body (application/x-www-form-urlencoded).
-            /// </summary>
-            private static void WriteForm(HttpWebRequest httpRequest, string form)
-            {
-                byte[] body = Encoding.UTF8.GetBytes(form);
-                httpRequest.ContentType = "application/x-www-form-urlencoded";
-                httpRequest.ContentLength = body.Length;
-                using (Stream stream = httpRequest.GetRequestStream())
-                {
-                    stream.Write(body, 0, body.Length);
                 }
             }
         }

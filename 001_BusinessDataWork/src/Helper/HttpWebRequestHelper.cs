@@ -48,14 +48,20 @@ namespace BusinessDataWork.Helper
             if (!string.IsNullOrEmpty(access_token))
                 request.Headers.Add("HTTP_X_OAUTH", access_token);
             if (!string.IsNullOrEmpty(body) && method != "GET")
-            {
-                byte[] data = Encoding.UTF8.GetBytes(body);
-                request.ContentType = contentType;
-                request.ContentLength = data.Length;
-                using (Stream stream = request.GetRequestStream())
-                    stream.Write(data, 0, data.Length);
-            }
+                WriteBody(request, body, contentType);
             return request;
+        }
+
+        /// <summary>
+        /// Sends body (UTF-8) as the request's content, of the given content type.
+        /// </summary>
+        internal static void WriteBody(HttpWebRequest request, string body, string contentType)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(body);
+            request.ContentType = contentType;
+            request.ContentLength = data.Length;
+            using (Stream stream = request.GetRequestStream())
+                stream.Write(data, 0, data.Length);
         }
     }
 }
