@@ -143,19 +143,19 @@ namespace BusinessDataWork
                     // Candidate temp files are this download's own, "<name>.<version>.<index>" plus
                     // tempExt: cut tempExt and the last two dot segments, the target name is left.
                     // Temp files of other downloads in the folder are not touched.
-                    var ret = from obj in filesInLocalFolder
-                              where obj.Name.EndsWith(tempExt) && Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(obj.Name.Substring(0, obj.Name.Length - tempExt.Length))) == file.Name
-                              select obj;
+                    var ret = from tempFile in filesInLocalFolder
+                              where tempFile.Name.EndsWith(tempExt) && Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(tempFile.Name.Substring(0, tempFile.Name.Length - tempExt.Length))) == file.Name
+                              select tempFile;
                     // ret is a LINQ query and never null. Count() and the foreach below each
                     // enumerate the same array.
                     if (ret != null && ret.Count() > 0)
                     {
-                        foreach (var obj in ret)
+                        foreach (var tempFile in ret)
                         {
                             // The version is taken from the third-last dot segment and the index
                             // from the second-last. This holds only when tempExt adds exactly one
                             // dot-separated segment.
-                            var nameArr = obj.Name.Split('.');
+                            var nameArr = tempFile.Name.Split('.');
                             var versionId = nameArr[nameArr.Length - 3];
                             // A temp file from another server version holds blocks of different
                             // content, so only a matching version is resumed and other versions
@@ -166,7 +166,7 @@ namespace BusinessDataWork
                                 // of 4 MiB blocks, for example 3 blocks = 12,582,912 bytes. Any
                                 // other length means a block was cut off, so the file is deleted
                                 // and the download starts from the beginning.
-                                if (Check4part(obj.Length))
+                                if (Check4part(tempFile.Length))
                                 {
                                     string indexStr = nameArr[nameArr.Length - 2];
                                     int lastIndex = Int32.Parse(indexStr);
@@ -229,10 +229,10 @@ namespace BusinessDataWork
                                             }
                                             else
                                             {
-                                                DownloadLargeFieCompletedEventArgs dd = new DownloadLargeFieCompletedEventArgs();
-                                                dd.TaskId = task_id;
-                                                dd.Message = "已经取消!";
-                                                Client_DownloadLargeFileCompleted(this, dd);
+                                                DownloadLargeFieCompletedEventArgs eventArgs = new DownloadLargeFieCompletedEventArgs();
+                                                eventArgs.TaskId = task_id;
+                                                eventArgs.Message = "已经取消!";
+                                                Client_DownloadLargeFileCompleted(this, eventArgs);
                                                 return;
                                             }
                                             
@@ -276,7 +276,7 @@ namespace BusinessDataWork
                                 {
                                     try
                                     {
-                                        File.Delete(obj.FullName);
+                                        File.Delete(tempFile.FullName);
                                         // Deleting the truncated file and breaking out lets the
                                         // code fall through to a full restart from block 0.
                                         break;
@@ -294,7 +294,7 @@ namespace BusinessDataWork
                                     // Deleting a file during the foreach is possible because ret
                                     // enumerates the FileInfo array captured earlier, not the live
                                     // directory.
-                                    File.Delete(obj.FullName);
+                                    File.Delete(tempFile.FullName);
                                 }
                                 catch (Exception ex)
                                 {
@@ -359,10 +359,10 @@ namespace BusinessDataWork
                         }
                         else
                         {
-                            DownloadLargeFieCompletedEventArgs dd = new DownloadLargeFieCompletedEventArgs();
-                            dd.TaskId = task_id;
-                            dd.Message = "已经取消!";
-                            Client_DownloadLargeFileCompleted(this, dd);
+                            DownloadLargeFieCompletedEventArgs eventArgs = new DownloadLargeFieCompletedEventArgs();
+                            eventArgs.TaskId = task_id;
+                            eventArgs.Message = "已经取消!";
+                            Client_DownloadLargeFileCompleted(this, eventArgs);
                             return;
                         }
                     }
@@ -640,7 +640,7 @@ namespace BusinessDataWork
             //大文件上传
             public void UploadLargeFileAsync(string task_id, string folder_id, string file_path, object UserState)
             {
-                int num = 0;
+                int uploadedBlockCount = 0;
                 int disNum = 0;
 
                 /**1. 设置文件块大小**/
@@ -745,10 +745,10 @@ namespace BusinessDataWork
                                     FileInfo partFileToUpLoad = new FileInfo(path);
 
                                     /*****5 客户端发出秒传请求*/
-                                    string response1 = CheckFileBlcokUploaded(partHashValue);
+                                    string checkResponse = CheckFileBlcokUploaded(partHashValue);
 
                                     //5.1 上传的文件块不存在，上传文件块
-                                    if (response1.Contains("No records"))
+                                    if (checkResponse.Contains("No records"))
                                     {
                                         UpLoadBlockEventHandler upLoadBlockEventHandler = new UpLoadBlockEventHandler(UpLoadFileBlock);
                                         // EndInvoke follows BeginInvoke immediately, so the block
@@ -762,7 +762,7 @@ namespace BusinessDataWork
                                         /**4.1.2.1统计文件并更新上传进度**/
                                         bytesSent += partFileToUpLoad.Length;//修改当前的上传总字节数
 
-                                        num++;//修改块数/文件夹下总文件数量
+                                        uploadedBlockCount++;//修改块数/文件夹下总文件数量
 
                                         /***4.1.2.2 删除每上传成功的文件块**/
                                         try
@@ -778,12 +778,12 @@ namespace BusinessDataWork
                                     }
                                     else //文件块已存在，文件块秒传
                                     {
-                                        FileBlock fileBlockResult = ResponseJsonSerializerHelper.FromResponseJson<FileBlock>(response1);
+                                        FileBlock fileBlockResult = ResponseJsonSerializerHelper.FromResponseJson<FileBlock>(checkResponse);
                                         fileBlocks[path] = fileBlockResult;
 
                                         /**4.1.2.1统计文件并更新上传进度**/
                                         bytesSent += partFileToUpLoad.Length;//修改当前的上传总字节数
-                                        num++;//修改块数/文件夹下总文件数量
+                                        uploadedBlockCount++;//修改块数/文件夹下总文件数量
 
                                         /***4.1.2.2 删除每上传成功的文件块**/
                                         try
@@ -796,9 +796,9 @@ namespace BusinessDataWork
                                         }
                                     }
 
-                                    // num reaches disNum only on the last block, because every
+                                    // uploadedBlockCount reaches disNum only on the last block, because every
                                     // block path above increments it exactly once.
-                                    if (num == disNum)
+                                    if (uploadedBlockCount == disNum)
                                     {
 
                                         /*****6. 声明大文件合并，块文件合并开始********/
@@ -832,11 +832,11 @@ namespace BusinessDataWork
                                             block_ids = block_ids.Substring(0, block_ids.Length - 1);
                                             // The merge body is built by string concatenation, so
                                             // the file name is not JSON-escaped.
-                                            string response2 = MergeFileBlocks(fileToUpLoad.Name, folder_id, file_hash, block_ids);
+                                            string mergeResponse = MergeFileBlocks(fileToUpLoad.Name, folder_id, file_hash, block_ids);
                                             if (Client_UploadLargeFileCompleted != null)
                                             {
                                                 UploadLargeFileCompletedEventArgs eventArg = new UploadLargeFileCompletedEventArgs();
-                                                eventArg.Response = response2;
+                                                eventArg.Response = mergeResponse;
                                                 eventArg.Message = "上传成功!";
                                                 eventArg.TaskId = task_id;
                                                 eventArg.UserState = UserState;

@@ -75,14 +75,14 @@ namespace BusinessDataWork
             #endregion
 
             #region 2:建立连接
-            HttpWebRequest webrequest2 = (HttpWebRequest)WebRequest.Create(url);
-            webrequest2.Method = "POST";
+            HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
+            webRequest.Method = "POST";
 
-            webrequest2.KeepAlive = true;
+            webRequest.KeepAlive = true;
 
-            webrequest2.Credentials = CredentialCache.DefaultCredentials;
+            webRequest.Credentials = CredentialCache.DefaultCredentials;
 
-            WebHeaderCollection header = webrequest2.Headers;
+            WebHeaderCollection header = webRequest.Headers;
             header.Add("Accept-Language", "en;q=0.8");
 
             if (!String.IsNullOrEmpty(access_token))
@@ -91,18 +91,18 @@ namespace BusinessDataWork
             }
 
             //如果上传超时
-            webrequest2.AllowWriteStreamBuffering = false;
-            webrequest2.Timeout = 450000;// 7.5分钟
+            webRequest.AllowWriteStreamBuffering = false;
+            webRequest.Timeout = 450000;// 7.5分钟
 
             //准备发送数据
             //传递一个boundary给服务器
-            webrequest2.ContentType = "multipart/form-data; boundary=" + boundary;
+            webRequest.ContentType = "multipart/form-data; boundary=" + boundary;
 
             //设置message body的大小
             long length = fs.Length + postHeaderBytes.Length + boundaryBytes.Length;
             long fileLength = fs.Length;
 
-            webrequest2.ContentLength = length;
+            webRequest.ContentLength = length;
             #endregion
 
             string last_response = String.Empty;
@@ -120,7 +120,7 @@ namespace BusinessDataWork
                 //开始上传时间
                 DateTime startTime = DateTime.Now;
                 int size = br.Read(buffer, 0, bufferLength);
-                Stream postStream = webrequest2.GetRequestStream();
+                Stream postStream = webRequest.GetRequestStream();
 
                 //发送请求头部消息
                 postStream.Write(postHeaderBytes, 0, postHeaderBytes.Length);
@@ -139,7 +139,7 @@ namespace BusinessDataWork
                 postStream.Close();
 
                 //获取服务器端的响应
-                WebResponse webrespone = webrequest2.GetResponse();
+                WebResponse webrespone = webRequest.GetResponse();
                 Stream s = webrespone.GetResponseStream();
                 StreamReader sr = new StreamReader(s);
 
@@ -152,7 +152,7 @@ namespace BusinessDataWork
             catch
             {
                 // Releases the connection that a failed write leaves open.
-                webrequest2.Abort();
+                webRequest.Abort();
                 throw;
             }
             //最后做个关闭
