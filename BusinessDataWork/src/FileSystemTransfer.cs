@@ -94,7 +94,7 @@ namespace BusinessDataWork
                 // BeginInvoke runs DownloadLargeFile on a thread-pool thread, so every progress
                 // and completion event is raised off the UI thread. The result is never ended, and
                 // failures reach the caller only through the completion event.
-                IAsyncResult ar = downloadLargeFileeventHandler.BeginInvoke(file_id, fileName, file_size, UserState, null, null);
+                downloadLargeFileeventHandler.BeginInvoke(file_id, fileName, file_size, UserState, null, null);
             }
 
             public void DownloadLargeFile(string file_id, string fileName, long file_size, object UserState)
@@ -413,9 +413,7 @@ namespace BusinessDataWork
                 {
                     string RemoteServerURI = Server.Domain + "/api/file/blocks/" + file_id;
 
-                    string ResultResponseString = HttpWebRequestHelper.GetResultRequest(RemoteServerURI, null, "GET", access_token);
-
-                    return ResultResponseString;
+                    return HttpWebRequestHelper.GetResultRequest(RemoteServerURI, null, "GET", access_token);
                 }
                 catch (Exception ex)
                 {
@@ -1032,9 +1030,7 @@ namespace BusinessDataWork
                    + hash; ;
                 try
                 {
-                    string ResultResponseString = HttpWebRequestHelper.GetResultRequest(RemoteServerURI, "", "GET", access_token);
-
-                    return ResultResponseString;
+                    return HttpWebRequestHelper.GetResultRequest(RemoteServerURI, "", "GET", access_token);
                 }
                 catch (Exception ex)
                 {
@@ -1057,8 +1053,7 @@ namespace BusinessDataWork
                     string RemoteServerURI = Server.Domain + "/api/fileblock/makefile";
                     string Body = "{\"file_name\":\"" + file_name + "\",\"folder_id\":\""
                         + folder_id + "\",\"hash\":\"" + hash + "\",\"block_ids\":\"" + block_ids + "\"}";
-                    string ResultResponseString = HttpWebRequestHelper.GetResultRequest(RemoteServerURI, Body, "POST", access_token);
-                    return ResultResponseString;
+                    return HttpWebRequestHelper.GetResultRequest(RemoteServerURI, Body, "POST", access_token);
                 }
                 catch (Exception ex)
                 {

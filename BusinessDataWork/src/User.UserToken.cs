@@ -40,9 +40,7 @@ namespace BusinessDataWork
                         statusCode =(int)_rsp.StatusCode;
                         using (StreamReader _sr = new StreamReader(_rsp.GetResponseStream()))
                         {
-                            string result = _sr.ReadToEnd();
-
-                            return result;
+                            return _sr.ReadToEnd();
                         }
                     }
                 }
@@ -76,9 +74,7 @@ namespace BusinessDataWork
                     {
                         using (StreamReader _sr = new StreamReader(_rsp.GetResponseStream()))
                         {
-                            string result = _sr.ReadToEnd();
-
-                            return result;
+                            return _sr.ReadToEnd();
                         }
                     }
                 }
@@ -111,9 +107,7 @@ namespace BusinessDataWork
                     {
                         using (StreamReader _sr = new StreamReader(_rsp.GetResponseStream()))
                         {
-                            string result = _sr.ReadToEnd();
-
-                            return result;
+                            return _sr.ReadToEnd();
                         }
                     }
                 }

@@ -175,8 +175,7 @@ namespace BusinessDataWork
             string url = Server.Domain + "/api/cloud/checkPackage";
             try
             {
-                string result = HttpWebRequestHelper.GetResultRequest(url, null, "GET", access_token);
-                return result;
+                return HttpWebRequestHelper.GetResultRequest(url, null, "GET", access_token);
             }
             catch (Exception)
             {
@@ -194,9 +193,7 @@ namespace BusinessDataWork
             string url = Server.Domain + "/api/user/info";
             try
             {
-                string result = HttpWebRequestHelper.GetResultRequest(url, null, "GET", access_token);
-
-                return result;
+                return HttpWebRequestHelper.GetResultRequest(url, null, "GET", access_token);
             }
             catch (Exception)
             {
@@ -225,9 +222,7 @@ namespace BusinessDataWork
             {
                 string jsonData = "{\"real_name\":\"" + HttpUtility.JavaScriptStringEncode(user_name) + "\",\"phone\":\"" + HttpUtility.JavaScriptStringEncode(phone) + "\"}";
 
-                string result = HttpWebRequestHelper.GetResultRequest(url, jsonData, "PUT", access_token);
-
-                return result;
+                return HttpWebRequestHelper.GetResultRequest(url, jsonData, "PUT", access_token);
             }
             catch (Exception)
             {
@@ -245,9 +240,7 @@ namespace BusinessDataWork
             string url = Server.Domain + "/api/user/spaceinfo";
             try
             {
-                string result = HttpWebRequestHelper.GetResultRequest(url, null, "GET", access_token);
-
-                return result;
+                return HttpWebRequestHelper.GetResultRequest(url, null, "GET", access_token);
             }
             catch (Exception)
             {
