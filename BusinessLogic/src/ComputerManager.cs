@@ -119,14 +119,14 @@ namespace BusinessLogic
         /// </summary>
         public static void RegisterFile()
         {
-            string file = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            file = Path.Combine(file, Properties.Resources.CompanyName, "icon");
+            string iconFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            iconFolder = Path.Combine(iconFolder, Properties.Resources.CompanyName, "icon");
             string extension = Transfer.TempExtension;
             try
             {
                 FileTypeRegister.FileTypeRegInfo info = new FileTypeRegister.FileTypeRegInfo(extension);
                 info.Description = "全携通临时文件";
-                info.IcoPath = Path.Combine(file, "elveRenTemp.ico");
+                info.IcoPath = Path.Combine(iconFolder, "elveRenTemp.ico");
                 // Existing registrations are updated, so the icon paths follow the current
                 // install. This is repeated for each of the three extensions.
                 if (FileTypeRegister.GetFileTypeRegInfo(extension) != null)
@@ -140,7 +140,7 @@ namespace BusinessLogic
 
                 info = new FileTypeRegister.FileTypeRegInfo(".hstag");
                 info.Description = "全携通文件夹标识";
-                info.IcoPath = Path.Combine(file, "tag.ico");
+                info.IcoPath = Path.Combine(iconFolder, "tag.ico");
                 if (FileTypeRegister.GetFileTypeRegInfo(".hstag") != null)
                 {
                     FileTypeRegister.UpdateFileTypeRegInfo(info);
@@ -152,7 +152,7 @@ namespace BusinessLogic
 
                 info = new FileTypeRegister.FileTypeRegInfo(Properties.Resources.DbExtension);
                 info.Description = "全携通数据库";
-                info.IcoPath = Path.Combine(file, "db.ico");
+                info.IcoPath = Path.Combine(iconFolder, "db.ico");
                 if (FileTypeRegister.GetFileTypeRegInfo(Properties.Resources.DbExtension) != null)
                 {
                     FileTypeRegister.UpdateFileTypeRegInfo(info);

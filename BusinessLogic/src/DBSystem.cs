@@ -156,7 +156,7 @@ namespace BusinessLogic
             /// <returns></returns>
             public static bool RecusiveDelete(string folder_id, string user_id)
             {
-                bool flag = true;
+                bool result = true;
 
                     try
                     {
@@ -195,10 +195,10 @@ namespace BusinessLogic
                     catch (Exception ex)
                     {
 
-                        flag = false;
+                        result = false;
                         throw ex;
                     }
-                    return flag;
+                    return result;
             }
 
             /// <summary>
@@ -294,10 +294,10 @@ namespace BusinessLogic
                 strb.AppendFormat("select * from LocalFolders where user_id='{0}' and {1}='{2}'", SqliteEscape(user_id), SqliteQuoteIdentifier(paraName), SqliteEscape(paraValue));
                 try
                 {
-                    DataSet allUsers = SQLiteHelper.ExecuteDataSet(FolderConnectionStr, strb.ToString(), CommandType.Text);
-                    if (allUsers != null && allUsers.Tables[0].Rows.Count > 0)
+                    DataSet folders = SQLiteHelper.ExecuteDataSet(FolderConnectionStr, strb.ToString(), CommandType.Text);
+                    if (folders != null && folders.Tables[0].Rows.Count > 0)
                     {
-                        ds = allUsers;
+                        ds = folders;
                     }
 
                 }
@@ -735,7 +735,7 @@ namespace BusinessLogic
                 {
                     // The access token, the avatar and the password are stored only in their
                     // LocalEncrypt form. An empty password is still encrypted for the insert path.
-                    string pwd = IEncryptHelper.LocalEncrypt.Encrypt(user.access_token);
+                    string token = IEncryptHelper.LocalEncrypt.Encrypt(user.access_token);
                     string avatar = IEncryptHelper.LocalEncrypt.Encrypt(user.avatar);
                     string password_enrypted = IEncryptHelper.LocalEncrypt.Encrypt(password);
 
@@ -746,17 +746,17 @@ namespace BusinessLogic
                     // below. Column order: user_id, user_name, user_desc, user_type, email,
                     // avatar, access_token, real_name, _password.
                     strb_insert.AppendFormat("insert into Users values('{0}','{1}','{2}','{3}','{4}','{5}','0','{6}','{7}','{8}')",
-                                                                        SqliteEscape(user.user_id), SqliteEscape(user.user_name), SqliteEscape(user.user_desc), user.user_type, SqliteEscape(user.email), avatar, pwd, SqliteEscape(user.real_name), password_enrypted
+                                                                        SqliteEscape(user.user_id), SqliteEscape(user.user_name), SqliteEscape(user.user_desc), user.user_type, SqliteEscape(user.email), avatar, token, SqliteEscape(user.real_name), password_enrypted
                                                                        );
                     // With an empty password, the update leaves the stored _password as it is, so
                     // a saved password survives a token-only login.
                     if (password != "")
                     {
-                        strb_update.AppendFormat("update Users Set user_name='{0}',user_desc = '{1}',user_type='{2}',email='{3}',avatar='{4}',AutoLogin='0',access_token='{5}',real_name='{6}',_password='{7}' where user_id='{8}'", SqliteEscape(user.user_name), SqliteEscape(user.user_desc), user.user_type, SqliteEscape(user.email), avatar, pwd, SqliteEscape(user.real_name), password_enrypted, SqliteEscape(user.user_id));
+                        strb_update.AppendFormat("update Users Set user_name='{0}',user_desc = '{1}',user_type='{2}',email='{3}',avatar='{4}',AutoLogin='0',access_token='{5}',real_name='{6}',_password='{7}' where user_id='{8}'", SqliteEscape(user.user_name), SqliteEscape(user.user_desc), user.user_type, SqliteEscape(user.email), avatar, token, SqliteEscape(user.real_name), password_enrypted, SqliteEscape(user.user_id));
                     }
                     else
                     {
-                        strb_update.AppendFormat("update Users Set user_name='{0}',user_desc = '{1}',user_type='{2}',email='{3}',avatar='{4}',AutoLogin='0',access_token='{5}',real_name='{6}' where user_id='{7}'", SqliteEscape(user.user_name), SqliteEscape(user.user_desc), user.user_type, SqliteEscape(user.email), avatar, pwd, SqliteEscape(user.real_name), SqliteEscape(user.user_id));
+                        strb_update.AppendFormat("update Users Set user_name='{0}',user_desc = '{1}',user_type='{2}',email='{3}',avatar='{4}',AutoLogin='0',access_token='{5}',real_name='{6}' where user_id='{7}'", SqliteEscape(user.user_name), SqliteEscape(user.user_desc), user.user_type, SqliteEscape(user.email), avatar, token, SqliteEscape(user.real_name), SqliteEscape(user.user_id));
                     }
 
                     // Update first, and insert only when no row exists for this user_id, so each
@@ -774,8 +774,8 @@ namespace BusinessLogic
                         string strsql_clearAutoLogin = "update Users Set AutoLogin = '0'";
                         SQLiteHelper.ExecuteNonQuery(connectionStr, strsql_clearAutoLogin, CommandType.Text);
 
-                        string strsql2 = "update Users Set AutoLogin = '1' where user_id='" + SqliteEscape(user.user_id) + "'";
-                        SQLiteHelper.ExecuteNonQuery(connectionStr, strsql2, CommandType.Text);
+                        string strsql_setAutoLogin = "update Users Set AutoLogin = '1' where user_id='" + SqliteEscape(user.user_id) + "'";
+                        SQLiteHelper.ExecuteNonQuery(connectionStr, strsql_setAutoLogin, CommandType.Text);
                     }
                 }
                 else //清除当前用户的token，可能当前用户把“记住密码”取消了吧。

@@ -350,8 +350,8 @@ namespace BusinessLogic
 
                     if (recheck)
                     {
-                        bool recheck1 = DB_Folder.Rename(obj.folder_id, obj.folder_name, this.user_id);
-                        if (recheck1)
+                        bool dbRecheck = DB_Folder.Rename(obj.folder_id, obj.folder_name, this.user_id);
+                        if (dbRecheck)
                         {
                             DirectoryInfo dir = new DirectoryInfo(Path.Combine(Constant.setting.path, obj.sync_path.Replace("/", "\\")));
                             FolderInfos.ChangePath(dir);
@@ -1835,19 +1835,19 @@ namespace BusinessLogic
                 {
                     DirectoryInfo d = new DirectoryInfo(strBaseDir);
                     DirectoryInfo[] DirInfo = d.GetDirectories();
-                    foreach (DirectoryInfo font in DirInfo)
+                    foreach (DirectoryInfo subDir in DirInfo)
                     {
                         //剔除回收站目录,剔除回收站隐藏目录System Volume Information
-                        if (font.Name == "$RECYCLE.BIN" || font.Name == "System Volume Information")
+                        if (subDir.Name == "$RECYCLE.BIN" || subDir.Name == "System Volume Information")
                         {
-                            FileSystemInfo info = font;
+                            FileSystemInfo info = subDir;
                             if ((info.Attributes & FileAttributes.System) == FileAttributes.System)
                             {
                                 continue;
                             }
                         }
-                        this._dirs.Add(font);
-                        GetAllDirList(font.FullName);
+                        this._dirs.Add(subDir);
+                        GetAllDirList(subDir.FullName);
                     }
                 }
                 catch (Exception ex)

@@ -31,9 +31,9 @@ namespace BusinessLogic
             try
             {
                 // 从云端取得用户信息
-                string userXml = global::BusinessDataWork.User.GetUserInfo(token);
+                string userJson = global::BusinessDataWork.User.GetUserInfo(token);
                 ResponseGenericModule.Responese<User> responeseInfo =
-                    JsonSerializeHelper.DeserializeFromJson<ResponseGenericModule.Responese<User>>(userXml);
+                    JsonSerializeHelper.DeserializeFromJson<ResponseGenericModule.Responese<User>>(userJson);
                 // int.Parse throws on a missing or non-numeric statusCode. The rethrow below
                 // passes that to the caller along with network errors.
                 statusCode = int.Parse(responeseInfo.statusCode);
@@ -80,9 +80,9 @@ namespace BusinessLogic
             // The callback's EndInvoke observes a failure in SaveUserInfo and logs it.
             SaveInfoToLocalHandler handler = DBSystem.DB_User.SaveUserInfo;
             IAsyncResult asyncResult = handler.BeginInvoke(user, saveToken, autoLogin, password,
-                result2 =>
+                result =>
                 {
-                    try { handler.EndInvoke(result2); }
+                    try { handler.EndInvoke(result); }
                     catch (Exception ex) { LogHelper.WriteLog(typeof(UserInformation), ex); }
                 }, "");
     
@@ -129,9 +129,9 @@ namespace BusinessLogic
         /// <returns></returns>
         public static SpaceInfo GetUserSpaceInfo(string access_token)
         {
-            string spaceXml = global::BusinessDataWork.User.GetUserSpaceInfo(access_token);
+            string spaceJson = global::BusinessDataWork.User.GetUserSpaceInfo(access_token);
             ResponseGenericModule.Responese<SpaceInfo> spaceInfo =
-                JsonSerializeHelper.DeserializeFromJson<ResponseGenericModule.Responese<SpaceInfo>>(spaceXml);
+                JsonSerializeHelper.DeserializeFromJson<ResponseGenericModule.Responese<SpaceInfo>>(spaceJson);
             // Null means the service answered with a non-200 status. Transport and parse errors
             // are not caught and reach the caller.
             return spaceInfo.statusCode != "200" ? null : spaceInfo.result;
@@ -168,14 +168,14 @@ namespace BusinessLogic
             var avatarResult= JsonSerializeHelper.DeserializeFromJson<Avatar>(strRs);
             if(avatarResult.result_code == 1)
             {
-                string avatarFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                string avatarPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                 // Same cache path that DownLoadUserAvatar and GetUserAvatar use:
                 // LocalApplicationData\CompanyName\avatars\<user_id>.jpg.
-                avatarFolder = Path.Combine(avatarFolder, Properties.Resources.CompanyName, "avatars",user_id+".jpg");
+                avatarPath = Path.Combine(avatarPath, Properties.Resources.CompanyName, "avatars",user_id+".jpg");
 
                 // Overwrites the cached avatar so later offline reads show the new picture. This
                 // throws if the avatars folder has not been created yet.
-                File.Copy(file_path, avatarFolder,true);
+                File.Copy(file_path, avatarPath,true);
                 return true;
             }
             //修改失败
