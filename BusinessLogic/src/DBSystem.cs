@@ -270,8 +270,7 @@ namespace BusinessLogic
 
                 if (resultReader.Read())
                 {
-                    string path = resultReader[0].ToString();
-                    return path;
+                    return resultReader[0].ToString();
                 }
                 else
                 {

@@ -1840,8 +1840,7 @@ namespace BusinessLogic
                         //剔除回收站目录,剔除回收站隐藏目录System Volume Information
                         if (subDir.Name == "$RECYCLE.BIN" || subDir.Name == "System Volume Information")
                         {
-                            FileSystemInfo info = subDir;
-                            if ((info.Attributes & FileAttributes.System) == FileAttributes.System)
+                            if ((subDir.Attributes & FileAttributes.System) == FileAttributes.System)
                             {
                                 continue;
                             }

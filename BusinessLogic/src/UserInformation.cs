@@ -79,7 +79,7 @@ namespace BusinessLogic
             // The database write runs on a thread-pool thread through the delegate's BeginInvoke.
             // The callback's EndInvoke observes a failure in SaveUserInfo and logs it.
             SaveInfoToLocalHandler handler = DBSystem.DB_User.SaveUserInfo;
-            IAsyncResult asyncResult = handler.BeginInvoke(user, saveToken, autoLogin, password,
+            handler.BeginInvoke(user, saveToken, autoLogin, password,
                 result =>
                 {
                     try { handler.EndInvoke(result); }

@@ -487,10 +487,7 @@ namespace BusinessLogic.Sync
         ///                                  null==>单独文件上传类型，此时需查询文件夹Hstag，判断文件是否在共享文件夹中</param>
         public bool sendEmailAfterLoad(List<FileObject> fileCollection, string type = "")
         {
-            bool isActive = false;
-
-            isActive = cloudfileOp.SendEmailAfterUploadOrDownload(fileCollection, type);
-            return isActive;
+            return cloudfileOp.SendEmailAfterUploadOrDownload(fileCollection, type);
         }
 
         /// <summary>
