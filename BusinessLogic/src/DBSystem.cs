@@ -835,8 +835,8 @@ namespace BusinessLogic
                     {
                         foreach (DataRow row in allUsers.Tables[0].Rows)
                         { 
-                            DataRowExtensions.SetField(row, "avatar", IEncryptHelper.LocalEncrypt.Decrypt(DataRowExtensions.Field<string>(row, "avatar")));
-                            DataRowExtensions.SetField(row, "access_token", IEncryptHelper.LocalEncrypt.Decrypt(DataRowExtensions.Field<string>(row, "access_token")));
+                            row.SetField("avatar", IEncryptHelper.LocalEncrypt.Decrypt(row.Field<string>("avatar")));
+                            row.SetField("access_token", IEncryptHelper.LocalEncrypt.Decrypt(row.Field<string>("access_token")));
                         }
                         return allUsers;
                     }
@@ -867,8 +867,8 @@ namespace BusinessLogic
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     DataRow userRow = ds.Tables[0].Rows[0];
-                    DataRowExtensions.SetField(userRow, "avatar", IEncryptHelper.LocalEncrypt.Decrypt(DataRowExtensions.Field<string>(userRow, "avatar")));
-                    DataRowExtensions.SetField(userRow, "access_token", IEncryptHelper.LocalEncrypt.Decrypt(DataRowExtensions.Field<string>(userRow, "access_token")));
+                    userRow.SetField("avatar", IEncryptHelper.LocalEncrypt.Decrypt(userRow.Field<string>("avatar")));
+                    userRow.SetField("access_token", IEncryptHelper.LocalEncrypt.Decrypt(userRow.Field<string>("access_token")));
 
                     user.user_id = userRow["user_id"].ToString();
                     user.user_name = userRow["user_name"].ToString();
@@ -898,8 +898,8 @@ namespace BusinessLogic
                 {
                     DataRow userRow = ds.Tables[0].Rows[0];
 
-                    DataRowExtensions.SetField(userRow, "avatar", IEncryptHelper.LocalEncrypt.Decrypt(DataRowExtensions.Field<string>(userRow, "avatar")));
-                    DataRowExtensions.SetField(userRow, "access_token", IEncryptHelper.LocalEncrypt.Decrypt(DataRowExtensions.Field<string>(userRow, "access_token")));
+                    userRow.SetField("avatar", IEncryptHelper.LocalEncrypt.Decrypt(userRow.Field<string>("avatar")));
+                    userRow.SetField("access_token", IEncryptHelper.LocalEncrypt.Decrypt(userRow.Field<string>("access_token")));
 
                     user.user_id = userRow["user_id"].ToString();
                     user.user_name = userRow["user_name"].ToString();
