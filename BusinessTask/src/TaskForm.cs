@@ -203,7 +203,7 @@ namespace BusinessTask
                     // The transfer runs on a thread-pool thread. Its progress and completion
                     // callbacks therefore reach ReportUI from outside the UI thread, which hands
                     // them to the window's thread.
-                    ThreadPool.QueueUserWorkItem(StartTask, (object)task);//开始上/下传文件任务
+                    ThreadPool.QueueUserWorkItem(StartTask, task);//开始上/下传文件任务
 
                     // ReportCount marshals each tab caption update through Invoke, so it can be
                     // called from any thread.
@@ -856,12 +856,12 @@ namespace BusinessTask
             Interlocked.Decrement(ref currentThreads);
 
             DuiButton deleteAction = (item.Controls[5]) as DuiButton;
-            deleteAction.MouseClick += new EventHandler<MouseEventArgs>(new EventHandler<MouseEventArgs>((sender, e) =>  //移除已传输列表
+            deleteAction.MouseClick += new EventHandler<MouseEventArgs>((sender, e) =>  //移除已传输列表
             {
                 listbox_finished.Items.Remove(item);
                 listbox_finished.RefreshList();
                 ReportCount();
-            }));
+            });
 
             listbox_finished.Items.Add(item);
 
@@ -973,7 +973,7 @@ namespace BusinessTask
                 // after 10 s is shown as 5 MB/s.
                 double time_count = (DateTime.Now - t.start_time).TotalSeconds;
                 status.time_count = time_count.ToString("F2");
-                status.speed = FileSizeUnitConverter.GetAutoSizeString(System.Convert.ToDouble(e.BytesReceived / time_count), 3) + "/s";
+                status.speed = FileSizeUnitConverter.GetAutoSizeString(e.BytesReceived / time_count, 3) + "/s";
                 status.Message = FileSizeUnitConverter.GetAutoSizeString(e.BytesReceived, 3) + "/" + FileSizeUnitConverter.GetAutoSizeString(e.TotalBytesToReceive, 3);
 
                 //修改临时文件属性，为其增加临时属性
@@ -1117,7 +1117,7 @@ namespace BusinessTask
                 status.progress_percent = e.ProgressPercentage;
                 double time_count = (DateTime.Now - t.start_time).TotalSeconds;
                 status.time_count = time_count.ToString("F2");
-                status.speed = FileSizeUnitConverter.GetAutoSizeString(System.Convert.ToDouble(e.BytesSent / time_count), 3) + "/s";
+                status.speed = FileSizeUnitConverter.GetAutoSizeString(e.BytesSent / time_count, 3) + "/s";
                 status.Message = FileSizeUnitConverter.GetAutoSizeString(e.BytesSent, 3) + "/" + FileSizeUnitConverter.GetAutoSizeString(e.TotalBytesToSend, 3);
 
                 ReportUI(t.Task_Id, status);
@@ -1145,7 +1145,7 @@ namespace BusinessTask
                 {
                     if (e.Error == null)
                     {
-                        byte[] bytes = (byte[])e.Result;
+                        byte[] bytes = e.Result;
                         string str = System.Text.Encoding.UTF8.GetString(bytes);     //UTF-8
                         Responese<FileObject> response = JsonSerializeHelper.DeserializeFromJson<Responese<FileObject>>(str);
                         // Int32.Parse throws on a non-numeric statusCode. The outer catch then
@@ -1211,7 +1211,7 @@ namespace BusinessTask
         /// <param name="e"></param>
         public void largeFileclient_UploadProgressChanged(object sender, UploadLargeFileProgressChangedEventArgs e)
         {
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             // The indexer throws KeyNotFoundException once the task has been removed from
             // TaskDictionary.
             if (!TaskDictionary[task_id].isCancel)
@@ -1246,7 +1246,7 @@ namespace BusinessTask
         public void largeFileclient_UploadCompleted(object sender, UploadLargeFileCompletedEventArgs e)
         {
             Task t = e.UserState as Task;
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             TransferStatus status = new TransferStatus();
             FileObject fileObject = new FileObject();
             try
@@ -1255,12 +1255,12 @@ namespace BusinessTask
                 if (e.Response==null)
                 {
                     status.progress_percent = -1;
-                    status.Message = ((object)e.Message).ToString();
+                    status.Message = e.Message.ToString();
                     if (!t.isLocalResource && File.Exists(t.Path)) File.Delete(t.Path);
                 }
                 else
                 {
-                    String result = e.Response as String;
+                    String result = e.Response;
                     
                     String errorDetail = String.Empty;
                     try
@@ -1313,7 +1313,7 @@ namespace BusinessTask
         /// <param name="e"></param>
         public void largeFileclient_DownloadProgressChanged(object sender, DownloadLargeFileProgressChangedEventArgs e)
         {
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             if (!TaskDictionary[task_id].isCancel)
             {
                 if (e.ProgressPercentage % 10 > 0 || e.ProgressPercentage == 0)
@@ -1343,7 +1343,7 @@ namespace BusinessTask
         /// <param name="e"></param>
         public void largeFileclient_DownloadCompleted(object sender, DownloadLargeFieCompletedEventArgs e)
         {
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             Task t = TaskDictionary[task_id];
             // A file at Path may be the earlier copy: only the client's success message means the
             // download replaced it.
@@ -1360,7 +1360,7 @@ namespace BusinessTask
             {
                 TransferStatus status = new TransferStatus();
                 status.progress_percent = -1;
-                status.Message = e.Message as String;
+                status.Message = e.Message;
                 ReportUI(task_id, status);
             }
 

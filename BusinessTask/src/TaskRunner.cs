@@ -16,7 +16,7 @@ namespace BusinessTask
         {
             get 
             {
-                return this.taskform.TaskDictionary.Count<KeyValuePair<string, Task>>();
+                return this.taskform.TaskDictionary.Count();
             }
         }
 
