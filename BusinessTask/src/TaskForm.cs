@@ -264,7 +264,7 @@ namespace BusinessTask
             item.Borders.BottomColor = Color.FromArgb(237, 235, 233);
 
             DuiLabel label = new DuiLabel();
-            label.Text = @message;
+            label.Text = message;
             label.Font = new Font("微软雅黑", 10);
             label.TextRenderMode = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             label.Height = 20;
@@ -747,11 +747,9 @@ namespace BusinessTask
 
                                 speedlabel.Text = status.Message;
                                 speedlabel.ForeColor = Color.Red;
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
                                 // After an error the bar and percent keep their last values. Only
                                 // the size label shows the message, in red.
-                                FinishedItem(fItem, task_id, TaskType.Download);
+                                FinishedItem(item, task_id, TaskType.Download);
                             }
                             else
                             {
@@ -767,9 +765,7 @@ namespace BusinessTask
                             // -1, so FinishedItem is still called at most once per status.
                             if (status.progress_percent == 100)
                             {
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
-                                FinishedItem(fItem, task_id, TaskType.Download);
+                                FinishedItem(item, task_id, TaskType.Download);
                             }
                         }
                     }
@@ -794,9 +790,7 @@ namespace BusinessTask
 
                                 speedLabel.Text = status.Message;
                                 speedLabel.ForeColor = Color.Red;
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
-                                FinishedItem(fItem, task_id, TaskType.Upload);
+                                FinishedItem(item, task_id, TaskType.Upload);
                             }
                             else
                             {
@@ -810,9 +804,7 @@ namespace BusinessTask
 
                             if (status.progress_percent == 100)
                             {
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
-                                FinishedItem(fItem, task_id, TaskType.Upload);
+                                FinishedItem(item, task_id, TaskType.Upload);
                             }
                         }
                     }
@@ -946,8 +938,8 @@ namespace BusinessTask
         /// <returns></returns>
         private bool isConnected()
         {
-            int i = 0;
-            bool isConnected=InternetGetConnectedState(out i, 0);          return isConnected;
+            int connectionDescription = 0;
+            return InternetGetConnectedState(out connectionDescription, 0);
         }
 
         [DllImport("wininet.dll")]
