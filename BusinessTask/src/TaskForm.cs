@@ -1138,8 +1138,8 @@ namespace BusinessTask
                     if (e.Error == null)
                     {
                         byte[] bytes = e.Result;
-                        string str = System.Text.Encoding.UTF8.GetString(bytes);     //UTF-8
-                        Responese<FileObject> response = JsonSerializeHelper.DeserializeFromJson<Responese<FileObject>>(str);
+                        string json = System.Text.Encoding.UTF8.GetString(bytes);     //UTF-8
+                        Responese<FileObject> response = JsonSerializeHelper.DeserializeFromJson<Responese<FileObject>>(json);
                         // Int32.Parse throws on a non-numeric statusCode. The outer catch then
                         // reports the upload as failed.
                         int sCode = Int32.Parse(response.statusCode);
