@@ -203,7 +203,7 @@ namespace BusinessTask
                     // The transfer runs on a thread-pool thread. Its progress and completion
                     // callbacks therefore reach ReportUI from outside the UI thread, which hands
                     // them to the window's thread.
-                    ThreadPool.QueueUserWorkItem(StartTask, (object)task);//开始上/下传文件任务
+                    ThreadPool.QueueUserWorkItem(StartTask, task);//开始上/下传文件任务
 
                     // ReportCount marshals each tab caption update through Invoke, so it can be
                     // called from any thread.
@@ -264,7 +264,7 @@ namespace BusinessTask
             item.Borders.BottomColor = Color.FromArgb(237, 235, 233);
 
             DuiLabel label = new DuiLabel();
-            label.Text = @message;
+            label.Text = message;
             label.Font = new Font("微软雅黑", 10);
             label.TextRenderMode = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             label.Height = 20;
@@ -747,11 +747,9 @@ namespace BusinessTask
 
                                 speedlabel.Text = status.Message;
                                 speedlabel.ForeColor = Color.Red;
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
                                 // After an error the bar and percent keep their last values. Only
                                 // the size label shows the message, in red.
-                                FinishedItem(fItem, task_id, TaskType.Download);
+                                FinishedItem(item, task_id, TaskType.Download);
                             }
                             else
                             {
@@ -767,9 +765,7 @@ namespace BusinessTask
                             // -1, so FinishedItem is still called at most once per status.
                             if (status.progress_percent == 100)
                             {
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
-                                FinishedItem(fItem, task_id, TaskType.Download);
+                                FinishedItem(item, task_id, TaskType.Download);
                             }
                         }
                     }
@@ -794,9 +790,7 @@ namespace BusinessTask
 
                                 speedLabel.Text = status.Message;
                                 speedLabel.ForeColor = Color.Red;
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
-                                FinishedItem(fItem, task_id, TaskType.Upload);
+                                FinishedItem(item, task_id, TaskType.Upload);
                             }
                             else
                             {
@@ -810,9 +804,7 @@ namespace BusinessTask
 
                             if (status.progress_percent == 100)
                             {
-                                DuiBaseControl fItem = new DuiBaseControl();
-                                fItem = item;
-                                FinishedItem(fItem, task_id, TaskType.Upload);
+                                FinishedItem(item, task_id, TaskType.Upload);
                             }
                         }
                     }
@@ -856,12 +848,12 @@ namespace BusinessTask
             Interlocked.Decrement(ref currentThreads);
 
             DuiButton deleteAction = (item.Controls[5]) as DuiButton;
-            deleteAction.MouseClick += new EventHandler<MouseEventArgs>(new EventHandler<MouseEventArgs>((sender, e) =>  //移除已传输列表
+            deleteAction.MouseClick += new EventHandler<MouseEventArgs>((sender, e) =>  //移除已传输列表
             {
                 listbox_finished.Items.Remove(item);
                 listbox_finished.RefreshList();
                 ReportCount();
-            }));
+            });
 
             listbox_finished.Items.Add(item);
 
@@ -946,8 +938,8 @@ namespace BusinessTask
         /// <returns></returns>
         private bool isConnected()
         {
-            int i = 0;
-            bool isConnected=InternetGetConnectedState(out i, 0);          return isConnected;
+            int connectionDescription = 0;
+            return InternetGetConnectedState(out connectionDescription, 0);
         }
 
         [DllImport("wininet.dll")]
@@ -973,7 +965,7 @@ namespace BusinessTask
                 // after 10 s is shown as 5 MB/s.
                 double time_count = (DateTime.Now - t.start_time).TotalSeconds;
                 status.time_count = time_count.ToString("F2");
-                status.speed = FileSizeUnitConverter.GetAutoSizeString(System.Convert.ToDouble(e.BytesReceived / time_count), 3) + "/s";
+                status.speed = FileSizeUnitConverter.GetAutoSizeString(e.BytesReceived / time_count, 3) + "/s";
                 status.Message = FileSizeUnitConverter.GetAutoSizeString(e.BytesReceived, 3) + "/" + FileSizeUnitConverter.GetAutoSizeString(e.TotalBytesToReceive, 3);
 
                 //修改临时文件属性，为其增加临时属性
@@ -1117,7 +1109,7 @@ namespace BusinessTask
                 status.progress_percent = e.ProgressPercentage;
                 double time_count = (DateTime.Now - t.start_time).TotalSeconds;
                 status.time_count = time_count.ToString("F2");
-                status.speed = FileSizeUnitConverter.GetAutoSizeString(System.Convert.ToDouble(e.BytesSent / time_count), 3) + "/s";
+                status.speed = FileSizeUnitConverter.GetAutoSizeString(e.BytesSent / time_count, 3) + "/s";
                 status.Message = FileSizeUnitConverter.GetAutoSizeString(e.BytesSent, 3) + "/" + FileSizeUnitConverter.GetAutoSizeString(e.TotalBytesToSend, 3);
 
                 ReportUI(t.Task_Id, status);
@@ -1145,9 +1137,9 @@ namespace BusinessTask
                 {
                     if (e.Error == null)
                     {
-                        byte[] bytes = (byte[])e.Result;
-                        string str = System.Text.Encoding.UTF8.GetString(bytes);     //UTF-8
-                        Responese<FileObject> response = JsonSerializeHelper.DeserializeFromJson<Responese<FileObject>>(str);
+                        byte[] bytes = e.Result;
+                        string json = System.Text.Encoding.UTF8.GetString(bytes);     //UTF-8
+                        Responese<FileObject> response = JsonSerializeHelper.DeserializeFromJson<Responese<FileObject>>(json);
                         // Int32.Parse throws on a non-numeric statusCode. The outer catch then
                         // reports the upload as failed.
                         int sCode = Int32.Parse(response.statusCode);
@@ -1211,7 +1203,7 @@ namespace BusinessTask
         /// <param name="e"></param>
         public void largeFileclient_UploadProgressChanged(object sender, UploadLargeFileProgressChangedEventArgs e)
         {
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             // The indexer throws KeyNotFoundException once the task has been removed from
             // TaskDictionary.
             if (!TaskDictionary[task_id].isCancel)
@@ -1246,7 +1238,7 @@ namespace BusinessTask
         public void largeFileclient_UploadCompleted(object sender, UploadLargeFileCompletedEventArgs e)
         {
             Task t = e.UserState as Task;
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             TransferStatus status = new TransferStatus();
             FileObject fileObject = new FileObject();
             try
@@ -1255,12 +1247,12 @@ namespace BusinessTask
                 if (e.Response==null)
                 {
                     status.progress_percent = -1;
-                    status.Message = ((object)e.Message).ToString();
+                    status.Message = e.Message.ToString();
                     if (!t.isLocalResource && File.Exists(t.Path)) File.Delete(t.Path);
                 }
                 else
                 {
-                    String result = e.Response as String;
+                    String result = e.Response;
                     
                     String errorDetail = String.Empty;
                     try
@@ -1313,7 +1305,7 @@ namespace BusinessTask
         /// <param name="e"></param>
         public void largeFileclient_DownloadProgressChanged(object sender, DownloadLargeFileProgressChangedEventArgs e)
         {
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             if (!TaskDictionary[task_id].isCancel)
             {
                 if (e.ProgressPercentage % 10 > 0 || e.ProgressPercentage == 0)
@@ -1343,7 +1335,7 @@ namespace BusinessTask
         /// <param name="e"></param>
         public void largeFileclient_DownloadCompleted(object sender, DownloadLargeFieCompletedEventArgs e)
         {
-            String task_id = e.TaskId as String;
+            String task_id = e.TaskId;
             Task t = TaskDictionary[task_id];
             // A file at Path may be the earlier copy: only the client's success message means the
             // download replaced it.
@@ -1360,7 +1352,7 @@ namespace BusinessTask
             {
                 TransferStatus status = new TransferStatus();
                 status.progress_percent = -1;
-                status.Message = e.Message as String;
+                status.Message = e.Message;
                 ReportUI(task_id, status);
             }
 
