@@ -750,9 +750,9 @@ namespace ElveRen
                     DirectoryInfo di = new DirectoryInfo(FileSystemListView_Main.CurrentFolderPath);
                     FileSystemListView_ShowItems(di);
                 }
-                catch (Exception ext1)
+                catch (Exception ex)
                 {
-                    LogHelper.WriteLog(this.GetType(), ext1);
+                    LogHelper.WriteLog(this.GetType(), ex);
                 }
             }
         }
@@ -800,9 +800,9 @@ namespace ElveRen
                     DirectoryInfo di = new DirectoryInfo(FileSystemListView_Main.CurrentFolderPath);
                     FileSystemListView_ShowItems(di);
                 }
-                catch (Exception ext1)
+                catch (Exception ex)
                 {
-                    LogHelper.WriteLog(this.GetType(), ext1);
+                    LogHelper.WriteLog(this.GetType(), ex);
                 }
             }
         }
@@ -849,9 +849,9 @@ namespace ElveRen
                         File.Copy(tempfile, destinationPath, true);
                     }
                 }
-                catch (Exception ext1)
+                catch (Exception ex)
                 {
-                    LogHelper.WriteLog(this.GetType(), ext1);
+                    LogHelper.WriteLog(this.GetType(), ex);
                 }
                 // Unlike the other templates, the Word case refreshes after the try, so the list
                 // also refreshes when the copy fails.
@@ -904,9 +904,9 @@ namespace ElveRen
                     DirectoryInfo di = new DirectoryInfo(FileSystemListView_Main.CurrentFolderPath);
                     FileSystemListView_ShowItems(di);
                 }
-                catch (Exception ext1)
+                catch (Exception ex)
                 {
-                    LogHelper.WriteLog(this.GetType(), ext1);
+                    LogHelper.WriteLog(this.GetType(), ex);
                 }
             }
         }
@@ -2302,9 +2302,9 @@ namespace ElveRen
                             }
                         }
                     }
-                    catch (Exception ext)
+                    catch (Exception ex)
                     {
-                        LogHelper.WriteLog(this.GetType(), ext);
+                        LogHelper.WriteLog(this.GetType(), ex);
                     }
                 }
             }
@@ -2338,9 +2338,9 @@ namespace ElveRen
                             }
                         }
                     }
-                    catch (Exception ext)
+                    catch (Exception ex)
                     {
-                        LogHelper.WriteLog(this.GetType(), ext);
+                        LogHelper.WriteLog(this.GetType(), ex);
                     }
                 }
             }
@@ -2716,8 +2716,8 @@ namespace ElveRen
                     {
                         // Select-all toggles the checkbox at Controls[5] of every row. This
                         // depends on the row layout of the list control.
-                        DuiCheckBox ew = (DuiCheckBox)item.Controls[5];
-                        ew.Checked = true;
+                        DuiCheckBox checkBox = (DuiCheckBox)item.Controls[5];
+                        checkBox.Checked = true;
                     }
                     isSelectedAll = true;
                 }
@@ -2725,8 +2725,8 @@ namespace ElveRen
                 {
                     foreach (DuiBaseControl item in this.FileSystemListView_Main.ListBox.Items)
                     {
-                        DuiCheckBox ew = (DuiCheckBox)item.Controls[5];
-                        ew.Checked = false;
+                        DuiCheckBox checkBox = (DuiCheckBox)item.Controls[5];
+                        checkBox.Checked = false;
                     }
                     isSelectedAll = false;
                 }
@@ -2758,36 +2758,36 @@ namespace ElveRen
             this.UpdateStyles();
         }
 
-        private int c = 0;
+        private int syncIconFrame = 0;
         private void FlashSyncNotifyIcon()
         {
             // The icon advances one of four frames per call while a sync runs or tasks are
             // pending. It stops on whatever frame it reached.
             if (_isOnSync == true || rotate == true)
             {
-                if (c == 0)
+                if (syncIconFrame == 0)
                 {
                     SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon1;
                     this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_1;
-                    c++;
+                    syncIconFrame++;
                 }
-                else if (c == 1)
+                else if (syncIconFrame == 1)
                 {
                     SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon2;
                     this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_2;
-                    c++;
+                    syncIconFrame++;
                 }
-                else if (c == 2)
+                else if (syncIconFrame == 2)
                 {
                     SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon3;
                     this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_3;
-                    c++;
+                    syncIconFrame++;
                 }
-                else if (c == 3)
+                else if (syncIconFrame == 3)
                 {
                     SyncNotifyIcon.Icon = IxrarixResourses.SyncNotifyIcon.SyncIcon4;
                     this.btn_Syncs.Image = IxrarixResourses.ToolBar.Sync_Btn_4;
-                    c = 0;
+                    syncIconFrame = 0;
                 }
             }
         }
