@@ -263,7 +263,7 @@ namespace ElveRen
                         if (di.FullName == Directory.GetDirectoryRoot(di.FullName))
                             {
                             //过滤$RECYCLE.BIN ,System Volume Information两个系统文件
-                            bool flag = true;
+                            bool onlySystemFolders = true;
                             foreach (DirectoryInfo son in di.GetDirectories())
                                 {
                                 FileSystemInfo info = son;
@@ -280,10 +280,10 @@ namespace ElveRen
                                 else
                                     {
 
-                                    flag = false;
+                                    onlySystemFolders = false;
                                     }
                                 }
-                            if (!flag)
+                            if (!onlySystemFolders)
                                 {
                                 MessageBox.Show("请将一个空目录设为同步目录");
                                 return;
@@ -322,7 +322,7 @@ namespace ElveRen
                         if (di.FullName == Directory.GetDirectoryRoot(di.FullName))
                             {
                             //过滤$RECYCLE.BIN ,System Volume Information两个系统文件,
-                            bool flag = true;
+                            bool onlySystemFolders = true;
                             foreach (DirectoryInfo son in di.GetDirectories())
                                 {
                                 FileSystemInfo info = son;
@@ -339,10 +339,10 @@ namespace ElveRen
                                 else
                                     {
 
-                                    flag = false;
+                                    onlySystemFolders = false;
                                     }
                                 }
-                            if (!flag)
+                            if (!onlySystemFolders)
                                 {
                                 MessageBox.Show("请将一个空目录设为同步目录");
                                 return;
@@ -417,12 +417,12 @@ namespace ElveRen
             if (setting.userSync.Method.Equals(SyncMethod.BlockOfTime))
                 {
                 string text = txtbx_timeSpan.SkinTxt.Text.Trim();
-                int i;
+                int minutes;
                 // int.TryParse accepts a sign, so "+5" passes as 5, while "0", "-3" and "1.5" are
                 // rejected.
-                if (int.TryParse(text, out i))
+                if (int.TryParse(text, out minutes))
                     {
-                    if (i > 0)
+                    if (minutes > 0)
                         {
                         return true;
                         }
@@ -443,22 +443,22 @@ namespace ElveRen
                 string text_hour = txtbx_Time_Hour.SkinTxt.Text.Trim();
                 string text_min = txtbx_Time_Min.SkinTxt.Text.Trim();
 
-                int i;
-                if (int.TryParse(text_hour, out i))
+                int hour;
+                if (int.TryParse(text_hour, out hour))
                     {
                     // Hours must be 0-23 and minutes 0-59. The minute is parsed only after the
                     // hour passes.
-                    if (i < 0 || i > 23)
+                    if (hour < 0 || hour > 23)
                         {
                         errorMsg = "时间范围是0-23时，0-59分";
                         return false;
                         }
                     else
                         {
-                        int j;
-                        if (int.TryParse(text_min, out j))
+                        int minute;
+                        if (int.TryParse(text_min, out minute))
                             {
-                            if (j >= 0 && j <= 59)
+                            if (minute >= 0 && minute <= 59)
                                 {
                                 return true;
                                 }
