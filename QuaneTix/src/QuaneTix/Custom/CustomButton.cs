@@ -20,12 +20,12 @@ namespace QuaneTix.Custom
 
         private void Button_Click(object sender, EventArgs e)
         {
-            // c stays null until something subscribes through BtnClick, so this check keeps a
+            // clickHandlers stays null until something subscribes through BtnClick, so this check keeps a
             // click with no subscribers from throwing.
-            if (c != null)
+            if (clickHandlers != null)
             {
                 // sender is the inner SkinButton, not this CustomButton.
-                c.Invoke(sender, e);
+                clickHandlers.Invoke(sender, e);
             }
         }
 
@@ -60,15 +60,15 @@ namespace QuaneTix.Custom
         public delegate void ClickHandle(object sender, EventArgs e);
 
         /// <summary>
-        /// Handlers are kept in the private delegate c, which Button_Click invokes.
+        /// Handlers are kept in the private delegate clickHandlers, which Button_Click invokes.
         /// </summary>
         public event ClickHandle BtnClick
         {
-            add { c += value; }
-            remove { c -= value; }
+            add { clickHandlers += value; }
+            remove { clickHandlers -= value; }
         }
 
-        private ClickHandle c; //定义委托实例
+        private ClickHandle clickHandlers; //定义委托实例
 
         #endregion
 

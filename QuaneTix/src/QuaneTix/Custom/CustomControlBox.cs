@@ -22,11 +22,11 @@ namespace QuaneTix.Custom
 
         public void ControlBoxImage_Click(object sender, EventArgs e)
         {
-            // d stays null until ControlBoxClickEvent has a subscriber; without this check the
+            // clickHandlers stays null until ControlBoxClickEvent has a subscriber; without this check the
             // call would throw.
-            if (d != null)
+            if (clickHandlers != null)
             {
-                d.Invoke(sender, e);
+                clickHandlers.Invoke(sender, e);
             }
         }
 
@@ -75,11 +75,11 @@ namespace QuaneTix.Custom
 
         public event ControlBoxClickHandle ControlBoxClickEvent
         {
-            add { d += value; }
-            remove { d -= value; }
+            add { clickHandlers += value; }
+            remove { clickHandlers -= value; }
         }
 
-        private ControlBoxClickHandle d; //定义委托实例
+        private ControlBoxClickHandle clickHandlers; //定义委托实例
 
         #endregion
 
