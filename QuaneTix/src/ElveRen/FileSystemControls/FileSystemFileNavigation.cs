@@ -129,7 +129,6 @@ namespace ElveRen.FileSystemControls
 
         private void Item_Click(object sender,EventArgs e)
         {
-            ToolStripItem Item_1 = (ToolStripItem)sender;
             // With no subscribers the event is null, and the click is dropped.
             if (FileSystemNavigation_Item_Click != null)
                 FileSystemNavigation_Item_Click(sender,e);
