@@ -840,7 +840,7 @@ namespace QuaneTix
 
                 // Icon.FromHandle wraps the shell's icon handle without owning it. ToBitmap draws it
                 // into a new Bitmap, so the wrapper and the handle are released before returning.
-                Icon icon = (Icon)Icon.FromHandle(sfi.hIcon);
+                Icon icon = Icon.FromHandle(sfi.hIcon);
                 Bitmap bitmap = icon.ToBitmap();
                 icon.Dispose();
                 DestroyIcon(sfi.hIcon);
