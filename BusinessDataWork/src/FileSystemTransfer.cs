@@ -447,8 +447,8 @@ namespace BusinessDataWork
             /// </summary>
             public static bool Check4part(long size)
             {
-                long testInt = 4194304;
-                if (size % testInt == 0)
+                long partSize = 4194304;
+                if (size % partSize == 0)
                 {
                     return true;
                 }
