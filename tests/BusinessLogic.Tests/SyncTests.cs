@@ -112,7 +112,7 @@ public class SyncTests
     }
 
     /// <summary>
-    /// A local folder whose name is taken on the cloud goes to the clash callback (J16); what it
+    /// A local folder whose name is taken on the cloud goes to the clash callback; what it
     /// returns, here FrmMain's "(副本)" rename, is created instead. A null answer gives that folder
     /// up, and the next clash is still asked.
     /// </summary>

@@ -20,7 +20,7 @@ using static BusinessLogic.MixedFileSystem;
 using static Ui;
 
 /// <summary>
-/// The file jobs of the main window (J5-J14): FrmMain of the signed-in tester on a sync folder,
+/// The file jobs of the main window: FrmMain of the signed-in tester on a sync folder,
 /// against the replacement service. Host programs are the stand-ins of stubs/hosts (on PATH),
 /// which write what they were asked to open to HostLog.
 /// </summary>
@@ -115,7 +115,7 @@ public class MainWindowFileJobsTests
         return ui.On<FrmNewObjName>(f => { f.txtbx_Name.Text = name; Ui.Click(f, "btn_OK"); });
     }
 
-    // J5: double-click and 打开 open a file in Explorer, 打开方式 in rundll32's dialog; the row's open
+    // Double-click and 打开 open a file in Explorer, 打开方式 in rundll32's dialog; the row's open
     // icon shows a file selected in its folder and opens a folder.
     [Fact]
     public void OpenOpenWithAndShowInFolder_StartTheHostPrograms()
@@ -139,7 +139,7 @@ public class MainWindowFileJobsTests
             "explorer.exe " + Path.Combine(root, "A", "B"), "rundll32.exe shell32,OpenAs_RunDLL " + file }.OrderBy(s => s), Logged().OrderBy(s => s));
     }
 
-    // J6: check boxes and Ctrl+A select and unselect; a right click shows the items for a folder, a
+    // Check boxes and Ctrl+A select and unselect; a right click shows the items for a folder, a
     // file, several rows and blank space; a shared top-level folder without full rights hides 重命名/剪切.
     [Fact]
     public void SelectWithCheckBoxesAndCtrlA_ContextMenusShowTheItemsThatApply()
@@ -182,7 +182,7 @@ public class MainWindowFileJobsTests
         }), root);
     }
 
-    // J7: a file another program makes shows after 刷新, and the folder watcher shows the next one by itself.
+    // A file another program makes shows after 刷新, and the folder watcher shows the next one by itself.
     [Fact]
     public void Refresh_FromTheMenuAndByTheFolderWatcher()
     {
@@ -199,12 +199,12 @@ public class MainWindowFileJobsTests
         }), root);
     }
 
-    // J8: online the new folder is made on the service and here with its tag; an empty name, a name
+    // Online the new folder is made on the service and here with its tag; an empty name, a name
     // in the list and a name the service has are refused.
     [Fact]
     public void NewFolder_Online_OnTheServiceAndLocally_TakenOrEmptyNamesRefused()
     {
-        string root = Ui.NewDir("Taken"), name = Unique("J8"), clash = Unique("J8");
+        string root = Ui.NewDir("Taken"), name = Unique("NewFolder"), clash = Unique("NewFolder");
         new iFolder(Tester.access_token).createFolder("0", clash);
         Ui ui = Main(m =>
         {
@@ -222,18 +222,18 @@ public class MainWindowFileJobsTests
         Assert.False(Directory.Exists(Path.Combine(root, clash)));
     }
 
-    // J8: offline the folder is only made here, without a tag; the service does not have it.
+    // Offline the folder is only made here, without a tag; the service does not have it.
     [Fact]
     public void NewFolder_Offline_OnlyLocally()
     {
-        string root = Ui.NewDir(), name = Unique("J8");
+        string root = Ui.NewDir(), name = Unique("NewFolder");
         Run(Name(Main(m => Item(m, "btn_NewFolder")), name), root, offline: true);
         Assert.True(Directory.Exists(Path.Combine(root, name)));
         Assert.False(File.Exists(Path.Combine(root, name, "dir.hstag")));
         Assert.DoesNotContain(name, ServerFolders());
     }
 
-    // J9: each template is copied under the name given, its extension added once; an existing name
+    // Each template is copied under the name given, its extension added once; an existing name
     // asks, and Cancel keeps the file.
     [Fact]
     public void NewFile_FromEachTemplate_ExistingNameAsksAndCancelKeepsIt()
@@ -258,13 +258,13 @@ public class MainWindowFileJobsTests
         Assert.Equal("mine", File.ReadAllText(Path.Combine(a, "plan.txt")));
     }
 
-    // J10: files chosen in the upload dialog and files dropped on the list are copied here and
+    // Files chosen in the upload dialog and files dropped on the list are copied here and
     // uploaded into the folder; a file over 5 GB is refused.
     [Fact]
     public void Upload_FromTheDialogAndByDragAndDrop_OverFiveGigabytesRefused()
     {
         string root = Ui.NewDir(), src = Ui.NewDir();
-        FolderObject folder = Cloud(root, Unique("J10"));
+        FolderObject folder = Cloud(root, Unique("Upload"));
         string a = Path.Combine(src, "a.txt"), b = Path.Combine(src, "b.txt"), big = Path.Combine(src, "big.bin");
         File.WriteAllText(a, "a");
         File.WriteAllText(b, "b");
@@ -292,7 +292,7 @@ public class MainWindowFileJobsTests
         Assert.False(File.Exists(Path.Combine(here, "big.bin")));
     }
 
-    /// <summary>Files dropped on the list (the J10 way), waited for on the service and in the transfer engine; the list is rebuilt.</summary>
+    /// <summary>Files dropped on the list (as the upload test drops them), waited for on the service and in the transfer engine; the list is rebuilt.</summary>
     static void Uploaded(FrmMain m, FolderObject folder, params string[] files)
     {
         Drop(m, files);
@@ -302,13 +302,13 @@ public class MainWindowFileJobsTests
         Item(m, "BlankAreaMenuItem_Flesh");
     }
 
-    // J11: the toolbar, the menu and the Delete key delete the checked rows here and on the service
+    // The toolbar, the menu and the Delete key delete the checked rows here and on the service
     // after OK; with nothing checked the toolbar warns.
     [Fact]
     public void Delete_FromTheToolbarTheMenuAndTheDeleteKey_HereAndOnTheService()
     {
         string root = Ui.NewDir(), src = Ui.NewDir();
-        FolderObject folder = Cloud(root, Unique("J11")), sub = Cloud(root, "Sub", folder.folder_id);
+        FolderObject folder = Cloud(root, Unique("Delete")), sub = Cloud(root, "Sub", folder.folder_id);
         string[] files = { Path.Combine(src, "a.txt"), Path.Combine(src, "b.txt") };
         foreach (string f in files) File.WriteAllText(f, f);
         Ui ui = Main(m =>
@@ -334,7 +334,7 @@ public class MainWindowFileJobsTests
         Assert.DoesNotContain("\"" + sub.folder_id + "\"", ServerFolders());
     }
 
-    // J12: 重命名 renames a file, keeping its extension, and a folder; a file name that exists is
+    // 重命名 renames a file, keeping its extension, and a folder; a file name that exists is
     // refused with a warning.
     [Fact]
     public void Rename_AFileKeepingItsExtensionAndAFolder_ExistingNameRefused()
@@ -359,7 +359,7 @@ public class MainWindowFileJobsTests
         Assert.Equal("a", File.ReadAllText(Path.Combine(a, "c.txt")));
     }
 
-    // J13: 复制 then 粘贴 on blank space copies into the folder shown, 剪切 then 粘贴 on a folder moves
+    // 复制 then 粘贴 on blank space copies into the folder shown, 剪切 then 粘贴 on a folder moves
     // into it, a folder onto a sibling whose name starts with its own; pasting into the folder it came from is refused.
     [Fact]
     public void CopyCutAndPaste_IntoTheFolderShownAndOntoAFolder_SameFolderRefused()
@@ -400,13 +400,13 @@ public class MainWindowFileJobsTests
         Assert.False(File.Exists(Path.Combine(a, "b.txt")));
     }
 
-    // J14: the version button of an uploaded file lists its versions on the service, newest first;
+    // The version button of an uploaded file lists its versions on the service, newest first;
     // for a file the service does not have it says so.
     [Fact]
     public void Versions_OfAnUploadedFileListTheServicesVersions_AFileNotUploadedSaysSo()
     {
         string root = Ui.NewDir(), src = Ui.NewDir(), v = Path.Combine(src, "v.txt");
-        FolderObject folder = Cloud(root, Unique("J14"));
+        FolderObject folder = Cloud(root, Unique("Versions"));
         string[] listed = null, versions = null;
         Ui ui = Main(m =>
         {

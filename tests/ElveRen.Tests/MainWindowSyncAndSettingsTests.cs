@@ -21,7 +21,7 @@ using static BusinessLogic.DBSystem;
 using Timer = System.Windows.Forms.Timer;
 
 /// <summary>
-/// Sync, transfer window, settings, profile, watchdog and links of the main window (J15-J25):
+/// Sync, transfer window, settings, profile, watchdog and links of the main window:
 /// FrmMain of the signed-in tester on a sync folder, against the replacement service.
 /// </summary>
 public class MainWindowSyncAndSettingsTests
@@ -114,7 +114,7 @@ public class MainWindowSyncAndSettingsTests
     [DllImport("libc")] static extern int unshare(int flags);
     [DllImport("libc")] static extern int setns(int fd, int type);
 
-    // J15: the toolbar button and the tray item sync a new local folder to the service; a pasted
+    // The toolbar button and the tray item sync a new local folder to the service; a pasted
     // copy of a synced folder is a new folder there, shown or not, the original stays.
     [Fact]
     public void Sync_TheButtonAndTheTrayItem_TakeNewFoldersToTheService()
@@ -141,7 +141,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.Contains("x.txt", new iFile(Tester.access_token).GetFilesById(copy));
     }
 
-    // J15: timer_DoSync starts a sync on the saved interval or daily time, last run yesterday; manual never.
+    // timer_DoSync starts a sync on the saved interval or daily time, last run yesterday; manual never.
     [Theory]
     [InlineData(SyncMethod.BlockOfTime, true)]
     [InlineData(SyncMethod.PointOfTime, true)]
@@ -163,7 +163,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal(syncs, Folders().Contains(Named(name)));
     }
 
-    // J15: 取消同步 in the tray cancels the running transfer: the file stays local only, and the tray says so.
+    // 取消同步 in the tray cancels the running transfer: the file stays local only, and the tray says so.
     [Fact]
     public void Sync_CancelFromTheTray_StopsTheRunningUpload()
     {
@@ -184,7 +184,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.True(File.Exists(big));
     }
 
-    // J16: local new folders whose names the service already has: the sync asks for another name
+    // Local new folders whose names the service already has: the sync asks for another name
     // (FrmNewObjName) and takes it with its subfolder; declined, the folder takes "(副本)", or
     // "(n-1)" for a name ending in "(n)"; a name taken here gives the folder up for that sync.
     [Fact]
@@ -214,13 +214,13 @@ public class MainWindowSyncAndSettingsTests
         Assert.Contains(Named(declined + "(副本)"), Folders());
     }
 
-    // J18, J19: a sync that uploads a file asks the service to mail about it; the tray opens the
+    // A sync that uploads a file asks the service to mail about it; the tray opens the
     // transfer window beside the main window with the file's row; closed, a double-click on the
     // sync icon shows it again.
     [Fact]
     public void SyncWithAnUpload_MailsTheService_AndTheTrayShowsTheTransferWindow()
     {
-        string name = Unique("J18"), root = Save(Ui.NewDir(name));
+        string name = Unique("Mail"), root = Save(Ui.NewDir(name));
         File.WriteAllText(Path.Combine(root, name, name + ".txt"), name);
         Run(Main(m =>
         {
@@ -240,7 +240,7 @@ public class MainWindowSyncAndSettingsTests
             l => l.Contains("\"type\":\"\"") && l.Contains("\"file_id\":\"" + file + "\",\"folder_id\":\"" + folder + "\""));
     }
 
-    // J20: the schedule chosen in the settings is saved and shown again (a zero interval is
+    // The schedule chosen in the settings is saved and shown again (a zero interval is
     // refused, the fields of another method are not read); 开机后自动启动 writes the startup shortcut and removes it.
     [Fact]
     public void Settings_TheScheduleIsSavedAndReadBack_AndStartWithTheSystemWritesTheShortcut()
@@ -298,7 +298,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal(TimeSpan.FromMinutes(7), second.userSync.TimeSpan);
     }
 
-    // J20: 迁移 moves the sync folder with its files to an empty folder, and the watcher follows it;
+    // 迁移 moves the sync folder with its files to an empty folder, and the watcher follows it;
     // one that is not empty, or lies inside the sync folder, is refused; the fields of another
     // method are not read.
     [Fact]
@@ -334,13 +334,13 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal(target, DB_Setting.GetUserSetting(Tester.user_id).path);
     }
 
-    // J21: the profile shows the account and storage used; an empty name is refused; a picked
+    // The profile shows the account and storage used; an empty name is refused; a picked
     // avatar stays to be saved when an edit is taken back; a new name, phone and avatar are saved
     // on the service and shown in the main window.
     [Fact]
     public void Profile_ShowsTheAccount_AndSavesANewNamePhoneAndAvatar()
     {
-        string name = Unique("J21"), root = Save(Ui.NewDir(name));
+        string name = Unique("Profile"), root = Save(Ui.NewDir(name));
         using (FileStream f = File.Create(Path.Combine(root, name, "used.bin"))) f.SetLength(5 << 20);
         string pic = Path.Combine(Ui.NewDir(), "me.png");
         using (Bitmap b = new Bitmap(96, 96))
@@ -396,7 +396,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.True(kept);
     }
 
-    // J22, J15 on reconnect: online the watchdog checks the token and syncs; offline the avatar
+    // Online the watchdog checks the token and syncs; offline the avatar
     // greys and sync and profile are refused with a message; back online the check syncs again.
     [Fact]
     public void Watchdog_OfflineGreysTheAvatar_AndTheReconnectSyncs()
@@ -430,7 +430,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.Equal(new[] { "因为网络故障不能进行同步，请稍后再试...", "离线状态下无法获取用户信息，请检查网络状态后重试。" }, ui.Messages);
     }
 
-    // J22: a token the service no longer knows signs the user out to the sign-in window; signed
+    // A token the service no longer knows signs the user out to the sign-in window; signed
     // in again, the main window carries on with the new token.
     [Fact]
     public void Watchdog_ATokenTheServiceNoLongerKnows_LeadsToSignIn()
@@ -457,7 +457,7 @@ public class MainWindowSyncAndSettingsTests
         Assert.True(signedOut);
     }
 
-    // J25: 进入Web版 and the help menu's 隐私政策 and 使用条款 open their pages in the browser
+    // 进入Web版 and the help menu's 隐私政策 and 使用条款 open their pages in the browser
     // (through explorer.exe, whose stand-in records them); 关于 shows the About box.
     [Fact]
     public void WebAndHelpLinks_OpenTheirPages_AndAboutShowsTheProgram()

@@ -16,7 +16,7 @@ public class ProgramTests
 {
     const string Name = Ui.Name, Password = Ui.Password;
 
-    // J1: sign in over the service; the auto sign-in user it saved then signs in by itself.
+    // Sign in over the service; the auto sign-in user it saved then signs in by itself.
     [Fact]
     public void SignIn_OverTheService_ThenTheSavedAutoLoginUserSignsInByItself()
     {
@@ -35,7 +35,7 @@ public class ProgramTests
         Assert.Equal(first.CurrentUser.access_token, second.CurrentUser.access_token);
     }
 
-    // J1: a wrong password and an empty field are refused with a message; the window stays open.
+    // A wrong password and an empty field are refused with a message; the window stays open.
     // The input box on a form that takes none of its events lets the password box be left and take Enter.
     [Fact]
     public void SignIn_WrongPasswordAndEmptyField_AreRefusedWithAMessage()
@@ -59,7 +59,7 @@ public class ProgramTests
         }
     }
 
-    // J1: the remembered user name is offered; offline, only the password saved with it signs in.
+    // The remembered user name is offered; offline, only the password saved with it signs in.
     [Fact]
     public void SignIn_Offline_AcceptsOnlyTheSavedPassword()
     {
@@ -84,7 +84,7 @@ public class ProgramTests
         Assert.Equal("1", login.CurrentUser.user_id);
     }
 
-    // J2: with a saved sync folder the main window lists its root, loads the avatar, shows the tray.
+    // With a saved sync folder the main window lists its root, loads the avatar, shows the tray.
     [Fact]
     public void MainWindow_WithASavedFolder_ListsItsRootLoadsTheAvatarAndShowsTheTray()
     {
@@ -103,7 +103,7 @@ public class ProgramTests
             .Run(Ui.Program);
     }
 
-    // J3: first run asks for an empty folder; OK saves it and the main window lists it.
+    // First run asks for an empty folder; OK saves it and the main window lists it.
     [Fact]
     public void FirstRun_ChoosingAnEmptyFolder_SavesItAndTheMainWindowListsIt()
     {
@@ -126,7 +126,7 @@ public class ProgramTests
         Assert.True(File.Exists(Path.Combine(root, "dir.hstag")));
     }
 
-    // J3: closing the first-run setup asks whether to quit; Yes ends the program.
+    // Closing the first-run setup asks whether to quit; Yes ends the program.
     [Fact]
     public void FirstRun_ClosingTheSetup_AsksAndQuits()
     {
@@ -139,7 +139,7 @@ public class ProgramTests
         Assert.Empty(Application.OpenForms.OfType<FrmMain>().Where(m => m.Visible));
     }
 
-    // J4: double-click opens a folder; the breadcrumb and the home button go back.
+    // Double-click opens a folder; the breadcrumb and the home button go back.
     [Fact]
     public void Browse_DoubleClickOpensAFolder_BreadcrumbAndHomeGoBack()
     {
@@ -170,7 +170,7 @@ public class ProgramTests
             .Run(Ui.Program);
     }
 
-    // J23: log out from the tray; signing in again brings the main window back.
+    // Log out from the tray; signing in again brings the main window back.
     [Fact]
     public void Logout_ShowsTheSignIn_AndTheMainWindowReturnsForTheNewSignIn()
     {
@@ -198,7 +198,7 @@ public class ProgramTests
         Assert.Equal("", DB_User.GetAutoLoginUser().user_id);
     }
 
-    // J24: the close box and Ctrl+Alt+Q hide; the tray shows; the tray's exit asks and quits.
+    // The close box and Ctrl+Alt+Q hide; the tray shows; the tray's exit asks and quits.
     [Fact]
     public void ShowHideAndExit_FromTheTrayTheCloseBoxAndCtrlAltQ()
     {
