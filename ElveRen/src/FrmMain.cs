@@ -1871,9 +1871,9 @@ namespace ElveRen
                 }
                 return;
             }
-            DuiBaseControl boverSion = (DuiBaseControl)sender;
-            DuiBaseControl bover = (DuiBaseControl)(boverSion.Parent);
-            string path = bover.Name;
+            DuiBaseControl versionButton = (DuiBaseControl)sender;
+            DuiBaseControl versionRow = (DuiBaseControl)(versionButton.Parent);
+            string path = versionRow.Name;
             //显示版本
             //计算MD5，判断是否和服务器一致
 
@@ -1930,12 +1930,12 @@ namespace ElveRen
                         FrmVersions frmvs = new FrmVersions();
                         //设定一个显示位置
                         int x = 0, y = 0;
-                        x = bover.LocationToScreen.X + this.Width + 1;
-                        y = bover.LocationToScreen.Y;
+                        x = versionRow.LocationToScreen.X + this.Width + 1;
+                        y = versionRow.LocationToScreen.Y;
                         //判断显示的内容是否会超出屏幕宽度
                         if (x + frmvs.Width > Screen.PrimaryScreen.WorkingArea.Size.Width)
                         {
-                            x = bover.LocationToScreen.X - frmvs.Width - 4;
+                            x = versionRow.LocationToScreen.X - frmvs.Width - 4;
                         }
                         //这里首先判断高度是否正确，否则会导致覆盖Controlbar，再者判断宽度是否会超出屏幕
                         if (y + frmvs.Height > this.DesktopLocation.Y + this.Height)
@@ -1962,9 +1962,9 @@ namespace ElveRen
 
         private void FileSystemListView_Main_Buttion_ItemPath_Click(object sender, EventArgs e)
         {
-            DuiBaseControl boverL = (DuiBaseControl)sender;
-            DuiBaseControl boverPath = (DuiBaseControl)(boverL.Parent);
-            DuiLabel lb = (DuiLabel)boverPath.Controls[0];
+            DuiBaseControl pathButton = (DuiBaseControl)sender;
+            DuiBaseControl pathRow = (DuiBaseControl)(pathButton.Parent);
+            DuiLabel lb = (DuiLabel)pathRow.Controls[0];
             string FileOrFolderPath = Path.Combine(this.FileSystemListView_Main.CurrentFolderPath, lb.Text);
             if (File.Exists(FileOrFolderPath))
             {
