@@ -523,31 +523,31 @@ namespace QuaneTix.FileSystemControls
                 string objpath = item.Name;
                 string objname = (item.Controls[0] as DuiLabel).Text;
                 Object fileobj = new Object();
-                Item_MouseClickEventArgs obje = new Item_MouseClickEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
-                obje.ObjectPath = objpath;
-                obje.ObjectName = objname;
-                obje.ObjectLocationToScreen = item.LocationToScreen;
+                Item_MouseClickEventArgs clickArgs = new Item_MouseClickEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+                clickArgs.ObjectPath = objpath;
+                clickArgs.ObjectName = objname;
+                clickArgs.ObjectLocationToScreen = item.LocationToScreen;
                 if (objtype == "1")
                 {
-                    obje.IsFolderObject = true;
+                    clickArgs.IsFolderObject = true;
                     fileobj = new DirectoryInfo(objpath);
                 }
                 else
                 {
-                    obje.IsFolderObject = false;
+                    clickArgs.IsFolderObject = false;
                     fileobj = new FileInfo(objpath);
                 }
                 // A right click also records the row as CurrentItem and checks its box. Through
                 // obj_chk_CheckedChanged this adds the item to the selection before handlers run,
                 // so a context menu can act on SelectedFiles or SelectedFolders.
-                if (obje.IsRightMouseButton)
+                if (clickArgs.IsRightMouseButton)
                 {
                     this.CurrentItem = item;
                     ((DuiCheckBox)item.Controls[5]).Checked = true;
                 }
                 if (Obj_Mouse_Click != null)
                 {
-                    Obj_Mouse_Click(fileobj, obje);
+                    Obj_Mouse_Click(fileobj, clickArgs);
                 }
             }
             catch (Exception ex)
