@@ -112,7 +112,7 @@ namespace BusinessLogic
             /// </summary>
             /// <param name="value"></param>
             /// <returns></returns>
-            public static bool Update1(string paraName, string paraValue, string folder_id, string user_id)
+            public static bool UpdateField(string paraName, string paraValue, string folder_id, string user_id)
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.AppendFormat("update LocalFolders set {0}='{1}' where user_id='{2}' and folder_id='{3}'",
@@ -855,7 +855,7 @@ namespace BusinessLogic
             /// <param name="user_name"></param>
             /// <param name="password"></param>
             /// <returns></returns>
-            public static User GetUserInfoByUserIdAndPassword(string user_name, string password)
+            public static User GetUserInfoByUserNameAndPassword(string user_name, string password)
             {
                 password = IEncryptHelper.LocalEncrypt.Encrypt(password); //加密本地的密码进行对比;
                 User user = new User();
@@ -886,7 +886,7 @@ namespace BusinessLogic
             /// </summary>
             /// <param name="user_name"></param>
             /// <returns></returns>
-            public static User GetUserInfoByUserId(string user_name)
+            public static User GetUserInfoByUserName(string user_name)
             {
                 User user = new User();
                 string connectionStr = UserConnectionStr;

@@ -294,7 +294,7 @@ namespace BusinessLogic
                             "isshared",isshared);
 
                         //轻量级更新该文件夹信息
-                        DB_Folder.Update1("parent_id",obj.parent_id,obj.folder_id,Constant.setting.user_id);
+                        DB_Folder.UpdateField("parent_id",obj.parent_id,obj.folder_id,Constant.setting.user_id);
 
 
                     }
@@ -323,7 +323,7 @@ namespace BusinessLogic
                 helper.SetFolderPathInfo(spath);
                 FolderInfos info = new FolderInfos(di);
                 string id = info.id;
-                DB_Folder.Update1("path", spath, id, Constant.setting.user_id);
+                DB_Folder.UpdateField("path", spath, id, Constant.setting.user_id);
 
                 DirectoryInfo[] dirs = di.GetDirectories();
 
@@ -602,11 +602,11 @@ namespace BusinessLogic
                         if (!is_have_Tpaht)
                         {
                             helper.SetFolderIsShared(temp_info.isShared);
-                            DB_Folder.Update1("isshared", temp_info.isShared, temp_self_info.id, Constant.setting.user_id);
+                            DB_Folder.UpdateField("isshared", temp_info.isShared, temp_self_info.id, Constant.setting.user_id);
                         }
 
-                        DB_Folder.Update1("path", new_stpath, temp_self_info.id, Constant.setting.user_id);
-                        DB_Folder.Update1("parent_id", temp_info.id, temp_self_info.id, Constant.setting.user_id);
+                        DB_Folder.UpdateField("path", new_stpath, temp_self_info.id, Constant.setting.user_id);
+                        DB_Folder.UpdateField("parent_id", temp_info.id, temp_self_info.id, Constant.setting.user_id);
                         DirectoryInfo dirinfo = new DirectoryInfo(newfolderpath);
                         if (dirinfo.GetDirectories().Count() > 0)
                         {
@@ -653,10 +653,10 @@ namespace BusinessLogic
                     if (!hasTpath)
                     {
                         helper.SetFolderIsShared(isshared);
-                        DB_Folder.Update1("isshared", isshared, sonDirInfo.id, Constant.setting.user_id);
+                        DB_Folder.UpdateField("isshared", isshared, sonDirInfo.id, Constant.setting.user_id);
                     }
 
-                    DB_Folder.Update1("path", stpath, sonDirInfo.id, Constant.setting.user_id);
+                    DB_Folder.UpdateField("path", stpath, sonDirInfo.id, Constant.setting.user_id);
 
                     DirectoryInfo[] allsubdirs = sonDir.GetDirectories();
                     if (allsubdirs.Count() > 0)
@@ -1663,7 +1663,7 @@ namespace BusinessLogic
                 }
 
                 //使用轻量级的DB-Update
-                DB_Folder.Update1(paraName, paraValue, info.GetFolderId(), Constant.setting.user_id);
+                DB_Folder.UpdateField(paraName, paraValue, info.GetFolderId(), Constant.setting.user_id);
 
                 DirectoryInfo[] allsubdirs = dir.GetDirectories();
 
@@ -1759,7 +1759,7 @@ namespace BusinessLogic
 
                     helper.SetFolderPathInfo(spath);
 
-                    DB_Folder.Update1("path", spath, info.GetFolderId(), Constant.setting.user_id);
+                    DB_Folder.UpdateField("path", spath, info.GetFolderId(), Constant.setting.user_id);
                 }
 
                 DirectoryInfo[] dirs = dir.GetDirectories();

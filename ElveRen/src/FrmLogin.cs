@@ -70,7 +70,7 @@ namespace ElveRen
             else
             {
                 //离线登录：与保存的密码比对
-                user = DB_User.GetUserInfoByUserIdAndPassword(userName, password);
+                user = DB_User.GetUserInfoByUserNameAndPassword(userName, password);
                 if (user == null)
                 {
                     ShowMessage("离线状态下用户名或密码与保存的不一致！");

@@ -26,7 +26,7 @@ public class DBSystemTests
         Assert.True(DB_Folder.Create(Folder("10", "0", "T", "T"), user));
         Assert.True(DB_Folder.Update(Folder("11", "10", "S", "T\\S"), user));   // upsert inserts
         Assert.True(DB_Folder.Update(Folder("11", "10", "S1", "T\\S1"), user)); // and updates
-        Assert.True(DB_Folder.Update1("isshared", "1", "11", user));
+        Assert.True(DB_Folder.UpdateField("isshared", "1", "11", user));
         Assert.True(DB_Folder.Rename("10", "T'2", user));
         Assert.True(DB_File.Create(File("20", "11", "a.txt", "h"), user));
 
@@ -80,18 +80,18 @@ public class DBSystemTests
         // Offline login: name and password; a later save without password keeps the stored one.
         ann.access_token = "tokA2";
         DB_User.SaveUserInfo(ann, true, false);
-        Assert.Equal("tokA2", DB_User.GetUserInfoByUserIdAndPassword(ann.user_name, "pw'1").access_token);
-        Assert.Null(DB_User.GetUserInfoByUserIdAndPassword(ann.user_name, "wrong"));
+        Assert.Equal("tokA2", DB_User.GetUserInfoByUserNameAndPassword(ann.user_name, "pw'1").access_token);
+        Assert.Null(DB_User.GetUserInfoByUserNameAndPassword(ann.user_name, "wrong"));
         Assert.Equal("", DB_User.GetAutoLoginUser().user_id);              // saving again cleared the flag
 
         DB_User.SaveUserInfo(bob, true, true, "pw2");
         Assert.Equal(bob.user_id, DB_User.GetAutoLoginUser().user_id);
-        Assert.Equal("/a/b", DB_User.GetUserInfoByUserId(bob.user_name).avatar);
+        Assert.Equal("/a/b", DB_User.GetUserInfoByUserName(bob.user_name).avatar);
         DataRow[] rows = DB_User.GetAllLocalUsers().Tables[0].Select();
         Assert.Equal(new[] { "tokA2", "tokB" }, rows.Where(r => r["user_id"].Equals(ann.user_id) || r["user_id"].Equals(bob.user_id)).Select(r => r["access_token"]).OrderBy(t => t));
 
         DB_User.SaveUserInfo(bob, false, false);            // without saving the token the user is forgotten
-        Assert.Null(DB_User.GetUserInfoByUserId(bob.user_name));
+        Assert.Null(DB_User.GetUserInfoByUserName(bob.user_name));
     }
 
     [Theory]

@@ -54,7 +54,7 @@ public class UserInformationTests
         user.access_token = token;
         UserInformation.SaveUserInfoAsync(user, true, true, CloudServerFixture.Password);
         Env.Until(() => DB_User.GetAutoLoginUser().access_token == token);
-        Assert.Equal(user.user_id, DB_User.GetUserInfoByUserIdAndPassword(CloudServerFixture.UserName, CloudServerFixture.Password).user_id);
+        Assert.Equal(user.user_id, DB_User.GetUserInfoByUserNameAndPassword(CloudServerFixture.UserName, CloudServerFixture.Password).user_id);
     }
 }
 

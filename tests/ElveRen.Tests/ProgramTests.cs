@@ -65,7 +65,7 @@ public class ProgramTests
     {
         Ui.Fresh("");
         new Ui().On<FrmLogin>(f => Ui.SignIn(f, Name, Password, savePwd: true)).Run(() => new FrmLogin().ShowDialog());
-        Ui.Until(() => DB_User.GetUserInfoByUserIdAndPassword(Name, Password) != null);
+        Ui.Until(() => DB_User.GetUserInfoByUserNameAndPassword(Name, Password) != null);
 
         FrmLogin login = null;
         DialogResult result = DialogResult.None;
