@@ -861,8 +861,7 @@ namespace BusinessLogic
                 User user = new User();
                 string connectionStr = UserConnectionStr;
                 string strSql = "select * from Users where user_name='" + SqliteEscape(user_name) + "' and _password='" + SqliteEscape(password) + "'";
-                DataSet ds = new DataSet();
-                ds = SQLiteHelper.ExecuteDataSet(connectionStr, strSql, CommandType.Text);
+                DataSet ds = SQLiteHelper.ExecuteDataSet(connectionStr, strSql, CommandType.Text);
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -891,8 +890,7 @@ namespace BusinessLogic
                 User user = new User();
                 string connectionStr = UserConnectionStr;
                 string strSql = "select * from Users where user_name='" + SqliteEscape(user_name) + "'";
-                DataSet ds = new DataSet();
-                ds = SQLiteHelper.ExecuteDataSet(connectionStr, strSql, CommandType.Text);
+                DataSet ds = SQLiteHelper.ExecuteDataSet(connectionStr, strSql, CommandType.Text);
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -932,8 +930,7 @@ namespace BusinessLogic
 
                 string connectionStr = UserConnectionStr;
                 string strSql = "select * from Settings where user_id = '" + SqliteEscape(user_id) + "'";
-                DataSet ds = new DataSet();
-                ds = SQLiteHelper.ExecuteDataSet(connectionStr, strSql, CommandType.Text);
+                DataSet ds = SQLiteHelper.ExecuteDataSet(connectionStr, strSql, CommandType.Text);
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     setting.user_id = ds.Tables[0].Rows[0]["user_id"].ToString();
