@@ -1027,7 +1027,7 @@ namespace BusinessDataWork
             public string CheckFileBlcokUploaded(string hash)
             {
                 string RemoteServerURI = Server.Domain + "/api/fileblock/check?hash="
-                   + hash; ;
+                   + hash;
                 try
                 {
                     return HttpWebRequestHelper.GetResultRequest(RemoteServerURI, "", "GET", access_token);
