@@ -1275,7 +1275,6 @@ namespace ElveRen
             }
             catch (Exception error)
             {
-                Exception ex = new Exception("DoFileSystemSyncJob_DoWork 出现异常:", error);
                 // Errors are logged and swallowed; a cancel asked for during the sync is reported as one.
                 LogHelper.WriteLog(typeof(SyncController), error);//记录异常信息
             }
@@ -1353,7 +1352,6 @@ namespace ElveRen
             }
             catch (Exception error)
             {
-                Exception ex = new Exception("DoFileSystemSyncJob_RunWorkerCompleted 出现异常:", error);
                 LogHelper.WriteLog(typeof(SyncController), error);//记录异常信息
             }
         }
