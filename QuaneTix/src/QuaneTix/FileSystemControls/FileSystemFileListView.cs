@@ -522,7 +522,7 @@ namespace QuaneTix.FileSystemControls
                 string objtype = item.Tag.ToString();
                 string objpath = item.Name;
                 string objname = (item.Controls[0] as DuiLabel).Text;
-                Object fileobj = new Object();
+                Object fileobj;
                 Item_MouseClickEventArgs clickArgs = new Item_MouseClickEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
                 clickArgs.ObjectPath = objpath;
                 clickArgs.ObjectName = objname;
