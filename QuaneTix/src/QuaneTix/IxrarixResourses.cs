@@ -855,9 +855,9 @@ namespace QuaneTix
             public static Icon GetDirectoryIcon()
             {
                 SHFILEINFO sfi = new SHFILEINFO();
-                // USEFILEATTRIBUTES with FILE_ATTRIBUTE_DIRECTORY (0x10) gives the icon of any
+                // USEFILEATTRIBUTES with the directory attribute gives the icon of any
                 // folder without touching the disk. A zero return gives null to the caller.
-                if (SHGetFileInfo("folder", 0x10, ref sfi,
+                if (SHGetFileInfo("folder", (uint)FileAttributes.Directory, ref sfi,
                     (uint)Marshal.SizeOf(sfi), (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_ICON |
                      (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_LARGEICON |
                      (uint)QuaneTix.IxrarixResourses.SystemFileIcon.SHGFI.SHGFI_USEFILEATTRIBUTES).Equals(IntPtr.Zero)) return null;
